@@ -1,0 +1,15 @@
+using System.Windows;
+namespace ElleLix.AlarmGrid.Entity.Configuration
+{
+    /// <summary>
+    /// A HideRule under its own type. It adds no members.
+    /// </summary>
+    public class ShelveRule : HideRule
+    {
+        public ShelveRule()
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,120 @@
+using ElleLix.AlarmGrid.Common.Util;
+using ElleLix.AlarmGrid.Properties;
+using ElleLix.AlarmGrid.UI.Grid;
+using ElleLix.AlarmGrid.UI.PropertyControl;
+using ElleLix.Visualization.GraphicLibraryPublic;
+using System.Drawing;
+
+namespace ElleLix.AlarmGrid.UI.ConfigurationData
+{
+    /// <summary>
+    /// The Columns Detail Configuration Data Class
+    /// </summary>
+    internal class ColumnsDetailConfigData : BaseConfigurationData
+    {
+        /// <summary>
+        /// Gets the control.
+        /// </summary>
+        /// <value>The control.</value>
+        public override ICustomConfigurationControl Control
+        {
+            get
+            {
+                // A new ColumnsDetailControl is returned on every read. The grid is assigned after
+                // construction, so the control cannot use it inside its constructor.
+                ColumnsDetailControl obj = new ColumnsDetailControl();
+                obj.GridControl = m_gridcontrol;
+                return obj;
+            }
+        }
+
+        /// <summary>
+        /// Gets the description.
+        /// </summary>
+        /// <value>The description.</value>
+        /// <returns></returns>
+        public override string Description
+        {
+            get
+            {
+                // Both texts are looked up by resource key on each read rather than cached.
+                return StringUtil.GetDescription("ColumnsDetailControl_Description");
+            }
+        }
+
+        /// <summary>
+        /// Gets the name of the display.
+        /// </summary>
+        /// <value>The name of the display.</value>
+        /// <returns></returns>
+        public override string DisplayName
+        {
+            get
+            {
+                return StringUtil.GetDescription("ColumnsDetailControl_Name"); 
+            }
+        }
+
+        /// <summary>
+        /// Gets the large icon.
+        /// </summary>
+        /// <value>The large icon.</value>
+        /// <returns></returns>
+        public override Image LargeIcon
+        {
+            get
+            {
+                // These four overrides replace the base class's generic page icons with the column
+                // details images, normal and error, at 48 and 16 pixels.
+                return Resources.Column_Details_48x48;
+            }
+        }
+
+        /// <summary>
+        /// Gets the large icon_ error.
+        /// </summary>
+        /// <value>The large icon_ error.</value>
+        /// <returns></returns>
+        public override Image LargeIcon_Error
+        {
+            get
+            {
+                return Resources.Column_Details_Error_48x48;
+            }
+        }
+
+        /// <summary>
+        /// Gets the small icon.
+        /// </summary>
+        /// <value>The small icon.</value>
+        /// <returns></returns>
+        public override Image SmallIcon
+        {
+            get
+            {
+                return Resources.Column_Details_16x16;
+            }
+        }
+
+        /// <summary>
+        /// Gets the small icon_ error.
+        /// </summary>
+        /// <value>The small icon_ error.</value>
+        /// <returns></returns>
+        public override Image SmallIcon_Error
+        {
+            get
+            {
+                return Resources.Column_Details_Error_16x16;
+            }
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the ColumnsDetailConfigData class.
+        /// </summary>
+        /// <param name="ControlGrid">The control grid.</param>
+        public ColumnsDetailConfigData(AlarmClient ControlGrid) :
+            base(ControlGrid)
+        { }
+    }
+}

@@ -517,7 +517,7 @@ namespace DeviceIntegration
 			//
 			InitializeComponent();
 			SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-			BackColor = Color.Transparent;
+			try { BackColor = Color.Transparent; } catch (ArgumentException) { } // Mono's ComboBox refuses it
 			m_bEditorEnabled = this.Enabled;
 
 			m_ToolTip    = new System.Windows.Forms.ToolTip();

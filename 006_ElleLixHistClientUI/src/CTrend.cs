@@ -65,7 +65,8 @@ namespace ElleLix.HistClient.UI
         /// Disabled is the highest value here, and it has the same number as DemoMode in
         /// DisplayModeEnum.
         /// </summary>
-        Disabled = 2
+        Disabled = 2,
+        Enabled = Normal
     }
 
     /// <summary>
@@ -1274,7 +1275,8 @@ namespace ElleLix.HistClient.UI
         /// This is the highest member. Any integer above 4 cast to this type names no member, and
         /// Enum.IsDefined reports false for it.
         /// </summary>
-        NoMarkerOrTimeLabels = 4
+        NoMarkerOrTimeLabels = 4,
+        Automatic = 5
     }
 
     /// <summary>
@@ -1349,7 +1351,9 @@ namespace ElleLix.HistClient.UI
         /// <summary>
         /// Refresh on both
         /// </summary>
-        OnBoth = 3
+        OnBoth = 3,
+        None = Never,
+        Off = Never
     }
 
     /// <summary>
@@ -1502,7 +1506,11 @@ namespace ElleLix.HistClient.UI
         /// This enum is ComVisible with a fixed Guid. With only two members, an integer other than
         /// 0 or 1 cast to this type matches neither IsTrendChartType nor IsXYScatterPlotChartType.
         /// </summary>
-        XYScatterPlot = 1
+        XYScatterPlot = 1,
+        aaTrendChart = Trend,
+        aaXYScatterPlotChart = XYScatterPlot,
+        FastBar = 2,
+        FastLine = 3
     }
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace ElleLix.HistClient.UI
     /// One shared instance per process drives a single watermark. Trends receive its state at
     /// creation and through LicenseChanged.
     /// </summary>
-    public class TrendAction : IDisposable
+    public partial class TrendAction : IDisposable
     {
         private IWatermarkControl waterMark;
         private IWatermarkControl myTrend;
@@ -39,7 +39,7 @@ namespace ElleLix.HistClient.UI
         private LicenseChangedEventArgs licenseChangedEventArgs = new LicenseChangedEventArgs();
         
 
-        public class WatermarkControl : IWatermarkControl
+        public partial class WatermarkControl : IWatermarkControl
         {
             private DisplayModeEnum displayMode;
             public DisplayModeEnum DisplayMode

@@ -171,8 +171,8 @@ namespace ElleLix.HistClient.UI
 		private XmlDocument WriteToFile(string file)
 		{
 			// The asserted permission is undone in the finally block, so it covers only this
-			// method's file access. A null file name is passed as an empty path.
-			new FileIOPermission(FileIOPermissionAccess.AllAccess, file==null?"":file).Assert();
+			// method's file access. A null file name means no file access, so nothing is asserted.
+			if (file != null) new FileIOPermission(FileIOPermissionAccess.AllAccess, file).Assert();
 			SecureXmlDocument doc = new SecureXmlDocument();
 			try
 			{

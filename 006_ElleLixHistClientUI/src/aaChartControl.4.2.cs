@@ -26,7 +26,6 @@ using Dundas.Charting.WinControl;
 using ArchestrA.Diagnostics;
 using System.Management;
 using System.Drawing.Drawing2D;
-using ArchestrA.CommonUI;
 
 namespace ElleLix.HistClient.UI
 {

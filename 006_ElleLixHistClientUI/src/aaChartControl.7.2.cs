@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using ElleLix.HistClient.Database;
 using ElleLix.HistClient.Util;
 using Dundas.Charting.WinControl;
-using ArchestrA.CommonUI.ThemeColor;
 
 namespace ElleLix.HistClient.UI
 {

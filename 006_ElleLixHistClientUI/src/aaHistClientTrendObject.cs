@@ -28,6 +28,8 @@ namespace ElleLix.HistClient.UI
         StepLine = 2,
         //! The trend type will dynamically change between Line and StepLine depending on the current rendering mode
         Auto = 3,
+        Spline = 4,
+        PenData = 5,
     }
     #endregion
 

@@ -6,7 +6,6 @@ using System.Security.Permissions;
 using ElleLix.HistClient.Database;
 using ElleLix.HistClient.UI;
 using ElleLix.HistClient.Util;
-using ElleLix.DateUtil;
 
 using Dundas.Charting.WinControl;
 

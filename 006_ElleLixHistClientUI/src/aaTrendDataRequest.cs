@@ -9,7 +9,6 @@ using System.Security;
 using System.Security.Permissions;
 
 using ArchestrA.Diagnostics;
-using ElleLix.HistClient.Constants;
 using ElleLix.HistClient.Database;
 
 using ElleLix.HistClient.UI.Simulation;

@@ -154,7 +154,7 @@ namespace ElleLix.HistClient.UI
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(aaTrendItemConfigurationForm));
-            ElleLix.HistClient.Util.aaPenProperties aaPenProperties4 = new ElleLix.HistClient.Util.aaPenProperties();
+            ElleLix.HistClient.aaPenProperties aaPenProperties4 = new ElleLix.HistClient.aaPenProperties();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.tlErrorProvider = new ErrorProvider(components);

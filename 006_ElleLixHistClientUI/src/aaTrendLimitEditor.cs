@@ -2,7 +2,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
-using ElleLix.AF.Diagnostics;
 using System.Threading;
 using ElleLix.HistClient.UI;
 
@@ -11,7 +10,7 @@ namespace ElleLix.HistClient.UI
 	/// <summary>
     /// Editor for the limit line and limit excursion settings of a trend.
 	/// </summary>
-	internal class aaTrendLimitEditor : System.Windows.Forms.UserControl
+	internal partial class aaTrendLimitEditor : System.Windows.Forms.UserControl
 	{
 		private System.Windows.Forms.CheckBox chkLimitVisible;
 		private System.Windows.Forms.CheckBox chkLimitExcursionVisible;

@@ -1230,6 +1230,16 @@ namespace ElleLix.HistClient.UI
 		}
 
 		/// <summary>
+		/// Which default colours new pens take: the standard pens, dimension colours or custom ones.
+		/// </summary>
+		public aaColorsEnum SelectedColorsType { get; set; }
+
+		/// <summary>
+		/// Live mode rescales the value axis of each pen to the data shown (saved in the trend file).
+		/// </summary>
+		public bool EnableAutoScaling { get; set; }
+
+		/// <summary>
 		/// Any data logs should have on-top behavior (still allowing pop-under)
 		/// Note that this only really synchronizes with the current options while the dialog is active.
 		/// </summary>

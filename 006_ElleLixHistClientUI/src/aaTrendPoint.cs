@@ -974,6 +974,14 @@ namespace ElleLix.HistClient.UI
       }
 
       /// <summary>
+      /// The plotted (scaled) Y value at the index; index 0 is the point's value.
+      /// </summary>
+      public double GetValueY(int index)
+      {
+         return YValues[index];
+      }
+
+      /// <summary>
       /// Fabricate a new point at a specified time, based on this instance
       /// </summary>
       /// <param name="when">The when</param>

@@ -1,3 +1,4 @@
+using Constants = ElleLix.AlarmGrid.Common.Constants;
 using System.Collections.Generic;
 using ElleLix.AlarmGrid.Common;
 using ElleLix.AlarmGrid.Entity.Alarm;

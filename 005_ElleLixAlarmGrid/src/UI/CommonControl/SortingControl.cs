@@ -16,6 +16,7 @@ using ElleLix.AlarmGrid.Common.Util;
 using ElleLix.AlarmGrid.Common.Configuration;
 using ElleLix.AlarmGrid.Common.Constants;
 using SortOrder = ElleLix.AlarmGrid.UI.Grid.Properties.SortOrder;
+using Constants = ElleLix.AlarmGrid.Common.Constants;
 
 namespace ElleLix.AlarmGrid.UI.CommonControl
 {

@@ -366,7 +366,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                         // (distributed mode) or the active filter actually contains references.
                         if (IsDistributeAlarm())
                         {
-                            if (GridManager.ReferenceManager.IsStringContainRef(GetQuery()))
+                            if (ElleLix.AlarmGrid.UI.Grid.GridManager.ReferenceManager.IsStringContainRef(GetQuery()))
                             {
                                 bNeedRedo = true;
                             }
@@ -400,7 +400,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                             // time its value changes. The result is applied only once no
                             // unresolved references remain.
                             strQuery = ReplaceReferenceQuery(m_SubscribeAlarmQuery);
-                            if (!GridManager.ReferenceManager.IsStringContainRef(strQuery))
+                            if (!ElleLix.AlarmGrid.UI.Grid.GridManager.ReferenceManager.IsStringContainRef(strQuery))
                             {
                                 AlarmQuery_Internal = strQuery;
                             }

@@ -458,7 +458,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 query = GetRuntimeQuery().FilterCriteria;
 
                 somequery = query;
-                somequery = GridManager.ReferenceManager.ResolveRelativeReferences(somequery, this.m_ExpressionDataList);
+                somequery = ReferenceManager.ResolveRelativeReferences(somequery, this.m_ExpressionDataList);
 
                 // Integrate admin/runtime filter after all other filters are processed
                 Filter runtimeFilter = GetRuntimeFilter();
@@ -906,8 +906,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
         private bool SubscribeAlarms(string alarmQuery, int fromPriority, int toPriority, bool retainHiddenAlarms = true)
         {
             // stop updating the EAC if car references are invalid
-            if (GridManager.ReferenceManager.IsStringContainRef(alarmQuery) ||
-                (!string.IsNullOrEmpty(m_SubscribeAlarmQuery) && GridManager.ReferenceManager.IsStringContainRef(m_SubscribeAlarmQuery)
+            if (ReferenceManager.IsStringContainRef(alarmQuery) ||
+                (!string.IsNullOrEmpty(m_SubscribeAlarmQuery) && ReferenceManager.IsStringContainRef(m_SubscribeAlarmQuery)
                 && alarmQuery.Contains("nodata")))
             {
                 string logmessage = string.Format("Alarm Query contains un resolved references. Ignore submitting Alarm Query: {0}", alarmQuery);

@@ -7,7 +7,6 @@ namespace ElleLix.AlarmGrid.UI.Grid {
     using ElleLix.AlarmGrid.Entity.Alarm;
     using ElleLix.AlarmGrid.Logic.AlarmManager;
     using ElleLix.AlarmGrid.Logic.EventManager;
-    using ElleLix.AlarmGrid.UI.Common;
     using ElleLix.AlarmGrid.UI.Shared.Util;
     using ElleLix.AlarmGrid.UI.ToolStrip;
     using ArchestrA.Client.Provider;

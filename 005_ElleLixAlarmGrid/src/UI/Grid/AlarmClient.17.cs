@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using ElleLix.AlarmGrid.UI.Grid;
 using ElleLix.AlarmGrid.UI.Row;
 using ElleLix.AlarmGrid.Date;
-using ElleLix.AlarmGrid.UI.ContextMenu;
 using System.Diagnostics;
 using ElleLix.AlarmGrid.UI.Group;
 using ElleLix.AlarmGrid.Common;

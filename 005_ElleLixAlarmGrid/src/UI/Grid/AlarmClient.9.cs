@@ -37,7 +37,6 @@ using ElleLix.AlarmGrid.Common.Util;
 
 namespace ElleLix.AlarmGrid.UI.Grid
 {
-    [ToolboxItem(typeof(EACToolboxItem))]
     public partial class AlarmClient : UserControl, INotifyPropertyChanged, IWellKnownClientControl, IRuntimeEvents, IExpressionDataChangeCallback, IUndoRedo
 
     {

@@ -20,7 +20,6 @@ using ElleLix.AlarmGrid.Common.Constants;
 using ElleLix.AlarmGrid.Entity.Configuration;
 using ElleLix.AlarmGrid.UI.PropertyControl;
 using ElleLix.AlarmGrid.UI.Grid.GridManager;
-using ElleLix.AlarmGrid.Entity.Exception;
 
 using AlarmMgrDataProviderCOM;
 using ElleLix.AlarmGrid.UI.Grid.Properties;

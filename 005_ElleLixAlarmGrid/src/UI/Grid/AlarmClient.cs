@@ -14,6 +14,7 @@ using System.Globalization;
 using System.Timers;
 using ElleLix.Visualization.GraphicLibraryPublic;
 using ElleLix.HistClient.Util;
+using IUndoRedo = ElleLix.Visualization.GraphicLibraryPublic.IUndoRedo;
 using ElleLix.HistClient.Database;
 using ElleLix.AlarmGrid.Common.Localization;
 using ElleLix.AlarmGrid.Common.Constants;
@@ -459,7 +460,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
         private Entity.Configuration.FilterProperty m_QueryFilters;
 
         // Time Format Type.
-        internal Common.TimeFormatType m_TimeFormatType = Common.TimeFormatType.USENETFORMAT;
+        internal Common.Constants.TimeFormatType m_TimeFormatType = Common.Constants.TimeFormatType.USENETFORMAT;
 
         // TimeFormat Object.
         private Methods.TimeFormat m_TimeFormat;
@@ -613,7 +614,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
         /// Kept as the enum member's name, "Multiple", not as the enum value, so any comparison
         /// against it has to use names.
         /// </summary>
-        private string m_RowSelection = Common.RowSelectionType.Multiple.ToString();
+        private string m_RowSelection = Common.Constants.RowSelectionType.Multiple.ToString();
         private bool m_ShowContextMenu = true;
         private bool m_ShowGrid = false;
         private bool m_ShowHeading = true;
@@ -761,7 +762,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
         /// <summary>
         /// Alarm control type.
         /// </summary>
-        private Common.AlarmControlType m_ClientMode = Common.AlarmControlType.CurrentAlarms;
+        private Common.Constants.AlarmControlType m_ClientMode = Common.Constants.AlarmControlType.CurrentAlarms;
 
         public event StartUpDelegate Startup;
         public event ShutdownDelegate ShutDown;
@@ -1033,7 +1034,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             Entity.Configuration.ConfigInformation config = new Entity.Configuration.ConfigInformation();
             // A new ConfigInformation is registered on every call, so calling Initial again
             // replaces the previous configuration.
-            UIContext.AddParameter(Common.ContextKey.ConfigInfo.ToString(), config);
+            UIContext.AddParameter(Common.Constants.ContextKey.ConfigInfo.ToString(), config);
 
             // set Click Action
            grdEAC.DisplayLayout.Override.CellClickAction = CellClickAction.RowSelect;
@@ -1080,7 +1081,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             Entity.Configuration.ConfigInformation config = new Entity.Configuration.ConfigInformation();
             // A fresh ConfigInformation is registered, so configuration held under this key by the
             // previous context is not carried over.
-            m_UIContext.AddParameter(Common.ContextKey.ConfigInfo.ToString(), config);
+            m_UIContext.AddParameter(Common.Constants.ContextKey.ConfigInfo.ToString(), config);
             
             // The columns manager is rebuilt against the new context; the other managers are not.
             m_ColumnsManager = new ColumnsManager(this);
@@ -1226,7 +1227,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 lblNoRecordMessage.BackColor = value;
                 // Routed through ColorChanged so the grid colors are reapplied and the control is
                 // invalidated.
-                ColorChanged(Common.ColorProperties.WindowColor);
+                ColorChanged(Common.Constants.ColorProperties.WindowColor);
             }
         }
         /// <summary>
@@ -1245,7 +1246,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             {
                 m_GridColor = value;
                 // Same path as WindowColor, but no label needs recoloring here.
-                ColorChanged(Common.ColorProperties.GridColor);
+                ColorChanged(Common.Constants.ColorProperties.GridColor);
             }
         }
         #endregion
@@ -1261,7 +1262,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
         /// Color changed.
         /// </summary>
         /// <param name="colorProp">The color prop.</param>
-        private void ColorChanged(Common.ColorProperties colorProp)
+        private void ColorChanged(Common.Constants.ColorProperties colorProp)
         {
             ColorManager.SetGridControlColor(colorProp);
             // Invalidate makes the new colors show without waiting for the next data update.

@@ -35,8 +35,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
       #region public property
 
       /// <summary>
-      /// All label and strip updates go through Invoke on this dispatcher. If it is replaced, it
-      /// must belong to the thread that created the control's handle.
+      /// The dispatcher of the thread that created the control; label and strip updates run on
+      /// that thread through RunOnUiThread.
       /// </summary>
       public System.Windows.Threading.Dispatcher CurrentDispatcher
       {
@@ -258,11 +258,23 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       #region Private method
 
+      /// <summary>
+      /// Runs the update on the thread that owns the control, synchronously (Mono's WPF dispatcher
+      /// does not implement Invoke).
+      /// </summary>
+      private void RunOnUiThread(System.Action update)
+      {
+         if (InvokeRequired)
+            Invoke(update);
+         else
+            update();
+      }
+
       private void InitStatusBar()
       {
-         // Dispatcher.Invoke is synchronous, so a worker thread calling this waits until the UI
+         // RunOnUiThread is synchronous, so a worker thread calling this waits until the UI
          // thread has rebuilt the strip.
-         CurrentDispatcher.Invoke(
+         RunOnUiThread(
           (System.Action)(() =>
           {
              // The same item instances are re-added on every rebuild. Clearing first keeps each
@@ -337,7 +349,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       private void GenerateStatusInfo()
       {
-         CurrentDispatcher.Invoke(
+         RunOnUiThread(
             (System.Action)(() =>
             {
                // Each refresh assigns a new image, so the previous one is disposed first.
@@ -350,12 +362,12 @@ namespace ElleLix.AlarmGrid.UI.Grid
                // non-zero.
                if (UnackedAlarms > 0 && m_StatusBarType == Common.Constants.AlarmStatusBarType.Current)
                {
-                  LblUnAckAlarm.Image = Properties.Resources.UnackAlarm_16x16; 
+                  LblUnAckAlarm.Image = ElleLix.AlarmGrid.Properties.Resources.UnackAlarm_16x16; 
                   LblUnAckAlarm.ToolTipText = Common.Util.StringUtil.GetLocalizationString("StatusBar_UnAck", UnackedAlarms);
                }
                else
                {
-                  LblUnAckAlarm.Image = Properties.Resources.empty;
+                  LblUnAckAlarm.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
                   LblUnAckAlarm.ToolTipText = "";
                }
 
@@ -366,12 +378,12 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
                if (SuppressedAlarms > 0 && m_StatusBarType == Common.Constants.AlarmStatusBarType.Current)
                {
-                  LblSuppressed.Image = Properties.Resources.HiddenAlarm_16x16; 
+                  LblSuppressed.Image = ElleLix.AlarmGrid.Properties.Resources.HiddenAlarm_16x16; 
                   LblSuppressed.ToolTipText = Common.Util.StringUtil.GetLocalizationString("StatusBar_Suppress", SuppressedAlarms);
                }
                else
                {
-                  LblSuppressed.Image = Properties.Resources.empty;
+                  LblSuppressed.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
                   LblSuppressed.ToolTipText = "";
                }
 
@@ -382,12 +394,12 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
                if (Frozen && m_StatusBarType == Common.Constants.AlarmStatusBarType.Current)
                {
-                  LblFrozen.Image = Properties.Resources.Freeze_Display_16x16;
+                  LblFrozen.Image = ElleLix.AlarmGrid.Properties.Resources.Freeze_Display_16x16;
                   LblFrozen.ToolTipText = Common.Util.StringUtil.GetLocalizationString("StatusBar_Frozen");
                }
                else
                {
-                  LblFrozen.Image = Properties.Resources.empty;
+                  LblFrozen.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
                   LblFrozen.ToolTipText = "";
                }
 
@@ -405,12 +417,12 @@ namespace ElleLix.AlarmGrid.UI.Grid
                      // The arguments are passed as From, To, All, in the order the localized
                      // format expects. For example 1, 50, 200 for rows 1 to 50 of 200.
                      LblDisplayStatus.Text = Common.Util.StringUtil.GetLocalizationString("StatusBar_DisplayStatus", DisplayItemFrom, DisplayItemTo, DisplayItemAll);
-                     lblAlarmMode.Image = Properties.Resources.DistributeAlarm;
+                     lblAlarmMode.Image = ElleLix.AlarmGrid.Properties.Resources.DistributeAlarm;
                   }
                   else //historical status
                   {
                      LblDisplayStatus.Text = Common.Util.StringUtil.GetLocalizationString("StatusBar_DisplayStatus", DisplayItemFrom, DisplayItemTo, DisplayItemAll);
-                     lblAlarmMode.Image = Properties.Resources.DBAlarm;
+                     lblAlarmMode.Image = ElleLix.AlarmGrid.Properties.Resources.DBAlarm;
                   }
 
                   lblAlarmMode.ToolTipText = GetAlarmModeName(m_alarmControlType);
@@ -454,9 +466,9 @@ namespace ElleLix.AlarmGrid.UI.Grid
                {
                   // Design mode blanks every label, which matches the strip holding only the
                   // alarm-mode icon in that mode.
-                  LblUnAckAlarm.Image = Properties.Resources.empty;
-                  LblSuppressed.Image = Properties.Resources.empty;
-                  LblFrozen.Image = Properties.Resources.empty;
+                  LblUnAckAlarm.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
+                  LblSuppressed.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
+                  LblFrozen.Image = ElleLix.AlarmGrid.Properties.Resources.empty;
                   LblDisplayStatus.Text = "";
                   LblQueryName.Text = "";
                   LblFilterName.Text = "";
@@ -468,11 +480,11 @@ namespace ElleLix.AlarmGrid.UI.Grid
                   //Common Status - Alarm Mode
                   if (StatusBarType == Common.Constants.AlarmStatusBarType.Current)
                   {
-                     lblAlarmMode.Image = Properties.Resources.DistributeAlarm;
+                     lblAlarmMode.Image = ElleLix.AlarmGrid.Properties.Resources.DistributeAlarm;
                   }
                   else
                   {
-                     lblAlarmMode.Image = Properties.Resources.DBAlarm;
+                     lblAlarmMode.Image = ElleLix.AlarmGrid.Properties.Resources.DBAlarm;
                   }
                   lblAlarmMode.ToolTipText = GetAlarmModeName(m_alarmControlType);               }
             }

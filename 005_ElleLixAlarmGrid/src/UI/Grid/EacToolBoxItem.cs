@@ -14,17 +14,17 @@ namespace ElleLix.AlarmGrid.UI.Grid
         /// <summary>
         /// Gets the display name.
         /// </summary>
-        public string DisplayName => Properties.Resources.EAC_Name;
+        public string DisplayName => ElleLix.AlarmGrid.Properties.Resources.EAC_Name;
 
         /// <summary>
         /// Gets the disabled image.
         /// </summary>
-        public Image DisabledImage => Properties.Resources.Alarm_Grid_Disabled_24x24;
+        public Image DisabledImage => ElleLix.AlarmGrid.Properties.Resources.Alarm_Grid_Disabled_24x24;
 
         /// <summary>
         /// Gets the enabled image.
         /// </summary>
-        public Image EnabledImage => Properties.Resources.Alarm_Grid_24x24;
+        public Image EnabledImage => ElleLix.AlarmGrid.Properties.Resources.Alarm_Grid_24x24;
         #endregion
     }
 }

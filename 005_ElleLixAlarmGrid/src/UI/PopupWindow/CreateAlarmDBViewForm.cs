@@ -5,7 +5,6 @@ using ElleLix.AlarmGrid.Common.Exception;
 using ElleLix.AlarmGrid.Common.Util;
 using ElleLix.AlarmGrid.UI.Shared.Util;
 using ElleLix.AlarmGrid.UI.Grid;
-using ElleLix.AlarmGrid.UI.Resources;
 
 namespace ElleLix.AlarmGrid.UI.PopupWindow
 {

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ElleLix.AlarmGrid.UI.Resources;
 namespace ElleLix.AlarmGrid.UI.PopupWindow
 {
    partial class HiddenAlarmsForm

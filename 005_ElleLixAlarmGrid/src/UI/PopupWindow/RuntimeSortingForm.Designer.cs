@@ -31,7 +31,7 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
             ElleLix.AlarmGrid.UI.Grid.Properties.SortOrder sortOrder1 = new ElleLix.AlarmGrid.UI.Grid.Properties.SortOrder();
             this.btnOk = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
-            this.ctlSorting = new ElleLix.AlarmGrid.UI.CommonControl.RunTimeSortControl();
+            this.ctlSorting = new ElleLix.AlarmGrid.UI.RunTimeSortControl();
             this.btnReset = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -94,7 +94,7 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
 
         private System.Windows.Forms.Button btnOk;
         private System.Windows.Forms.Button btnCancel;
-        private ElleLix.AlarmGrid.UI.CommonControl.RunTimeSortControl ctlSorting;
+        private ElleLix.AlarmGrid.UI.RunTimeSortControl ctlSorting;
         private System.Windows.Forms.Button btnReset;
     }
 }

@@ -16,7 +16,7 @@ using ElleLix.AlarmGrid.UI.Shared.Util;
 using ElleLix.AlarmGrid.UI.UnredoEntity;
 using ElleLix.AlarmGrid.Entity.Configuration;
 using Filter = ElleLix.AlarmGrid.Entity.Configuration.Filter;
-using ImageButtonCell;
+using static ElleLix.AlarmGrid.UI.PropertyControl.ImageButtonCell;
 using System.Drawing;
 
 namespace ElleLix.AlarmGrid.UI.PropertyControl

@@ -397,6 +397,46 @@ namespace Archestra.Visualization.InTouchViewAppRuntimePrimitive
         }
 
         //************************************************************
+        // Startup
+        //************************************************************
+
+        /// <summary>
+        /// Called by the platform once after Initialize with its services and registration. The
+        /// object's tag name (common attribute 106) names the synchronization and the application
+        /// folder under the root path; the application is copied there from the share that
+        /// attribute 101 names, and the folder is listed in applist.ini.
+        /// </summary>
+        public void Startup(IMxSystemConnection pMxConnection,
+                            ISecurityChecker pSecurityChecker,
+                            ref tagPlatformRegistrationInformation pPlatformInfo,
+                            ref tagClusterRegistrationInformation pClusterInfo)
+        {
+            try
+            {
+                Logger.LogTrace("Enter Startup()");
+                m_mxConnection = pMxConnection;
+                m_securityChecker = pSecurityChecker;
+                m_platformInfo = pPlatformInfo;
+                m_clusterInfo = pClusterInfo;
+
+                m_Tagname = GetAttributeString(106, true);
+                m_SynchronizationMoniker = m_Tagname;
+                m_GRSharePath = GetAttributeString(101, false);
+                m_DestinationFolder = Path.Combine(RootPath, m_Tagname);
+                m_IsInitialDeployment = true;
+
+                m_GRFileTransferCompletedHandle = m_mxConnection.SystemRegisterReference(m_platformInfo.platformName + ".GR.FileTransferCompleted");
+
+                AddFileToAppManagerList();
+            }
+            catch (System.Exception e)
+            {
+            ArchestrA.Diagnostics.Logger.LogError(e.Message);
+            }
+            Logger.LogTrace("Exit Startup");
+        }
+
+        //************************************************************
         // Shutdown
         //************************************************************
         public void Shutdown()

@@ -6,7 +6,6 @@ using ElleLix.AlarmGrid.Entity.Alarm;
 using ElleLix.AlarmGrid.Entity.Configuration;
 using ElleLix.AlarmGrid.UI.Grid.GridManager;
 using ElleLix.AlarmGrid.UI.Grid.Renderer;
-using ElleLix.AlarmGrid.UI.Properties;
 using ElleLix.AlarmGrid.UI.Shared.Context;
 using ElleLix.AlarmGrid.UI.Shared.Security;
 using ElleLix.AlarmGrid.UI.Shared.Util;
@@ -108,7 +107,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             alarm.AlarmDuration = row["AlarmDuration"].ToString();
             alarm.Group = row["Group"].ToString();
             DateTime lct;
-            Util.Util.GetCultureDate(Convert.ToString(row["TimeLCT"]), out lct);
+            Util.GetCultureDate(Convert.ToString(row["TimeLCT"]), out lct);
             alarm.LastChangedTime = lct;
             alarm.Limit = row["Limit"].ToString();
             alarm.Node = row["Node"].ToString();
@@ -117,7 +116,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             alarm.OperatorFullName = row["OperatorFullName"].ToString();
             alarm.OperatorNode = row["OperatorNode"].ToString();
             DateTime t;
-            Util.Util.GetCultureDate(Convert.ToString(row["TimeOAT"]), out t);
+            Util.GetCultureDate(Convert.ToString(row["TimeOAT"]), out t);
             alarm.OriginalAlarmTime = t;
             // Priority, User1 and User2 are parsed, so DBNull or empty text in them throws
             // FormatException.
@@ -126,7 +125,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             alarm.TagName = row["Name"].ToString();
 
             DateTime tlcToat;
-            Util.Util.GetCultureDate(Convert.ToString(row["TimeLCTOAT"]), out tlcToat);
+            Util.GetCultureDate(Convert.ToString(row["TimeLCTOAT"]), out tlcToat);
             alarm.Time = tlcToat;
             alarm.UnAckDuration = row["UnAckDuration"].ToString();
             alarm.User1 = decimal.Parse(row["User1"].ToString());
@@ -135,7 +134,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             // An empty UTCTime cell, written for dates before 2000, leaves UTCTime at its default.
             if (row["UTCTime"] != DBNull.Value) {
                 DateTime utct;
-                Util.Util.GetCultureDate(Convert.ToString(row["UTCTime"]), out utct);
+                Util.GetCultureDate(Convert.ToString(row["UTCTime"]), out utct);
                 alarm.UTCTime = utct;
             }
 

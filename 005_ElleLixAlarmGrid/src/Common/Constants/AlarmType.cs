@@ -1,0 +1,13 @@
+namespace ElleLix.AlarmGrid.Common.Constants
+{
+   /// <summary>
+   /// Limit alarm types.
+   /// </summary>
+   public enum AlarmType
+   {
+      LoLo,
+      Lo,
+      Hi,
+      HiHi
+   }
+}

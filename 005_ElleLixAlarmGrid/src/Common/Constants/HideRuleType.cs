@@ -1,0 +1,13 @@
+namespace ElleLix.AlarmGrid.Common.Constants
+{
+   /// <summary>
+   /// What a hide rule matches on.
+   /// </summary>
+   public enum HideRuleType
+   {
+      Record,
+      Tag,
+      Group,
+      Priority
+   }
+}

@@ -1,0 +1,11 @@
+namespace ElleLix.AlarmGrid.Common.Constants
+{
+   /// <summary>
+   /// Kind of time format.
+   /// </summary>
+   public enum TimeFormatType
+   {
+      USENETFORMAT,
+      USERDEFINED
+   }
+}

@@ -1,0 +1,85 @@
+using ElleLix.AlarmGrid.Common.Constants;
+using ElleLix.AlarmGrid.UI.Shared.Util;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinGrid;
+
+namespace ElleLix.AlarmGrid.UI.Grid.GridManager
+{
+   /// <summary>
+   /// Applies the run-time behaviour settings to the grid and reports errors as those settings say.
+   /// </summary>
+   public class RuntimeBehaviorManager : BaseManager
+   {
+      public RuntimeBehaviorManager(AlarmClient grid)
+      {
+         GridControl = grid;
+      }
+
+      /// <summary>
+      /// Applies a display setting to the grid (ShowGrid draws or leaves out the cell lines).
+      /// </summary>
+      public void ChangeGridBasic(RuntimeBehaviorProperties property)
+      {
+         UltraGrid grid = GridControl.GetGridEAC();
+         if (grid == null)
+            return;
+         if (property == RuntimeBehaviorProperties.ShowGrid || property == RuntimeBehaviorProperties.All)
+         {
+            UIElementBorderStyle style = GridControl.ShowGrid ? UIElementBorderStyle.Solid : UIElementBorderStyle.Default;
+            grid.DisplayLayout.Override.BorderStyleRow = style;
+            grid.DisplayLayout.Override.BorderStyleCell = style;
+         }
+         grid.Invalidate();
+      }
+
+      /// <summary>
+      /// Shows an error (unless the grid hides errors) through the message utility.
+      /// </summary>
+      public void ShowErrorMessage(string message)
+      {
+         MessageUtil.LogErrorMessage(message);
+         if (!GridControl.HideErrors)
+            MessageUtil.ShowErrorMessage(message);
+      }
+
+      public void ShowWarningMessage(string message)
+      {
+         MessageUtil.LogWarningMessage(message);
+         if (!GridControl.HideErrors)
+            MessageUtil.ShowWarningMessage(message);
+      }
+
+      /// <summary>
+      /// True when the alarm manager holds as many hide rules as the grid allows.
+      /// </summary>
+      public bool IsFilterExceedLimit()
+      {
+         AlarmMgrDataProviderCOM.AlarmMgrDataProvider provider = GridControl.AlarmProvider;
+         if (provider == null)
+            return false;
+         AlarmMgrDataProviderCOM.SupressAlarmRecord rule = new AlarmMgrDataProviderCOM.SupressAlarmRecord();
+         return provider.GetSupressedAlarmRecord(ref rule, ConstValues.LIMIT_HIDDEN_ALARMS - 1);
+      }
+
+      /// <summary>
+      /// Shows the grid again for changed settings: the sample rows at design time, a new query at run time.
+      /// </summary>
+      public void RefreshAlarmControl()
+      {
+         if (GridControl.DesignTimeMode)
+            GridControl.ColumnsManager.BindColumns();
+         else
+            GridControl.StartRequery();
+      }
+
+      /// <summary>
+      /// Ends a frozen display: the grid shows the alarms that came in meanwhile.
+      /// </summary>
+      public void UnFreezeAlarms()
+      {
+         GridControl.UIContext.AddParameter(ContextKey.IsFreeze.ToString(), false);
+         GridControl.RebindUnFrozen();
+         GridControl.AlarmStatusManager.SetStatusBarData();
+      }
+   }
+}

@@ -1,0 +1,502 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+using AlarmMgrDataProviderCOM;
+using ElleLix.AlarmGrid.Common.Constants;
+using ElleLix.AlarmGrid.Entity.Configuration;
+using ElleLix.AlarmGrid.UI.Grid.GridManager;
+using ElleLix.AlarmGrid.UI.PopupWindow;
+using ElleLix.AlarmGrid.UI.Shared.Util;
+using Infragistics.Win.UltraWinGrid;
+
+namespace ElleLix.AlarmGrid.UI.Grid
+{
+   /// <summary>
+   /// Carries out the grid's operations. Acknowledge, shelve, select and hide work on the live
+   /// alarm list of the alarm manager (ClientMode 1 and 2) and apply to all alarms, the rows shown,
+   /// the selected rows, or the groups, priorities, severities or tags of the selected rows.
+   /// </summary>
+   public class GridMgr : IGridMgr
+   {
+      private readonly AlarmClient m_Grid;
+
+      public GridMgr(AlarmClient grid)
+      {
+         m_Grid = grid;
+      }
+
+      /// <summary>
+      /// The grid the manager works on.
+      /// </summary>
+      internal AlarmClient Grid
+      {
+         get { return m_Grid; }
+      }
+
+      private AlarmMgrDataProvider Provider
+      {
+         get { return m_Grid.AlarmProvider; }
+      }
+
+      public void AboutBox()
+      {
+         MessageBox.Show(m_Grid, typeof(GridMgr).Assembly.GetName().Name + " " + typeof(GridMgr).Assembly.GetName().Version, m_Grid.Name);
+      }
+
+      #region acknowledge
+
+      public void AckAll(string comment)
+      {
+         Ack(string.Empty, comment);
+      }
+
+      public void AckVisible(string comment)
+      {
+         Ack(RowsFilter(VisibleRecords(), IdCondition), comment);
+      }
+
+      public void AckSelected(string comment)
+      {
+         Ack(RowsFilter(SelectedRecords(), IdCondition), comment);
+      }
+
+      public void AckSelectedGroup(string comment)
+      {
+         Ack(RowsFilter(SelectedRecords(), GroupCondition), comment);
+      }
+
+      public void AckSelectedPriority(string comment)
+      {
+         Ack(RowsFilter(SelectedRecords(), PriorityCondition), comment);
+      }
+
+      public void AckSelectedTag(string comment)
+      {
+         Ack(RowsFilter(SelectedRecords(), TagCondition), comment);
+      }
+
+      public void AckGroup(string provider, string group, string comment)
+      {
+         Ack("(Provider = " + Quote(provider) + " AND Group = " + Quote(group) + ")", comment);
+      }
+
+      private void Ack(string filter, string comment)
+      {
+         if (Provider == null || filter == null)
+            return;
+         SetOperator();
+         Provider.SFAckA(filter, comment);
+         m_Grid.RebindForAck();
+      }
+
+      #endregion
+
+      #region shelve (a duration of 0 unshelves)
+
+      public void ShelveAll(string comment, string duration, string reason)
+      {
+         Shelve(string.Empty, duration, reason);
+      }
+
+      public void ShelveVisible(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(VisibleRecords(), IdCondition), duration, reason);
+      }
+
+      public void ShelveSelected(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(SelectedRecords(), IdCondition), duration, reason);
+      }
+
+      public void ShelveSelectedGroup(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(SelectedRecords(), GroupCondition), duration, reason);
+      }
+
+      public void ShelveSelectedPriority(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(SelectedRecords(), PriorityCondition), duration, reason);
+      }
+
+      /// <summary>
+      /// The severity of an alarm is the colour band its priority falls in.
+      /// </summary>
+      public void ShelveSelectedSeverity(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(SelectedRecords(), SeverityCondition), duration, reason);
+      }
+
+      public void ShelveSelectedTag(string comment, string duration, string reason)
+      {
+         Shelve(RowsFilter(SelectedRecords(), TagCondition), duration, reason);
+      }
+
+      private void Shelve(string filter, string duration, string reason)
+      {
+         if (Provider == null || filter == null)
+            return;
+         SetOperator();
+         Provider.SFShelveA(filter, ParseHours(duration), reason);
+         m_Grid.RebindForShelve();
+      }
+
+      /// <summary>
+      /// A shelve duration in hours: a number of hours or a time span ("hh:mm[:ss]"); anything else is 0.
+      /// </summary>
+      private static double ParseHours(string duration)
+      {
+         double hours;
+         TimeSpan span;
+         if (double.TryParse(duration, NumberStyles.Float, CultureInfo.InvariantCulture, out hours))
+            return hours;
+         if (TimeSpan.TryParse(duration, CultureInfo.InvariantCulture, out span))
+            return span.TotalHours;
+         return 0;
+      }
+
+      #endregion
+
+      #region hide
+
+      public void HideAll()
+      {
+         Hide(AllRecords(), SupressType.SUPRESS_TYPE_GROUP);
+      }
+
+      public void HideVisible()
+      {
+         Hide(VisibleRecords(), SupressType.SUPRESS_TYPE_TAG);
+      }
+
+      public void HideSelected()
+      {
+         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_TAG);
+      }
+
+      public void HideSelectedGroup()
+      {
+         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_GROUP);
+      }
+
+      public void HideSelectedPriority()
+      {
+         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_PRIORITY);
+      }
+
+      public void HideSelectedTag()
+      {
+         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_TAG);
+      }
+
+      public void UnHideAll()
+      {
+         m_Grid.HideRuleManager.UnHideAll();
+         m_Grid.RebindForHide();
+      }
+
+      /// <summary>
+      /// Adds one hide rule per distinct tag, group or priority of the records.
+      /// </summary>
+      private void Hide(List<AlarmRecord> records, SupressType type)
+      {
+         if (Provider == null)
+            return;
+         HashSet<string> done = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+         foreach (AlarmRecord a in records)
+         {
+            SupressAlarmRecord rule = new SupressAlarmRecord
+            {
+               SupressAlarmType = type,
+               AlarmProvider = @"\\" + a.ar_Node + @"\" + a.ar_Provider,
+               AlarmGroup = a.ar_Group,
+               AlarmName = type == SupressType.SUPRESS_TYPE_TAG ? a.ar_Name : string.Empty,
+               AlarmClass = a.ar_Class,
+               AlarmType = a.ar_Type,
+               FromPriority = type == SupressType.SUPRESS_TYPE_PRIORITY ? a.ar_Priority : 1,
+               ToPriority = type == SupressType.SUPRESS_TYPE_PRIORITY ? a.ar_Priority : 999
+            };
+            if (done.Add(rule.AlarmProvider + "!" + rule.AlarmGroup + "!" + rule.AlarmName + "!" + rule.FromPriority))
+               Provider.SFSupressAlarm(rule);
+         }
+         m_Grid.RebindForHide();
+      }
+
+      #endregion
+
+      #region connection, display and queries
+
+      public void Connect()
+      {
+         m_Grid.StartQueryAlarms(m_Grid.RetainHidden);
+      }
+
+      public void Disconnect()
+      {
+         m_Grid.DeSubscribe();
+         m_Grid.ClearCurrentData();
+         m_Grid.AlarmStatusManager.SetDisconnectInfo();
+      }
+
+      public void Requery()
+      {
+         m_Grid.StartRequery();
+      }
+
+      /// <summary>
+      /// Back to the configured view: not frozen, nothing selected, the configured sort, queried again.
+      /// </summary>
+      public void Reset()
+      {
+         FreezeDisplay(false);
+         m_Grid.UnSelectAll();
+         ResetSortCriteria();
+         Requery();
+      }
+
+      public void FreezeDisplay(bool freeze)
+      {
+         if (!freeze && m_Grid.AlarmStatusManager.IsFrozen())
+         {
+            m_Grid.RuntimeBehaviorManager.UnFreezeAlarms();
+            return;
+         }
+         m_Grid.UIContext.AddParameter(ContextKey.IsFreeze.ToString(), freeze);
+         m_Grid.AlarmStatusManager.SetStatusBarData();
+      }
+
+      /// <summary>
+      /// The text of a column in a row (1 is the first row); empty when there is no such cell.
+      /// </summary>
+      public string GetItem(int rowNumber, string columnName)
+      {
+         UltraGrid grid = m_Grid.GetGridEAC();
+         if (rowNumber < 1 || rowNumber > grid.Rows.Count)
+            return string.Empty;
+         return CellText(grid.Rows[rowNumber - 1], columnName);
+      }
+
+      public string GetSelectedItem(string columnName)
+      {
+         UltraGridRow row = m_Grid.GetGridEAC().Selected.Rows.FirstOrDefault();
+         return row == null ? string.Empty : CellText(row, columnName);
+      }
+
+      private string CellText(UltraGridRow row, string columnName)
+      {
+         UltraGridBand band = m_Grid.GetGridEAC().DisplayLayout.Bands[0];
+         for (int i = 0; i < band.Columns.Count; i++)
+         {
+            if (string.Equals(band.Columns[i].Key, columnName, StringComparison.OrdinalIgnoreCase))
+               return row.Cells[i].Text;
+         }
+         return string.Empty;
+      }
+
+      public string GetLastError()
+      {
+         return m_Grid.UIContext.GetLastError();
+      }
+
+      /// <summary>
+      /// Scrolls: "Top"/"Home" to the first row, "Bottom"/"End" to the last; repeat is how often.
+      /// </summary>
+      public void MoveWindow(string option, int repeat)
+      {
+         RowScrollRegion region = m_Grid.GetGridEAC().ActiveRowScrollRegion;
+         if (region == null)
+            return;
+         string o = (option ?? string.Empty).Trim().ToLowerInvariant();
+         RowScrollAction action = o == "bottom" || o == "end" ? RowScrollAction.LastRow : RowScrollAction.FirstRow;
+         for (int i = 0; i < Math.Max(1, repeat); i++)
+            region.Scroll(action);
+      }
+
+      public void RunQuery(string queryFilterName, bool applyAsFilter)
+      {
+         if (applyAsFilter)
+            m_Grid.FavoritesFilterName = queryFilterName;
+         else
+            m_Grid.FavoritesName = queryFilterName;
+      }
+
+      public void RunQueryFromFile(string fileName, string queryFilterName, bool applyAsFilter)
+      {
+         LoadQueryFilterFile(fileName, FilterImportType.Append.ToString());
+         RunQuery(queryFilterName, applyAsFilter);
+      }
+
+      /// <summary>
+      /// Adds the queries and filters of an exported file to the grid's; "Overwrite" replaces the
+      /// ones of the same name.
+      /// </summary>
+      public void LoadQueryFilterFile(string fileName, string overrideOptions)
+      {
+         FilterList favorites = m_Grid.QueryFilters.FavoriteFilters;
+         FilterList imported = favorites.Import(fileName);
+         if (imported == null)
+         {
+            m_Grid.UIContext.SetLastError("Cannot read " + fileName);
+            return;
+         }
+         bool overwrite = string.Equals(overrideOptions, FilterImportType.Overwrite.ToString(), StringComparison.OrdinalIgnoreCase);
+         foreach (Filter filter in imported)
+         {
+            Filter existing = favorites.GetFilterByName(filter.FilterName);
+            if (existing != null && overwrite)
+               favorites[favorites.IndexOf(existing)] = filter;
+            else
+               favorites.AddFilter(filter);
+         }
+      }
+
+      public void ResetSortCriteria()
+      {
+         m_Grid.SortingManager.SortColumns();
+      }
+
+      /// <summary>
+      /// Sorts by the visible column at the index (0 is the first), ascending.
+      /// </summary>
+      public void SetSort(int columnIndex)
+      {
+         List<Column> visible = m_Grid.ColumnsManager.GetColumnList().Where(c => c.IsVisible).OrderBy(c => c.Order).ToList();
+         if (columnIndex < 0 || columnIndex >= visible.Count)
+            return;
+         SetSortCriteria(SortingManager.GenerateSortingRule(visible[columnIndex].ColumnName, true, m_Grid.IsDistributeAlarm()));
+      }
+
+      public bool SetSortCriteria(string sortString)
+      {
+         return m_Grid.SortingManager.SetSortRules(sortString);
+      }
+
+      #endregion
+
+      #region dialogs
+
+      public void ShowHidden()
+      {
+         using (HiddenAlarmsForm form = new HiddenAlarmsForm(m_Grid))
+            form.ShowDialog(m_Grid);
+      }
+
+      public void ShowQueryFavorites()
+      {
+         using (QueryFiltersForm form = new QueryFiltersForm { GridControl = m_Grid })
+            form.ShowDialog(m_Grid);
+      }
+
+      public void ShowSort()
+      {
+         using (RuntimeSortingForm form = new RuntimeSortingForm(m_Grid))
+            form.ShowDialog(m_Grid);
+      }
+
+      /// <summary>
+      /// Shows the counts of the live alarm list.
+      /// </summary>
+      public void ShowStatistics()
+      {
+         int unackRtn = 0, unack = 0, ack = 0, events = 0, shelved = 0, newest, percent, total = 0, queried, hidden = 0, rules, added, changed;
+         if (Provider != null)
+         {
+            Provider.SFGetStatistics(out unackRtn, out unack, out ack, out events, out shelved, out newest);
+            Provider.GetStatistics(out percent, out total, out queried, out hidden, out rules, out added, out changed);
+         }
+         MessageBox.Show(m_Grid, string.Format(CultureInfo.CurrentCulture,
+            "Total: {0}\nUNACK: {1}\nUNACK_RTN: {2}\nACK: {3}\nEvents: {4}\nShelved: {5}\nHidden: {6}",
+            total, unack, unackRtn, ack, events, shelved, hidden), m_Grid.Name);
+      }
+
+      #endregion
+
+      #region rows of the live list
+
+      private void SetOperator()
+      {
+         OperatorValues(out string name, out string fullName, out string domain);
+         Provider.SFSetOperator(name, fullName, domain, Environment.MachineName);
+      }
+
+      private void OperatorValues(out string name, out string fullName, out string domain)
+      {
+         name = m_Grid.UIContext.GetParameter(ContextKey.LoginOperator.ToString()) as string ?? string.Empty;
+         fullName = m_Grid.UIContext.GetParameter(ContextKey.LoginOperatorName.ToString()) as string ?? string.Empty;
+         domain = m_Grid.UIContext.GetParameter(ContextKey.LoginOperatorDomain.ToString()) as string ?? string.Empty;
+      }
+
+      private List<AlarmRecord> AllRecords()
+      {
+         List<AlarmRecord> list = new List<AlarmRecord>();
+         for (int i = 0; Provider != null && i < m_Grid.RowCount; i++)
+         {
+            AlarmRecord record = Provider.GetAlarm(i);
+            if (record != null)
+               list.Add(record);
+         }
+         return list;
+      }
+
+      private List<AlarmRecord> SelectedRecords()
+      {
+         return AllRecords().Where(a => a.ar_AlmSelected != 0).ToList();
+      }
+
+      private List<AlarmRecord> VisibleRecords()
+      {
+         int first = m_Grid.AlarmStatusManager.GetIndexOfFirstVisibleRow();
+         int last = m_Grid.AlarmStatusManager.GetIndexOfLastVisibleRow();
+         List<AlarmRecord> all = AllRecords();
+         return first < 1 ? new List<AlarmRecord>() : all.Skip(first - 1).Take(last - first + 1).ToList();
+      }
+
+      /// <summary>
+      /// The records' conditions joined by OR; null (nothing to do) when there are no records.
+      /// </summary>
+      private static string RowsFilter(List<AlarmRecord> records, Func<AlarmRecord, string> condition)
+      {
+         List<string> parts = records.Select(condition).Distinct().ToList();
+         return parts.Count == 0 ? null : "(" + string.Join(" OR ", parts) + ")";
+      }
+
+      private static string IdCondition(AlarmRecord a)
+      {
+         return "AlarmID = " + Quote(a.ar_AlarmID.ToString(CultureInfo.InvariantCulture));
+      }
+
+      private static string GroupCondition(AlarmRecord a)
+      {
+         return "(Provider = " + Quote(a.ar_Provider) + " AND Group = " + Quote(a.ar_Group) + ")";
+      }
+
+      private static string PriorityCondition(AlarmRecord a)
+      {
+         return "Priority = " + Quote(a.ar_Priority.ToString(CultureInfo.InvariantCulture));
+      }
+
+      private static string TagCondition(AlarmRecord a)
+      {
+         return "(Provider = " + Quote(a.ar_Provider) + " AND Group = " + Quote(a.ar_Group) + " AND Name = " + Quote(a.ar_Name) + ")";
+      }
+
+      private string SeverityCondition(AlarmRecord a)
+      {
+         Properties.Acknowledge bands = m_Grid.AlarmColor.Ack;
+         for (int i = 1; i < bands.FromPri.Length; i++)
+         {
+            if (a.ar_Priority >= bands.FromPri[i] && a.ar_Priority <= bands.ToPri[i])
+               return "(Priority >= " + Quote(bands.FromPri[i].ToString(CultureInfo.InvariantCulture)) + " AND Priority <= " + Quote(bands.ToPri[i].ToString(CultureInfo.InvariantCulture)) + ")";
+         }
+         return PriorityCondition(a);
+      }
+
+      private static string Quote(string value)
+      {
+         return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+      }
+
+      #endregion
+   }
+}

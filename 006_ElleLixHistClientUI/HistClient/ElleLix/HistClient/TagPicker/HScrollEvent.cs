@@ -1,0 +1,5 @@
+namespace ElleLix.HistClient.TagPicker
+{
+    /// <summary>The list view was scrolled sideways.</summary>
+    public delegate void HScrollEvent();
+}

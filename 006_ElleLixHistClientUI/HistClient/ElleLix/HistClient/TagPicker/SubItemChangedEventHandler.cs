@@ -1,0 +1,4 @@
+namespace ElleLix.HistClient.TagPicker
+{
+    public delegate void SubItemChangedEventHandler(object sender, SubItemChangedEventArgs e);
+}

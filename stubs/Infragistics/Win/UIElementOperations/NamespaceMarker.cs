@@ -1,0 +1,8 @@
+// Stand-in for the grid UI library's (Infragistics WinForms) namespace Infragistics.Win.UIElementOperations: 005 names it only in a
+// using line and uses none of its types, so this internal marker only makes the namespace exist.
+namespace Infragistics.Win.UIElementOperations
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

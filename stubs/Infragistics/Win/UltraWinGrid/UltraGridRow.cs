@@ -1,0 +1,63 @@
+// Stand-in for the grid UI library's (Infragistics WinForms) UltraGridRow: one row of the grid, showing one item of
+// the bound list (ListObject: a DataRowView for a DataTable or BindingSource over one, an UltraDataRow for an
+// UltraDataSource), with its own appearance and selected state.
+namespace Infragistics.Win.UltraWinGrid
+{
+    public class UltraGridRow
+    {
+        private Appearance appearance;
+        private CellsCollection cells;
+
+        internal UltraGridRow(UltraGridBase grid, object listObject)
+        {
+            Grid = grid;
+            ListObject = listObject;
+        }
+
+        internal UltraGridBase Grid { get; }
+
+        public Appearance Appearance
+        {
+            get
+            {
+                if (appearance == null)
+                {
+                    appearance = Grid.HookAppearance(null, new Appearance());
+                }
+                return appearance;
+            }
+        }
+
+        internal bool HasAppearance
+        {
+            get { return appearance != null; }
+        }
+
+        public CellsCollection Cells
+        {
+            get { return cells ?? (cells = new CellsCollection(this)); }
+        }
+
+        /// <summary>The cell of this column if one was made already, else null.</summary>
+        internal UltraGridCell FindCell(UltraGridColumn column)
+        {
+            return cells?.Find(column);
+        }
+
+        /// <summary>Position of the row in the grid's rows as shown.</summary>
+        public int Index { get; internal set; }
+
+        public virtual bool IsDataRow
+        {
+            get { return true; }
+        }
+
+        public object ListObject { get; }
+
+        public bool Selected
+        {
+            get { return Grid.Selected.Rows.Contains(this); }
+            set { Grid.SetRowSelected(this, value); }
+        }
+    }
+}

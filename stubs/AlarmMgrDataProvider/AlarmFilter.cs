@@ -1,6 +1,6 @@
 // Stand-in for the alarm manager's COM client (AlarmMgrDataProviderCOM): the filter text of SFSetFilterA, as the
 // grid writes it: comparisons "Column op 'value'" (op: = != <> < <= > >= Like, Not Like) joined by AND, OR, NOT
-// and parentheses, e.g. "((Provider = 'InTouch' AND Group = '$System') AND Priority >= '100')". Like takes % or *
+// and parentheses, e.g. "((Provider = 'Node1' AND Group = '$System') AND Priority >= '100')". Like takes % or *
 // for any text and _ or ? for one character. State also takes the groups All_ACK_Records, All_UNACK_Records,
 // All_ALM_Records and All_RTN_Records; an unknown column reads as empty text. An empty filter or a missing operand matches every alarm.
 using System;

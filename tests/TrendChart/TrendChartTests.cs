@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ElleLix.HistClient.Database;
 using ElleLix.HistClient.UI;
 using Xunit;
 
@@ -33,6 +34,27 @@ namespace HmiSuite.Tests.TrendChart
                 Assert.Empty(chart.Items);
                 Assert.Equal(DisplayModeEnum.Normal, chart.DisplayMode);
                 Assert.False(chart.CanUndo);
+            }
+        }
+
+        [Fact]
+        public void PensAddedFromTagsAreListedAndTheSelectedOneCanBeRemoved()
+        {
+            using (Form form = new Form())
+            {
+                aaChartControl chart = ShowChart(form);
+                IServersInterface servers = aaServersFactory.Create();
+                chart.Servers = servers;
+                servers.Add("Hist1", false);
+
+                chart.AddTags(new[] { servers.CreateTag("Hist1", "Tank1.Level", false), servers.CreateTag("Hist1", "Pump1.Speed", false) });
+                Assert.Equal(2, chart.Items.Length);
+                Assert.Same(chart.Items[1], chart.SelectedItem);
+                Assert.NotEqual(((aaTrendItem)chart.Items[0]).PenColor, ((aaTrendItem)chart.Items[1]).PenColor);
+
+                chart.DeleteCurrentTag();
+                Assert.Single(chart.Items);
+                Assert.Equal("Hist1:Tank1.Level", chart.Items[0].Name);
             }
         }
 

@@ -9,6 +9,14 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
    /// </summary>
    public class ColorsProperty : ICloneable, IDisposable
    {
+      public ColorsProperty()
+      {
+         AlarmColor = new AlarmColor();
+         EventColor = new EventColor();
+         HeadingColor = new HeadingColor();
+         ShelveColor = new ShelveColor();
+      }
+
       public AlarmColor AlarmColor { get; set; }
       public EventColor EventColor { get; set; }
       public HeadingColor HeadingColor { get; set; }

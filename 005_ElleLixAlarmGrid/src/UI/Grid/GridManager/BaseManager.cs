@@ -10,12 +10,13 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
       public AlarmClient GridControl { get; set; }
 
       /// <summary>
-      /// Shows an error unless the grid hides errors; it is always logged.
+      /// Logs an error and shows it unless the grid hides errors.
       /// </summary>
       public void DisplayErrorMessage(string message)
       {
-         MessageUtil.LogErrorMessage(message);
-         if (GridControl == null || !GridControl.HideErrors)
+         if (GridControl != null && GridControl.HideErrors)
+            MessageUtil.LogErrorMessage(message);
+         else
             MessageUtil.DisplayErrorMessage(message);
       }
    }

@@ -33,20 +33,16 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
       }
 
       /// <summary>
-      /// Shows an error (unless the grid hides errors) through the message utility.
+      /// Shows an error of the operator's input (always shown, as it answers the operator).
       /// </summary>
       public void ShowErrorMessage(string message)
       {
-         MessageUtil.LogErrorMessage(message);
-         if (!GridControl.HideErrors)
-            MessageUtil.ShowErrorMessage(message);
+         MessageUtil.ShowErrorMessage(message);
       }
 
       public void ShowWarningMessage(string message)
       {
-         MessageUtil.LogWarningMessage(message);
-         if (!GridControl.HideErrors)
-            MessageUtil.ShowWarningMessage(message);
+         MessageUtil.ShowWarningMessage(message);
       }
 
       /// <summary>

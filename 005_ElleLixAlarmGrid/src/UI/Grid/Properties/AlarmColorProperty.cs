@@ -12,12 +12,13 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
    public class AlarmColorProperty
    {
       internal const int BANDS = 4;
+      private const string BAND = "Band";
 
       public AlarmColorProperty(Color fore, Color back)
       {
          FromPri = new[] { 0, 1, 251, 501, 751 };
          ToPri = new[] { 0, 250, 500, 750, 999 };
-         State = new[] { string.Empty, "Band1", "Band2", "Band3", "Band4" };
+         State = new[] { string.Empty, string.Empty, string.Empty, string.Empty, string.Empty };
          ForeGround = new Color[BANDS + 1];
          BackGround = new Color[BANDS + 1];
          for (int i = 0; i <= BANDS; i++)
@@ -65,7 +66,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
       {
          for (int i = 1; i <= BANDS; i++)
          {
-            XmlElement band = doc.CreateElement(State[i]);
+            XmlElement band = doc.CreateElement(BAND + i);
             band.SetAttribute("From", FromPri[i].ToString());
             band.SetAttribute("To", ToPri[i].ToString());
             XmlElement text = doc.CreateElement(AlarmColorConstant.m_xmlElm_TextColor);
@@ -82,7 +83,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
       {
          for (int i = 1; i <= BANDS; i++)
          {
-            XmlElement band = node.SelectSingleNode(State[i]) as XmlElement;
+            XmlElement band = node.SelectSingleNode(BAND + i) as XmlElement;
             if (band == null)
                continue;
             FromPri[i] = int.Parse(band.GetAttribute("From"));

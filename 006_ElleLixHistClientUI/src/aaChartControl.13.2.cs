@@ -7,9 +7,14 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using Microsoft.Win32;
 using Dundas.Charting.WinControl;
+using ElleLix.CommonUI.Diagnostics.Logging;
+using ElleLix.Common.Diagnostics;
 using System.Security.Permissions;
 using ElleLix.HistClient.Util;
+using ElleLix.HistClient.Util.GenericTagPicker;
 using ElleLix.HistClient.Database;
+using ElleLix.HistClient.UI.ChartSupport;
+using ElleLix.HistClient.Command.CommandData;
 using ElleLix.Common.Util;
 using PaintEventHandler = Dundas.Charting.WinControl.PaintEventHandler;
 

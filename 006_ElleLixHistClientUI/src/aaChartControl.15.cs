@@ -10,9 +10,11 @@ using Dundas.Charting.WinControl;
 
 using ElleLix.Common.Util;
 using ElleLix.Diagnostics;
+using ElleLix.HistClient.Downsampling;
 using ElleLix.HistClient.Util;
 using ElleLix.HistClient.UI;
 
+using ElleLix.Historian.AccessPermissions;
 #if CONNECTIONPOINTS 
 using ElleLix.HistClient.TagPicker;
 #endif //CONNECTIONPOINTS

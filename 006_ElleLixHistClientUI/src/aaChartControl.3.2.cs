@@ -10,12 +10,14 @@ using System.Runtime.InteropServices;
 using System.Drawing.Imaging;
 using System.Xml;
 using Dundas.Charting.WinControl;
+using aaNativeWindowsApiMethods;
 
 using ElleLix.Diagnostics;
 
 using Util            = ElleLix.HistClient.Util;
 using Database        = ElleLix.HistClient.Database;
 using UI              = ElleLix.HistClient.UI;
+using UICommon        = ElleLix.HistClient.UI.Common;
 using TagPicker       = ElleLix.HistClient.TagPicker;
 using TimeRangePicker = ElleLix.HistClient.TimeRangePicker;
 using System.Linq;

@@ -26,6 +26,7 @@ using Dundas.Charting.WinControl;
 using ArchestrA.Diagnostics;
 using System.Management;
 using System.Drawing.Drawing2D;
+using ArchestrA.CommonUI;
 
 namespace ElleLix.HistClient.UI
 {

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using ElleLix.HistClient.Database;
 using ElleLix.HistClient.Util;
 using Dundas.Charting.WinControl;
+using ArchestrA.CommonUI.ThemeColor;
 
 namespace ElleLix.HistClient.UI
 {

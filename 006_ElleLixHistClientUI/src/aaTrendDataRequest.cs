@@ -9,6 +9,7 @@ using System.Security;
 using System.Security.Permissions;
 
 using ArchestrA.Diagnostics;
+using ElleLix.HistClient.Constants;
 using ElleLix.HistClient.Database;
 
 using ElleLix.HistClient.UI.Simulation;

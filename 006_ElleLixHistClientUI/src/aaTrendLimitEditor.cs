@@ -2,6 +2,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
+using ElleLix.AF.Diagnostics;
 using System.Threading;
 using ElleLix.HistClient.UI;
 

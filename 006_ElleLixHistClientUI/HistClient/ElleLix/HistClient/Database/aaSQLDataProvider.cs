@@ -6,6 +6,7 @@ using System.Data.Common;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
+using System.Text.RegularExpressions;
 
 namespace ElleLix.HistClient.Database
 {
@@ -22,6 +23,9 @@ namespace ElleLix.HistClient.Database
         private const string DefaultProvider = "System.Data.SqlClient";
         private const int LOGON32_LOGON_NEW_CREDENTIALS = 9;
         private const int LOGON32_PROVIDER_WINNT50 = 3;
+
+        /// <summary>SQL Server's unseparated date literal 'yyyyMMdd HH:mm:ss[.fff]', which other servers don't read.</summary>
+        private static readonly Regex UnseparatedDate = new Regex(@"'(\d{4})(\d{2})(\d{2}) (\d{2}:\d{2}:\d{2}(\.\d+)?)'");
 
         private readonly object m_lock = new object();
         private DbProviderFactory m_factory;
@@ -85,7 +89,8 @@ namespace ElleLix.HistClient.Database
                 DbConnection connection = OpenConnection();
                 using (DbCommand command = connection.CreateCommand())
                 {
-                    command.CommandText = sqlQuery;
+                    // Other servers get the date literals in the ISO form 'yyyy-MM-dd HH:mm:ss.fff'.
+                    command.CommandText = m_factory is System.Data.SqlClient.SqlClientFactory ? sqlQuery : UnseparatedDate.Replace(sqlQuery, "'$1-$2-$3 $4'");
                     if (QueryTimeout > 0)
                     {
                         command.CommandTimeout = QueryTimeout;

@@ -107,6 +107,7 @@ namespace ElleLix.HistClient.UI
             // through LicenseChanged.
             trend.Feature1DisplayMode = Instance.waterMark.Feature1DisplayMode;
             trend.DemoExpiration = Instance.waterMark.DemoExpiration;
+            trend.DemoModeStartedAt = Instance.waterMark.DemoModeStartedAt;
             trend.GraceModeExpiration = Instance.waterMark.GraceModeExpiration;
             trend.DisplayMode = Instance.waterMark.DisplayMode;
 
@@ -324,6 +325,7 @@ namespace ElleLix.HistClient.UI
                 // or after 10:15 disables the display.
                 demoExpiration = DateTime.Now.AddMinutes(DEMOMODEMAXTIMEINMINUTES);
                 waterMark.DemoExpiration = demoExpiration;
+                waterMark.DemoModeStartedAt = DateTime.Now;
                 waterMark.DisplayMode = DisplayModeEnum.DemoMode;
             }
             else if (DateTime.Now < demoExpiration)

@@ -459,8 +459,8 @@ namespace ElleLix.HistClient.UI
 			// for this file read operation. We only want to allow new undo commands
 			// when the user is interacting with this apporach via the user interface
 			m_allowUndoAdditions = false;
-			ReadFromXml(doc);
-			m_allowUndoAdditions = true;
+			try { ReadFromXml(doc); }
+			finally { m_allowUndoAdditions = true; }
 
 			return doc;
 		}

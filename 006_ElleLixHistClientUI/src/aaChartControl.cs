@@ -376,6 +376,7 @@ namespace ElleLix.HistClient.UI {
     {
         GraceModeExpiration = e.WatermarkControl.GraceModeExpiration;
         DemoExpiration = e.WatermarkControl.DemoExpiration;
+        DemoModeStartedAt = e.WatermarkControl.DemoModeStartedAt;
         DisplayMode = e.WatermarkControl.DisplayMode;
         Feature1DisplayMode = e.WatermarkControl.Feature1DisplayMode;
         if (DisplayMode == DisplayModeEnum.Disabled)

@@ -90,6 +90,8 @@ namespace ElleLix.HistClient.UI
          this.lblTrendPlotImage = new System.Windows.Forms.Label();
          this.groupBox9 = new System.Windows.Forms.GroupBox();
          this.btnHighlightShadowColor = new ElleLix.HistClient.Util.aaColorButton();
+         this.lblDeltaCursorColor = new System.Windows.Forms.Label();
+         this.btnDeltaCursorColor = new ElleLix.HistClient.Util.aaColorButton();
          this.lblHighlightShadowOffset = new System.Windows.Forms.Label();
          this.lblHighlightShadowColor = new System.Windows.Forms.Label();
          this.nudHighlightShadowOffset = new System.Windows.Forms.NumericUpDown();
@@ -779,7 +781,22 @@ namespace ElleLix.HistClient.UI
          this.grpXTimeAxis.Controls.Add(this.nudTimeAxisPanPercentage);
          this.grpXTimeAxis.Controls.Add(this.lblTimeAxisPanPercentage);
          this.grpXTimeAxis.Controls.Add(this.penTimeAxisCursor1);
+         this.grpXTimeAxis.Controls.Add(this.lblDeltaCursorColor);
+         this.grpXTimeAxis.Controls.Add(this.btnDeltaCursorColor);
          this.grpXTimeAxis.Name = "grpXTimeAxis";
+         // 
+         // lblDeltaCursorColor
+         // 
+         resources.ApplyResources(this.lblDeltaCursorColor, "lblDeltaCursorColor");
+         this.lblDeltaCursorColor.BackColor = System.Drawing.Color.Transparent;
+         this.lblDeltaCursorColor.Name = "lblDeltaCursorColor";
+         // 
+         // btnDeltaCursorColor
+         // 
+         resources.ApplyResources(this.btnDeltaCursorColor, "btnDeltaCursorColor");
+         this.btnDeltaCursorColor.Name = "btnDeltaCursorColor";
+         this.btnDeltaCursorColor.UseVisualStyleBackColor = true;
+         this.btnDeltaCursorColor.Click += new System.EventHandler(this.PropertiesChanged);
          // 
          // lblValuesTimeAxis
          // 
@@ -1137,6 +1154,7 @@ namespace ElleLix.HistClient.UI
          // 
          resources.ApplyResources(this.grpGrid, "grpGrid");
          this.grpGrid.BackColor = System.Drawing.Color.Transparent;
+         this.grpGrid.Controls.Add(this.gridPen);
          this.grpGrid.Name = "grpGrid";
          this.grpGrid.TabStop = false;
          // 
@@ -1144,6 +1162,7 @@ namespace ElleLix.HistClient.UI
          // 
          resources.ApplyResources(this.grpBorder, "grpBorder");
          this.grpBorder.BackColor = System.Drawing.Color.Transparent;
+         this.grpBorder.Controls.Add(this.borderPen);
          this.grpBorder.Name = "grpBorder";
          this.grpBorder.TabStop = false;
          // 
@@ -1159,7 +1178,6 @@ namespace ElleLix.HistClient.UI
          this.grpBackground.Controls.Add(this.lblBackgroundColor);
          this.grpBackground.Controls.Add(this.txtTrendBackImage);
          this.grpBackground.Controls.Add(this.btnBrowseImage);
-         this.grpBackground.Controls.Add(this.btnFont);
          this.grpBackground.Controls.Add(this.lblBackgroundImage);
          this.grpBackground.ForeColor = System.Drawing.SystemColors.ControlText;
          this.grpBackground.Name = "grpBackground";
@@ -1413,14 +1431,14 @@ namespace ElleLix.HistClient.UI
          });
          this.nudTraceGradientEndingPercent.Maximum = new decimal(new int[]
          {
-            90,
+            100,
             0,
             0,
             0
          });
          this.nudTraceGradientEndingPercent.Minimum = new decimal(new int[]
          {
-            10,
+            0,
             0,
             0,
             0
@@ -1471,14 +1489,14 @@ namespace ElleLix.HistClient.UI
          });
          this.nudTraceGradientStartingPercent.Maximum = new decimal(new int[]
          {
-            90,
+            100,
             0,
             0,
             0
          });
          this.nudTraceGradientStartingPercent.Minimum = new decimal(new int[]
          {
-            10,
+            0,
             0,
             0,
             0
@@ -1505,6 +1523,8 @@ namespace ElleLix.HistClient.UI
          this.grpDataPointLabeling.Controls.Add(this.lblDataPointLabelType);
          this.grpDataPointLabeling.Controls.Add(this.nudDataPointLabels);
          this.grpDataPointLabeling.Controls.Add(this.lblDataPointLabels);
+         this.grpDataPointLabeling.Controls.Add(this.lblMarkerSize);
+         this.grpDataPointLabeling.Controls.Add(this.numMarkerSize);
          this.grpDataPointLabeling.Name = "grpDataPointLabeling";
          this.grpDataPointLabeling.TabStop = false;
          // 
@@ -1638,14 +1658,14 @@ namespace ElleLix.HistClient.UI
          resources.ApplyResources(this.numMarkerSize, "numMarkerSize");
          this.numMarkerSize.Maximum = new decimal(new int[]
          {
-            15,
+            5,
             0,
             0,
             0
          });
          this.numMarkerSize.Minimum = new decimal(new int[]
          {
-            2,
+            1,
             0,
             0,
             0
@@ -1653,7 +1673,7 @@ namespace ElleLix.HistClient.UI
          this.numMarkerSize.Name = "numMarkerSize";
          this.numMarkerSize.Value = new decimal(new int[]
          {
-            7,
+            1,
             0,
             0,
             0
@@ -1670,8 +1690,6 @@ namespace ElleLix.HistClient.UI
          resources.ApplyResources(this, "$this");
          this.CancelButton = this.btnCancel;
          this.Controls.Add(this.tabControlProperties);
-         this.Controls.Add(this.numMarkerSize);
-         this.Controls.Add(this.lblMarkerSize);
          this.Controls.Add(this.btnCancel);
          this.Controls.Add(this.btnOk);
          this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -1679,6 +1697,7 @@ namespace ElleLix.HistClient.UI
          this.MinimizeBox = false;
          this.Name = "aaPropertiesForm";
          this.ShowInTaskbar = false;
+         this.Load += new System.EventHandler(this.aaPropertiesForm_Load);
          this.tabGeneral.ResumeLayout(false);
          this.grpBoxLive.ResumeLayout(false);
          this.grpBoxLive.PerformLayout();

@@ -237,9 +237,10 @@ namespace ElleLix.HistClient.UI
                      return (false);
                   }
                   reader.ValidationType = ValidationType.Schema;
-                  // A null resolver stops the reader from fetching external entities or DTDs
-                  // referenced by the file.
-                  reader.XmlResolver = null;
+                  // A resolver without permissions stops the reader from fetching external
+                  // entities or DTDs referenced by the file (Mono's reader loses its schemas
+                  // when the resolver is null).
+                  reader.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new PermissionSet(PermissionState.None));
                   reader.Schemas.Add(m_XmlSchema);
                   reader.ValidationEventHandler += eventHandler;
 

@@ -1,5 +1,5 @@
 // Start of 005: the graphic runtime's window holding one alarm grid: it gives the grid a run-time site, loads its
-// configuration, and calls the run-time events when the window is shown and closed.
+// configuration (the graphic's stream), and calls the run-time events when the window is shown and closed.
 using System;
 using System.Windows.Forms;
 using System.Xml;
@@ -13,8 +13,8 @@ namespace AlarmGridHost
         public AlarmClient Grid { get; }
         public RuntimeSite GraphicSite { get; }
 
-        // configFile: the grid's XML configuration (as the grid saves it); tagFile: the tag values the site serves
-        // (none: the site offers no expression services).
+        // configFile: the grid's XML configuration (as the grid saves it) or, ending in .bin, its binary stream;
+        // tagFile: the tag values the site serves (none: the site offers no expression services).
         public AlarmGridHostForm(string configFile, string tagFile)
         {
             Text = "Alarm grid - " + configFile;
@@ -24,12 +24,34 @@ namespace AlarmGridHost
             GraphicSite = new RuntimeSite(tagFile);
             IWellKnownClientControl control = Grid;
             control.Initialize(GraphicSite);
-            XmlDocument config = new XmlDocument();
-            config.Load(configFile);
-            control.Load(config.DocumentElement);
+            control.Load(new GraphicStream(ConfigFile.IsBinary(configFile) ? System.IO.File.ReadAllBytes(configFile) : Graphic(configFile)));
             Controls.Add(Grid);
             Shown += (s, e) => { ((IRuntimeEvents)Grid).OnStartup(); ((IRuntimeEvents)Grid).OnShow(); };
             FormClosing += (s, e) => { ((IRuntimeEvents)Grid).OnHide(); ((IRuntimeEvents)Grid).OnShutDown(); };
+        }
+
+        // The editor's part: the configuration kept as XML is loaded by a design-time grid and saved into the graphic's
+        // stream, which the runtime loads (a run-time grid loads its columns from that stream only).
+        public static byte[] Graphic(string configFile)
+        {
+            XmlDocument config = new XmlDocument();
+            config.Load(configFile);
+            using (AlarmClient editor = new AlarmClient())
+            {
+                IWellKnownClientControl control = editor;
+                control.Load(config.DocumentElement);
+                // A historical mode is applied as the editor's alarm-mode page applies it, which builds the mode's
+                // columns (over REST with the historian's event properties).
+                int mode = editor.ClientMode;
+                if (mode > 2)
+                {
+                    editor.ClientMode = 1;
+                    editor.ClientMode = mode;
+                }
+                GraphicStream graphic = new GraphicStream();
+                control.Save(graphic);
+                return graphic.ToArray();
+            }
         }
 
         protected override void Dispose(bool disposing)

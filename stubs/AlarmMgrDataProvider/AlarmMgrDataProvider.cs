@@ -14,7 +14,7 @@ using System.Threading;
 
 namespace AlarmMgrDataProviderCOM
 {
-    public class AlarmMgrDataProvider
+    public class AlarmMgrDataProvider : IDisposable
     {
         private readonly object m_sync = new object();
         private List<AlarmRecord> m_alarms = new List<AlarmRecord>();
@@ -73,6 +73,12 @@ namespace AlarmMgrDataProviderCOM
                 m_reported.Clear();
                 return was;
             }
+        }
+
+        // Releasing the client ends its subscription.
+        public void Dispose()
+        {
+            UnSubscribeAlarm();
         }
 
         public bool IsRegistered()
@@ -272,8 +278,8 @@ namespace AlarmMgrDataProviderCOM
         }
 
         // Shelves the unshelved alarms of the list that match the filter for the given hours; zero or less
-        // unshelves the shelved ones. Returns how many changed.
-        public int SFShelveA(string filter, double hours, string reason)
+        // unshelves the shelved ones. The comment is kept as the operator's latest comment. Returns how many changed.
+        public int SFShelveA(string filter, double hours, string reason, string comment)
         {
             lock (m_sync)
             {
@@ -286,6 +292,7 @@ namespace AlarmMgrDataProviderCOM
                         a.ar_ShelveStartTime = now;
                     a.ar_ShelveEndTime = a.Shelved ? now.AddHours(hours) : now;
                     a.ar_ShelveReason = reason ?? "";
+                    a.ar_AckComment = comment ?? "";
                     a.ar_Time = now;
                     SetOperator(a);
                 }

@@ -1,5 +1,5 @@
 // Stand-in for the chart library (renderer): one of the four axes of a chart area. Its scale converts
-// between values and pixels; its title, grid, tick marks and strip lines are kept, not drawn.
+// between values and pixels; its title, grid and tick marks are kept, not drawn; the chart area draws its strip lines.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,15 +1,18 @@
 // Stand-in for the chart library (renderer): a named plotting area of the chart with its four axes. It fills
-// its plot with its back colour, draws its series as lines (Point series as markers) scaled to its axes, and
-// draws its border; images, gradients and 3D are kept, not drawn.
+// its plot with its back colour, draws the zero-width strip lines of its value axes as lines across the plot
+// and its series as lines (Point series as markers) scaled to its axes, and draws its border; its memory image is drawn over the plot (repainting the chart when set); other images,
+// gradients and 3D are kept, not drawn.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 
 namespace Dundas.Charting.WinControl
 {
     public class ChartArea : ChartArea3D, IDisposable
     {
         private readonly Chart m_chart;
+        private Image m_backImageMemory;
 
         internal ChartArea(Chart chart, string name)
         {
@@ -54,7 +57,15 @@ namespace Dundas.Charting.WinControl
 
         public string BackImage { get; set; }
 
-        public Image BackImageMemory { get; set; }
+        public Image BackImageMemory
+        {
+            get { return m_backImageMemory; }
+            set
+            {
+                m_backImageMemory = value;
+                m_chart.Invalidate();
+            }
+        }
 
         public ChartImageWrapMode BackImageMode { get; set; }
 
@@ -126,6 +137,18 @@ namespace Dundas.Charting.WinControl
                     graphics.FillRectangle(brush, GetPlotRectangle());
                 }
             }
+            if (m_backImageMemory != null)
+            {
+                using (ImageAttributes attributes = new ImageAttributes())
+                {
+                    if (!BackImageTranspColor.IsEmpty)
+                    {
+                        attributes.SetColorKey(BackImageTranspColor, BackImageTranspColor);
+                    }
+                    graphics.DrawImage(m_backImageMemory, Rectangle.Round(GetPlotRectangle()), 0, 0,
+                        m_backImageMemory.Width, m_backImageMemory.Height, GraphicsUnit.Pixel, attributes);
+                }
+            }
         }
 
         internal void DrawSeries(Graphics graphics)
@@ -135,6 +158,20 @@ namespace Dundas.Charting.WinControl
             double yMinimum = AxisY.Minimum, yMaximum = AxisY.Maximum;
             GraphicsState state = graphics.Save();
             graphics.IntersectClip(plot);
+            foreach (Axis axis in new[] { AxisY, AxisY2 })
+            {
+                foreach (StripLine line in axis.StripLines)
+                {
+                    if (line.StripWidth == 0 && line.BorderWidth > 0)
+                    {
+                        float y = (float)axis.ToPixel(line.IntervalOffset, axis.Minimum, axis.Maximum, plot);
+                        using (Pen pen = CreatePen(line.BorderColor, line.BorderWidth, line.BorderStyle))
+                        {
+                            graphics.DrawLine(pen, plot.Left, y, plot.Right, y);
+                        }
+                    }
+                }
+            }
             foreach (Series series in m_chart.Series)
             {
                 if (!series.Enabled || !Shows(series))

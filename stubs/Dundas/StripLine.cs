@@ -1,4 +1,4 @@
-// Stand-in for the chart library (renderer): a band or line across the plot at set axis values (kept, not drawn).
+// Stand-in for the chart library (renderer): a band or line across the plot at set axis values (the chart area draws the lines, not the bands).
 using System.Drawing;
 
 namespace Dundas.Charting.WinControl

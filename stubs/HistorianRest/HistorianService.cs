@@ -85,10 +85,18 @@ namespace HistorianRest
                         break;
                 }
             }
-            catch (FormatException ex)
+            catch (Exception ex)
             {
-                response.StatusCode = (int)HttpStatusCode.BadRequest;
-                Send(response, "text/plain", Encoding.UTF8.GetBytes(ex.Message));
+                // A bad query is answered 400, any other failure 500; a client that has gone is let go.
+                try
+                {
+                    response.StatusCode = (int)(ex is FormatException ? HttpStatusCode.BadRequest : HttpStatusCode.InternalServerError);
+                    Send(response, "text/plain", Encoding.UTF8.GetBytes(ex.Message));
+                }
+                catch (Exception)
+                {
+                    response.Abort();
+                }
             }
         }
 

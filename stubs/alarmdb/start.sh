@@ -3,8 +3,8 @@
 # (installed from Debian if missing) on 127.0.0.1, with sql_mode=MSSQL, and (re)loads alarmdb.sql. Safe to run again:
 # a running server is kept and the databases are loaded anew.
 # Settings (environment): ALARMDB_PORT (3306), ALARMDB_DIR (/tmp/alarmdb-PORT), ALARMDB_USER/ALARMDB_PASSWORD
-# (alarmuser/alarmpass: owns WWAlmDb, may create its views, reads Runtime), ALARMDB_READER (alarmreader, same
-# password: may only read).
+# (alarmuser/alarmpass: owns WWAlmDb, may create its views, reads Runtime and sets its Live values), ALARMDB_READER
+# (alarmreader, same password: may only read). The server's root signs in through the socket ALARMDB_DIR/mysqld.sock.
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
 port=${ALARMDB_PORT:-3306}
@@ -39,6 +39,7 @@ CREATE OR REPLACE USER '$reader'@'%' IDENTIFIED BY '$pass';
 GRANT ALL ON WWAlmDb.* TO '$user'@'%';
 GRANT SELECT ON Runtime.* TO '$user'@'%', '$reader'@'%';
 GRANT SELECT ON dbo.* TO '$user'@'%', '$reader'@'%';
+GRANT UPDATE ON Runtime.Live TO '$user'@'%';
 GRANT SELECT ON WWAlmDb.* TO '$reader'@'%';
 SQL
 echo "alarmdb: MariaDB on 127.0.0.1:$port (users $user, $reader)"

@@ -19,6 +19,7 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
       {
          { "Group", "Source_Area" },
          { "Name", "Source_ProcessVariable" },
+         { "TagName", "Source_ProcessVariable" },
          { "State", "Alarm_State" },
          { "Class", "Alarm_Class" },
          { "Node", "Provider_NodeName" },

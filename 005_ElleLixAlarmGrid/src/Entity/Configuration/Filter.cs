@@ -18,19 +18,27 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
    {
       private static readonly Regex s_Reference = new Regex("<([^<>]+)>");
       private string m_FilterCriteria;
+      private string m_FilterName;
       private List<Column> m_Columns;
 
       public Filter(string name, string criteria, List<Column> columns, bool isFilter, bool isSelected)
       {
          FilterName = name;
-         DisplayName = name;
          m_Columns = columns;
          IsFilter = isFilter;
          IsSelected = isSelected;
          FilterCriteria = criteria;
       }
 
-      public string FilterName { get; set; }
+      /// <summary>
+      /// Name of the filter; setting it names the filter for display too.
+      /// </summary>
+      public string FilterName
+      {
+         get { return m_FilterName; }
+         set { m_FilterName = DisplayName = value; }
+      }
+
       public string DisplayName { get; set; }
       public bool IsFilter { get; set; }
       public bool IsSelected { get; set; }

@@ -5,8 +5,8 @@ using ElleLix.AlarmGrid.Entity.Configuration;
 namespace ElleLix.AlarmGrid.Entity.Filter
 {
    /// <summary>
-   /// A comparison of one column with a value. A node made for a column has no operator yet
-   /// (NotSet) and counts as incomplete until one is chosen.
+   /// A comparison of one column with a value. A node made for a column has an empty value and no
+   /// operator yet (NotSet), and counts as incomplete until one is chosen.
    /// </summary>
    public class FilterCompareNode : FilterNode
    {
@@ -20,6 +20,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
       public FilterCompareNode(Column column)
       {
          m_NodeColumn = column;
+         m_NodeValue = string.Empty;
          Oper = new CompareOper(FilterOperator.NotSet);
       }
 

@@ -12,11 +12,13 @@ namespace ElleLix.AlarmGrid.Entity.Filter
 {
    /// <summary>
    /// Converts between the alarm query text of the alarm manager ("\\node\provider!group", or
-   /// "\provider!group" for this machine, one segment per source, separated by blanks) and filter
+   /// "\provider!group" for this machine, one segment per source, separated by blanks; a bare name
+   /// is a provider, or an alarm group of the alarm-group file that the grid expands) and filter
    /// trees, and parses saved filter scripts such as "(Provider = 'InTouch' AND Group = '$System')" into trees.
    /// A filter can be sent as an alarm query when its expression is an Or of groups (or one group)
    /// that each name a provider with "=", optionally a node and a group; Priority comparisons in it
-   /// narrow the grid's priority range.
+   /// narrow the grid's priority range, and the other comparisons are left to the alarm manager's
+   /// filter. A filter that names no node or provider keeps the grid's alarm query.
    /// </summary>
    public class QueryFilterConverter
    {
@@ -24,7 +26,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
       private const string PROVIDER = "Provider";
       private const string GROUP = "Group";
       private const string PRIORITY = "Priority";
-      private static readonly Regex s_Segment = new Regex(@"^\\{1,2}(?:([^\\!\s]+)\\)?([^\\!\s]+)(?:!([^\\!\s]+))?$");
+      private static readonly Regex s_Segment = new Regex(@"^(?:\\{1,2}(?:([^\\!\s]+)\\)?([^\\!\s]+)(?:!([^\\!\s]+))?|([^\\!\s]+))$");
 
       private readonly List<Column> m_Columns;
       private readonly AlarmClient m_Grid;
@@ -48,8 +50,8 @@ namespace ElleLix.AlarmGrid.Entity.Filter
       #region alarm query to filter
 
       /// <summary>
-      /// True when every segment of the query is a valid "\\node\provider[!group]" or
-      /// "\provider[!group]" and there is at least one.
+      /// True when every segment of the query is a valid "\\node\provider[!group]",
+      /// "\provider[!group]" or bare name, and there is at least one.
       /// </summary>
       public bool ValidateQueries(string query)
       {
@@ -73,7 +75,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
             ParseNode group = new ParseNode(null, "AND", null);
             if (m.Groups[1].Success)
                group.ChildNodes.Add(new ParseNode(NODE, "=", m.Groups[1].Value));
-            group.ChildNodes.Add(new ParseNode(PROVIDER, "=", m.Groups[2].Value));
+            group.ChildNodes.Add(new ParseNode(PROVIDER, "=", m.Groups[4].Success ? m.Groups[4].Value : m.Groups[2].Value));
             if (m.Groups[3].Success)
                group.ChildNodes.Add(new ParseNode(GROUP, "=", m.Groups[3].Value));
             single = group.ChildNodes.Count == 1 ? group.ChildNodes[0] : group;
@@ -106,13 +108,17 @@ namespace ElleLix.AlarmGrid.Entity.Filter
       #region filter to alarm query
 
       /// <summary>
-      /// True when the filter (a Filter or a FilterRootNode) can be sent as an alarm query.
+      /// True when the filter (a Filter or a FilterRootNode) is not empty, complete for the grid's columns and,
+      /// if it names a node or provider, can be sent as an alarm query.
       /// </summary>
       public bool ValidateFilter(object filterOrRootNode)
       {
          try
          {
-            return BuildQuery(GetRoot(filterOrRootNode), false) != null;
+            FilterRootNode root = GetRoot(filterOrRootNode);
+            if (root == null || root.ChildNode == null || !root.Validate())
+               return false;
+            return !NamesSource(root.ChildNode) || BuildQuery(root, false) != null;
          }
          catch (UserException)
          {
@@ -152,6 +158,17 @@ namespace ElleLix.AlarmGrid.Entity.Filter
             return root;
          Configuration.Filter filter = filterOrRootNode as Configuration.Filter;
          return filter == null ? null : ParseFilter(filter.FilterCriteria, filter.FilterName);
+      }
+
+      private static bool NamesSource(FilterNode node)
+      {
+         FilterCompareNode compare = node as FilterCompareNode;
+         if (compare != null)
+         {
+            string column = compare.NodeColumn.ColumnName;
+            return string.Equals(column, NODE, StringComparison.OrdinalIgnoreCase) || string.Equals(column, PROVIDER, StringComparison.OrdinalIgnoreCase);
+         }
+         return node != null && node.FilterChildren.Exists(NamesSource);
       }
 
       private string BuildQuery(FilterRootNode root, bool setPriority)
@@ -340,19 +357,16 @@ namespace ElleLix.AlarmGrid.Entity.Filter
             }
             else if (c == '=' || c == '<' || c == '>' || c == '!')
             {
-               string two = i + 1 < s.Length ? s.Substring(i, 2) : null;
-               if (two == "<=" || two == ">=" || two == "<>" || two == "!=")
-               {
-                  tokens.Add(two);
-                  i += 2;
-               }
-               else if (c == '!')
-                  throw new LexicalWrongSymbolExceptions("!");
-               else
-               {
-                  tokens.Add(c.ToString());
-                  i++;
-               }
+               int j = i + 1;
+               while (j < s.Length && "=<>!".IndexOf(s[j]) >= 0)
+                  j++;
+               string op = s.Substring(i, j - i);
+               if (op == "!")
+                  throw new LexicalWrongSymbolExceptions(op);
+               if (!IsOperator(op))
+                  throw new LexicalInvalidOperatorExceptions(op);
+               tokens.Add(op);
+               i = j;
             }
             else if (char.IsDigit(c) || c == '-' || c == '.')
             {

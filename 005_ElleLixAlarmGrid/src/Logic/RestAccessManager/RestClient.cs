@@ -655,15 +655,15 @@ namespace ElleLix.AlarmGrid.Logic.RestAccessManager
         
         /// <summary>
         /// The leading " and" lets the result be appended straight after the time range. Any mode
-        /// other than Alarm or Event adds no IsAlarm condition, so both kinds are returned.
+        /// other than historical alarms or events adds no IsAlarm condition, so both kinds are returned.
         /// </summary>
         private string GetTypeOfAlarms(int clientMode)
         {
             switch (clientMode)
             {
-                case (int)ClientMode.Alarm:
+                case (int)ClientMode.Alarms_History:
                 return " and IsAlarm eq true";
-                case (int)ClientMode.Event:
+                case (int)ClientMode.Historical_Events:
                 return " and IsAlarm eq false";
             }
             return string.Empty;

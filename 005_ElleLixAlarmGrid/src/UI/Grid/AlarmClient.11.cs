@@ -160,6 +160,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                     m_timeFormatAndZoneEntity = new TimeFormatAndZoneEntity();
                 m_timeFormatAndZoneEntity.TimeZone = TimeZone.m_TimeZone;                
                 m_timeFormatAndZoneEntity.TimeFormat = Time.Format;
+                m_timeFormatAndZoneEntity.TimeFormatType = m_TimeFormatType;
                 return m_timeFormatAndZoneEntity;
             }
             set

@@ -617,6 +617,19 @@ namespace ElleLix.AlarmGrid.UI.Grid {
         }
             
         /// <summary>
+        /// Rows of the historical query that the pages are taken from (those the column filter lets through while
+        /// it is on), as ShowNextPageData picks them.
+        /// </summary>
+        internal int PagedRowCount
+        {
+            get
+            {
+                DataTable table = m_ColumnFilterStatus && m_runtimeFilteredtable != null && m_runtimeFilteredtable.Rows.Count > 0 ? m_runtimeFilteredtable : m_runtimetable;
+                return table == null ? 0 : table.Rows.Count;
+            }
+        }
+
+        /// <summary>
         /// Show next page data for non-distribute alarm
         /// </summary>
         /// <returns>true or false</returns>

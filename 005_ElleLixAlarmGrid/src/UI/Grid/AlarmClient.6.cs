@@ -679,22 +679,22 @@ namespace ElleLix.AlarmGrid.UI.Grid
                     {
                         case 0:
                             sortColumnSetting.First = column.Key;
-                            sortOrderSetting.First = column.SortIndicator.Equals(SortIndicator.Ascending);
+                            sortOrderSetting.First = column.SortIndicator.Equals(SortIndicator.Descending);
                             isAscending = sortOrderSetting.First;
                             break;
                         case 1:
                             sortColumnSetting.Second = column.Key;
-                            sortOrderSetting.Second = column.SortIndicator.Equals(SortIndicator.Ascending);
+                            sortOrderSetting.Second = column.SortIndicator.Equals(SortIndicator.Descending);
                             isAscending = sortOrderSetting.Second;
                             break;
                         case 2:
                             sortColumnSetting.Third = column.Key;
-                            sortOrderSetting.Third = column.SortIndicator.Equals(SortIndicator.Ascending);
+                            sortOrderSetting.Third = column.SortIndicator.Equals(SortIndicator.Descending);
                             isAscending = sortOrderSetting.Third;
                             break;
                         case 3:
                             sortColumnSetting.Fourth = column.Key;
-                            sortOrderSetting.Fourth = column.SortIndicator.Equals(SortIndicator.Ascending);
+                            sortOrderSetting.Fourth = column.SortIndicator.Equals(SortIndicator.Descending);
                             break;
                         default:
                             break;

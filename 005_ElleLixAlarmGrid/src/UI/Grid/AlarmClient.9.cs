@@ -790,7 +790,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
             item = doc.CreateAttribute(XmlUseNETFormat);
             // bool.ToString gives True or False, which LoadTimeSettings parses back.
-            item.Value = m_TimeFormat.Type.ToString();
+            item.Value = Time.Type.ToString();
             nodeIn.Attributes.SetNamedItem(item);
         }
 

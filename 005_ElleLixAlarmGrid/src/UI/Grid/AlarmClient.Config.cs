@@ -296,7 +296,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
             //returns path like C:\Users\Public\Documents
             string alarmListSavingFilePath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments, Environment.SpecialFolderOption.DoNotVerify);
 
-            string alarmListSavingNewPath = Path.Combine(Path.Combine(alarmListSavingFilePath, aaUtilities.GetCompanyName()), aaUtilities.GetProductName());
+            // Mono has no common documents folder (an empty path): the folder is then taken below the current one.
+            string alarmListSavingNewPath = Path.GetFullPath(Path.Combine(Path.Combine(alarmListSavingFilePath, aaUtilities.GetCompanyName()), aaUtilities.GetProductName()));
             _filepath = alarmListSavingNewPath;
 
             CodeAccessPermission.RevertAssert();
@@ -335,7 +336,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             string partnerServerName = string.Empty;
             isPrimaryServerExists = false;
             //Get the path to XML file
-            var path = Path.Combine(GetDataFilePath(), "EACserver.xml");
+            var path = Path.Combine(GetDataFilePath(), "EACServer.xml");
             if (string.IsNullOrEmpty(path))
             {
                 //returns empty if there is no path.

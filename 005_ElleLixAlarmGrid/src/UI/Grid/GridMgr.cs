@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using AlarmMgrDataProviderCOM;
 using ElleLix.AlarmGrid.Common.Constants;
 using ElleLix.AlarmGrid.Entity.Configuration;
+using ElleLix.AlarmGrid.Logic.RuleManager;
 using ElleLix.AlarmGrid.UI.Grid.GridManager;
 using ElleLix.AlarmGrid.UI.PopupWindow;
 using ElleLix.AlarmGrid.UI.Shared.Util;
@@ -42,7 +43,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       public void AboutBox()
       {
-         MessageBox.Show(m_Grid, typeof(GridMgr).Assembly.GetName().Name + " " + typeof(GridMgr).Assembly.GetName().Version, m_Grid.Name);
+         using (AboutForm form = new AboutForm())
+            form.ShowDialog(m_Grid);
       }
 
       #region acknowledge
@@ -97,27 +99,27 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       public void ShelveAll(string comment, string duration, string reason)
       {
-         Shelve(string.Empty, duration, reason);
+         Shelve(string.Empty, comment, duration, reason);
       }
 
       public void ShelveVisible(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(VisibleRecords(), IdCondition), duration, reason);
+         Shelve(RowsFilter(VisibleRecords(), IdCondition), comment, duration, reason);
       }
 
       public void ShelveSelected(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(SelectedRecords(), IdCondition), duration, reason);
+         Shelve(RowsFilter(SelectedRecords(), IdCondition), comment, duration, reason);
       }
 
       public void ShelveSelectedGroup(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(SelectedRecords(), GroupCondition), duration, reason);
+         Shelve(RowsFilter(SelectedRecords(), GroupCondition), comment, duration, reason);
       }
 
       public void ShelveSelectedPriority(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(SelectedRecords(), PriorityCondition), duration, reason);
+         Shelve(RowsFilter(SelectedRecords(), PriorityCondition), comment, duration, reason);
       }
 
       /// <summary>
@@ -125,35 +127,33 @@ namespace ElleLix.AlarmGrid.UI.Grid
       /// </summary>
       public void ShelveSelectedSeverity(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(SelectedRecords(), SeverityCondition), duration, reason);
+         Shelve(RowsFilter(SelectedRecords(), SeverityCondition), comment, duration, reason);
       }
 
       public void ShelveSelectedTag(string comment, string duration, string reason)
       {
-         Shelve(RowsFilter(SelectedRecords(), TagCondition), duration, reason);
+         Shelve(RowsFilter(SelectedRecords(), TagCondition), comment, duration, reason);
       }
 
-      private void Shelve(string filter, string duration, string reason)
+      /// <summary>
+      /// The comment (the shelve form's command text) goes with the change to the alarm manager.
+      /// </summary>
+      private void Shelve(string filter, string comment, string duration, string reason)
       {
          if (Provider == null || filter == null)
             return;
          SetOperator();
-         Provider.SFShelveA(filter, ParseHours(duration), reason);
+         Provider.SFShelveA(filter, ParseHours(duration), reason, comment);
          m_Grid.RebindForShelve();
       }
 
       /// <summary>
-      /// A shelve duration in hours: a number of hours or a time span ("hh:mm[:ss]"); anything else is 0.
+      /// A shelve duration in hours as the shelve form writes it (current culture, "F"); anything else is 0.
       /// </summary>
       private static double ParseHours(string duration)
       {
          double hours;
-         TimeSpan span;
-         if (double.TryParse(duration, NumberStyles.Float, CultureInfo.InvariantCulture, out hours))
-            return hours;
-         if (TimeSpan.TryParse(duration, CultureInfo.InvariantCulture, out span))
-            return span.TotalHours;
-         return 0;
+         return double.TryParse(duration, NumberStyles.Float, CultureInfo.CurrentCulture, out hours) ? hours : 0;
       }
 
       #endregion
@@ -162,65 +162,101 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       public void HideAll()
       {
-         Hide(AllRecords(), SupressType.SUPRESS_TYPE_GROUP);
+         Hide(AllRecords(), HideRuleType.Record);
       }
 
       public void HideVisible()
       {
-         Hide(VisibleRecords(), SupressType.SUPRESS_TYPE_TAG);
+         Hide(VisibleRecords(), HideRuleType.Record);
       }
 
       public void HideSelected()
       {
-         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_TAG);
+         Hide(SelectedRecords(), HideRuleType.Record);
       }
 
       public void HideSelectedGroup()
       {
-         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_GROUP);
+         Hide(SelectedRecords(), HideRuleType.Group);
       }
 
       public void HideSelectedPriority()
       {
-         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_PRIORITY);
+         Hide(SelectedRecords(), HideRuleType.Priority);
       }
 
       public void HideSelectedTag()
       {
-         Hide(SelectedRecords(), SupressType.SUPRESS_TYPE_TAG);
+         Hide(SelectedRecords(), HideRuleType.Tag);
       }
 
       public void UnHideAll()
       {
          m_Grid.HideRuleManager.UnHideAll();
          m_Grid.RebindForHide();
+         m_Grid.CallOnChangeEvent();
       }
 
       /// <summary>
-      /// Adds one hide rule per distinct tag, group or priority of the records.
+      /// Gives the alarm manager the hide rule of each record that its rules don't cover yet: the
+      /// record itself, or its tag (over the grid's priority range), its priority or its group
+      /// (RuleManager's rules).
       /// </summary>
-      private void Hide(List<AlarmRecord> records, SupressType type)
+      private void Hide(List<AlarmRecord> records, HideRuleType type)
       {
          if (Provider == null)
             return;
-         HashSet<string> done = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+         RuleManager rules = new RuleManager();
+         List<HideRule> held = new List<HideRule>();
+         SupressAlarmRecord record = new SupressAlarmRecord();
+         for (int i = 0; Provider.GetSupressedAlarmRecord(ref record, i); i++)
+            held.Add(ToHideRule(record));
          foreach (AlarmRecord a in records)
          {
-            SupressAlarmRecord rule = new SupressAlarmRecord
+            List<HideRule> list = type == HideRuleType.Record
+               ? new List<HideRule> { new HideRule { Item = type.ToString(), Node = a.ar_Node, Provider = a.ar_Provider, Group = a.ar_Group, Name = a.ar_Name, Class = a.ar_Class, Type = a.ar_Type, FromPriority = a.ar_Priority, ToPriority = a.ar_Priority } }
+               : type == HideRuleType.Priority
+               ? rules.GetHideRuleListFromParameters(a.ar_Node, a.ar_Provider, a.ar_Group, a.ar_Priority, a.ar_Priority, a.ar_Name, type)
+               : rules.GetHideRuleListFromParameters(a.ar_Node, a.ar_Provider, a.ar_Group, m_Grid.FromPriority, m_Grid.ToPriority, a.ar_Name, type);
+            foreach (HideRule rule in list.Where(r => !rules.HideRuleInHideRuleList(r, held)))
             {
-               SupressAlarmType = type,
-               AlarmProvider = @"\\" + a.ar_Node + @"\" + a.ar_Provider,
-               AlarmGroup = a.ar_Group,
-               AlarmName = type == SupressType.SUPRESS_TYPE_TAG ? a.ar_Name : string.Empty,
-               AlarmClass = a.ar_Class,
-               AlarmType = a.ar_Type,
-               FromPriority = type == SupressType.SUPRESS_TYPE_PRIORITY ? a.ar_Priority : 1,
-               ToPriority = type == SupressType.SUPRESS_TYPE_PRIORITY ? a.ar_Priority : 999
-            };
-            if (done.Add(rule.AlarmProvider + "!" + rule.AlarmGroup + "!" + rule.AlarmName + "!" + rule.FromPriority))
-               Provider.SFSupressAlarm(rule);
+               Provider.SFSupressAlarm(new SupressAlarmRecord
+               {
+                  SupressAlarmType = SupressTypes[(int)type],
+                  AlarmProvider = @"\\" + rule.Node + @"\" + rule.Provider,
+                  AlarmGroup = rule.Group,
+                  AlarmName = rule.Name ?? string.Empty,
+                  AlarmClass = rule.Class ?? string.Empty,
+                  AlarmType = rule.Type ?? string.Empty,
+                  FromPriority = rule.FromPriority,
+                  ToPriority = rule.ToPriority
+               });
+               held.Add(rule);
+            }
          }
          m_Grid.RebindForHide();
+         m_Grid.CallOnChangeEvent();
+      }
+
+      /// <summary>
+      /// The alarm manager's kind of rule for each HideRuleType.
+      /// </summary>
+      private static readonly SupressType[] SupressTypes = { SupressType.SUPRESS_TYPE_ALARM, SupressType.SUPRESS_TYPE_TAG, SupressType.SUPRESS_TYPE_GROUP, SupressType.SUPRESS_TYPE_PRIORITY };
+
+      private static HideRule ToHideRule(SupressAlarmRecord record)
+      {
+         return new HideRule
+         {
+            Item = ((HideRuleType)Array.IndexOf(SupressTypes, record.SupressAlarmType)).ToString(),
+            Node = HideAlarmManager.GetNodeFromScriptProvider(record.AlarmProvider),
+            Provider = HideAlarmManager.GetProviderFromScriptProvider(record.AlarmProvider),
+            Group = record.AlarmGroup ?? string.Empty,
+            Name = record.AlarmName ?? string.Empty,
+            Class = record.AlarmClass ?? string.Empty,
+            Type = record.AlarmType ?? string.Empty,
+            FromPriority = record.FromPriority,
+            ToPriority = record.ToPriority
+         };
       }
 
       #endregion
@@ -234,8 +270,12 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
       public void Disconnect()
       {
+         // The polling stops with the subscription (Connect starts both again); the live rows go.
+         m_Grid.StopTimer();
          m_Grid.DeSubscribe();
          m_Grid.ClearCurrentData();
+         if (m_Grid.IsDistributeAlarm())
+            m_Grid.ultraDataSource1.Rows.SetCount(0);
          m_Grid.AlarmStatusManager.SetDisconnectInfo();
       }
 
@@ -264,6 +304,9 @@ namespace ElleLix.AlarmGrid.UI.Grid
          }
          m_Grid.UIContext.AddParameter(ContextKey.IsFreeze.ToString(), freeze);
          m_Grid.AlarmStatusManager.SetStatusBarData();
+         // A frozen display resumes by itself after the auto-resume duration (the property starts its timer).
+         if (freeze && m_Grid.AutoResumeDuration > 0)
+            m_Grid.AutoResumeDuration = m_Grid.AutoResumeDuration;
       }
 
       /// <summary>
@@ -318,7 +361,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
          if (applyAsFilter)
             m_Grid.FavoritesFilterName = queryFilterName;
          else
-            m_Grid.FavoritesName = queryFilterName;
+            m_Grid.Favorite = queryFilterName;
       }
 
       public void RunQueryFromFile(string fileName, string queryFilterName, bool applyAsFilter)
@@ -351,9 +394,19 @@ namespace ElleLix.AlarmGrid.UI.Grid
          }
       }
 
+      /// <summary>
+      /// Sorts by the configured sort columns again; without any, the alarm list takes its own order.
+      /// </summary>
       public void ResetSortCriteria()
       {
+         m_Grid.SortColumn_Internal = new Properties.SortColumn(m_Grid) { First = m_Grid.DefaultFirstSortColumn ?? string.Empty, Second = m_Grid.DefaultSecondSortColumn ?? string.Empty, Third = m_Grid.DefaultThirdSortColumn ?? string.Empty, Fourth = m_Grid.DefaultFourthSortColumn ?? string.Empty };
+         m_Grid.SortOrder = new Properties.SortOrder(m_Grid) { First = m_Grid.DefaultFirstSortOrder, Second = m_Grid.DefaultSecondSortOrder, Third = m_Grid.DefaultThirdSortOrder, Fourth = m_Grid.DefaultFourthSortOrder };
          m_Grid.SortingManager.SortColumns();
+         if (string.IsNullOrEmpty(m_Grid.SortColumn_Internal.First) && m_Grid.IsDistributeAlarm() && Provider != null)
+         {
+            Provider.SFSetSortA(string.Empty, CultureInfo.CurrentCulture.LCID);
+            m_Grid.NotifyChange(!m_Grid.AlarmStatusManager.IsFrozen());
+         }
       }
 
       /// <summary>
@@ -364,7 +417,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
          List<Column> visible = m_Grid.ColumnsManager.GetColumnList().Where(c => c.IsVisible).OrderBy(c => c.Order).ToList();
          if (columnIndex < 0 || columnIndex >= visible.Count)
             return;
-         SetSortCriteria(SortingManager.GenerateSortingRule(visible[columnIndex].ColumnName, true, m_Grid.IsDistributeAlarm()));
+         SetSortCriteria(SortingManager.GenerateSortingRule(visible[columnIndex].ColumnName, false, m_Grid.IsDistributeAlarm()));
       }
 
       public bool SetSortCriteria(string sortString)
@@ -395,28 +448,31 @@ namespace ElleLix.AlarmGrid.UI.Grid
       }
 
       /// <summary>
-      /// Shows the counts of the live alarm list.
+      /// Shows the Statistics dialog with the counts of the live alarm list.
       /// </summary>
       public void ShowStatistics()
       {
-         int unackRtn = 0, unack = 0, ack = 0, events = 0, shelved = 0, newest, percent, total = 0, queried, hidden = 0, rules, added, changed;
-         if (Provider != null)
-         {
-            Provider.SFGetStatistics(out unackRtn, out unack, out ack, out events, out shelved, out newest);
-            Provider.GetStatistics(out percent, out total, out queried, out hidden, out rules, out added, out changed);
-         }
-         MessageBox.Show(m_Grid, string.Format(CultureInfo.CurrentCulture,
-            "Total: {0}\nUNACK: {1}\nUNACK_RTN: {2}\nACK: {3}\nEvents: {4}\nShelved: {5}\nHidden: {6}",
-            total, unack, unackRtn, ack, events, shelved, hidden), m_Grid.Name);
+         using (StatisticsForm form = new StatisticsForm(m_Grid))
+            form.ShowDialog(m_Grid);
       }
 
       #endregion
 
       #region rows of the live list
 
+      /// <summary>
+      /// The operator the next change is recorded under: the one who just signed the action's
+      /// dialog, otherwise the operator logged in.
+      /// </summary>
       private void SetOperator()
       {
          OperatorValues(out string name, out string fullName, out string domain);
+         if (m_Grid.IsSignatureComment)
+         {
+            name = fullName = m_Grid.SigLoginOperatorName ?? string.Empty;
+            domain = m_Grid.SigLoginOpeatorDomain ?? string.Empty;
+            m_Grid.IsSignatureComment = false;
+         }
          Provider.SFSetOperator(name, fullName, domain, Environment.MachineName);
       }
 

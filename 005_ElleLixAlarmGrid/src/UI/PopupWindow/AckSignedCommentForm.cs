@@ -902,7 +902,9 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
          // 
          // btnOK
          // 
-         this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+         // Mono raises FormClosing as soon as the button sets the DialogResult, before btnOK_Click can
+         // keep the form open after a failed check; there only btnOK_Click closes the form.
+         this.btnOK.DialogResult = Type.GetType("Mono.Runtime") == null ? System.Windows.Forms.DialogResult.OK : System.Windows.Forms.DialogResult.None;
          resources.ApplyResources(this.btnOK, "btnOK");
          this.btnOK.Name = "btnOK";
          this.btnOK.UseVisualStyleBackColor = true;

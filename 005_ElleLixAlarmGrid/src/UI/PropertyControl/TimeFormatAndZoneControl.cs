@@ -18,22 +18,65 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
    {
       private readonly AlarmClient m_Grid;
       private readonly CheckBox chkNetFormat = new CheckBox();
+      private readonly ComboBox cmbDate = new ComboBox();
+      private readonly ComboBox cmbTime = new ComboBox();
       private readonly TextBox txtFormat = new TextBox();
+      private readonly Label lblPreview = new Label();
       private readonly ComboBox cmbTimeZone = new ComboBox();
       private bool m_HasErrors;
+      private bool m_Showing;
 
       public TimeFormatAndZoneControl(AlarmClient grid)
       {
          m_Grid = grid;
          chkNetFormat.Text = StringUtil.GetLocalizationString("UseNetTimeFormat");
          chkNetFormat.SetBounds(0, 3, 250, 20);
-         chkNetFormat.CheckedChanged += (s, e) => txtFormat.Enabled = !chkNetFormat.Checked;
-         txtFormat.SetBounds(0, 30, 250, 20);
-         Label lblZone = new Label { Text = StringUtil.GetLocalizationString("TimeZone"), Location = new Point(0, 62), AutoSize = true };
+         chkNetFormat.CheckedChanged += (s, e) => ShowFormatState();
+         // The user format is typed, or put together from a date and a time part of the .NET
+         // formats the grid knows.
+         Label lblDate = new Label { Text = "Date format", Location = new Point(20, 33), AutoSize = true };
+         Label lblTime = new Label { Text = "Time format", Location = new Point(20, 60), AutoSize = true };
+         Label lblFormat = new Label { Text = "Format", Location = new Point(20, 87), AutoSize = true };
+         cmbDate.SetBounds(120, 30, 200, 21);
+         cmbTime.SetBounds(120, 57, 200, 21);
+         foreach (ComboBox part in new[] { cmbDate, cmbTime })
+         {
+            part.DropDownStyle = ComboBoxStyle.DropDownList;
+            part.SelectedIndexChanged += (s, e) => ComposeFormat();
+         }
+         cmbDate.Items.AddRange(TimeFormatConst.NETDateFormat);
+         cmbTime.Items.AddRange(TimeFormatConst.NETTimeFormat);
+         txtFormat.SetBounds(120, 84, 250, 20);
+         txtFormat.TextChanged += (s, e) => ShowFormatState();
+         lblPreview.SetBounds(120, 108, 300, 20);
+         Label lblZone = new Label { Text = StringUtil.GetLocalizationString("TimeZone"), Location = new Point(0, 140), AutoSize = true };
          cmbTimeZone.DropDownStyle = ComboBoxStyle.DropDownList;
-         cmbTimeZone.SetBounds(0, 80, 400, 20);
-         Controls.AddRange(new Control[] { chkNetFormat, txtFormat, lblZone, cmbTimeZone });
-         Size = new Size(420, 110);
+         cmbTimeZone.SetBounds(0, 158, 400, 20);
+         Controls.AddRange(new Control[] { chkNetFormat, lblDate, cmbDate, lblTime, cmbTime, lblFormat, txtFormat, lblPreview, lblZone, cmbTimeZone });
+         Size = new Size(440, 190);
+      }
+
+      private void ComposeFormat()
+      {
+         if (!m_Showing)
+            txtFormat.Text = (cmbDate.Text + " " + cmbTime.Text).Trim();
+      }
+
+      /// <summary>
+      /// Enables the user format's fields and shows the current time in the format chosen.
+      /// </summary>
+      private void ShowFormatState()
+      {
+         cmbDate.Enabled = cmbTime.Enabled = txtFormat.Enabled = !chkNetFormat.Checked;
+         string format = chkNetFormat.Checked ? TimeFormatManager.GetDetaultNetFormat() : txtFormat.Text;
+         try
+         {
+            lblPreview.Text = System.DateTime.Now.ToString(format);
+         }
+         catch (System.FormatException)
+         {
+            lblPreview.Text = string.Empty;
+         }
       }
 
       public bool HasErrors
@@ -88,9 +131,14 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
       /// </summary>
       public void Clear()
       {
+         m_Showing = true;
+         string format = m_Grid.m_TimeFormat_Format ?? string.Empty;
          chkNetFormat.Checked = m_Grid.m_TimeFormatType == TimeFormatType.USENETFORMAT;
-         txtFormat.Text = m_Grid.m_TimeFormat_Format;
-         txtFormat.Enabled = !chkNetFormat.Checked;
+         cmbDate.SelectedIndex = System.Math.Max(0, System.Array.FindLastIndex(TimeFormatConst.NETDateFormat, f => f.Length > 0 && format.StartsWith(f)));
+         cmbTime.SelectedIndex = System.Math.Max(0, System.Array.FindLastIndex(TimeFormatConst.NETTimeFormat, f => f.Length > 0 && format.EndsWith(f)));
+         txtFormat.Text = format;
+         m_Showing = false;
+         ShowFormatState();
          cmbTimeZone.Items.Clear();
          cmbTimeZone.Items.Add(string.Empty);
          string current = m_Grid.TimeZone.m_TimeZone;

@@ -5,6 +5,9 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>Whether the user may add rows (this grid never offers an add-row).</summary>
     public enum AllowAddNew { Default, No }
 
+    /// <summary>Whether the user may change column widths.</summary>
+    public enum AllowColSizing { Default, None, Free }
+
     /// <summary>What a click on a cell does: select the whole row, or select and edit the cell.</summary>
     public enum CellClickAction { Default, RowSelect, EditAndSelectText }
 
@@ -29,6 +32,9 @@ namespace Infragistics.Win.UltraWinGrid
 
     /// <summary>Scroll bars of the grid.</summary>
     public enum Scrollbars { Default, Both }
+
+    /// <summary>How many rows the user may select.</summary>
+    public enum SelectType { Default, None, Single, Extended }
 
     /// <summary>Sort direction shown on a column header.</summary>
     public enum SortIndicator { None, Ascending, Descending }

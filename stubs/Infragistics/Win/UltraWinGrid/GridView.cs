@@ -1,7 +1,9 @@
 // Part of the stand-in for the grid UI library (Infragistics WinForms): the DataGridView that draws an UltraGrid.
 // It runs in virtual mode: it holds no data, asks the grid's rows for each cell value, paints with the grid's
 // appearances, and reports what the user does (selecting, making a row current, clicking headers, moving or
-// sizing columns, scrolling) back to the grid. Sync makes it show the grid's current state.
+// sizing columns, scrolling, typing a condition in the filter row, expanding a group) back to the grid. The filter
+// row, while shown, is its first row; group-by rows show their text across the row. Sync makes it show the grid's
+// current state.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -41,7 +43,10 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 UltraGridLayout layout = grid.DisplayLayout;
                 UltraGridOverride over = layout.Override;
-                ReadOnly = over.AllowUpdate == DefaultableBoolean.False;
+                ReadOnly = over.AllowUpdate == DefaultableBoolean.False && grid.FilterRowCount == 0;
+                ColumnHeadersVisible = layout.Bands[0].ColHeadersVisible;
+                AllowUserToResizeColumns = over.AllowColSizing != AllowColSizing.None;
+                MultiSelect = over.SelectTypeRow != SelectType.Single;
                 DataGridViewSelectionMode mode = over.CellClickAction == CellClickAction.RowSelect
                     ? DataGridViewSelectionMode.FullRowSelect : DataGridViewSelectionMode.CellSelect;
                 if (SelectionMode != mode)
@@ -51,7 +56,7 @@ namespace Infragistics.Win.UltraWinGrid
                 RowHeadersVisible = over.RowSelectors != DefaultableBoolean.False;
                 BackgroundColor = Pick(c => c.BackColor, layout.Appearance) ?? defaultBackground;
                 SyncColumns(layout.Bands[0].Columns, over.HeaderAppearance);
-                int rowCount = ColumnCount > 0 ? grid.Rows.Count : 0;
+                int rowCount = ColumnCount > 0 ? grid.ShownRows.Count + grid.FilterRowCount : 0;
                 if (RowCount != rowCount)
                 {
                     RowCount = rowCount;
@@ -153,18 +158,68 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
         {
             base.OnCellValueNeeded(e);
-            if (e.RowIndex < grid.Rows.Count)
+            UltraGridRow row = RowAt(e.RowIndex);
+            if (IsFilterRow(e.RowIndex))
             {
-                e.Value = ColumnAt(e.ColumnIndex).GetValue(grid.Rows[e.RowIndex].ListObject);
+                e.Value = ColumnAt(e.ColumnIndex).Filter.FilterConditions.Text;
+            }
+            else if (row != null && row.IsDataRow)
+            {
+                e.Value = ColumnAt(e.ColumnIndex).GetValue(row.ListObject);
             }
         }
 
         protected override void OnCellValuePushed(DataGridViewCellValueEventArgs e)
         {
             base.OnCellValuePushed(e);
-            if (e.RowIndex < grid.Rows.Count)
+            UltraGridRow row = RowAt(e.RowIndex);
+            if (IsFilterRow(e.RowIndex))
             {
-                ColumnAt(e.ColumnIndex).SetValue(grid.Rows[e.RowIndex].ListObject, e.Value);
+                // The grid's handlers may bind it anew (new columns), which must wait until the edit has ended.
+                UltraGridColumn column = ColumnAt(e.ColumnIndex);
+                string text = Convert.ToString(e.Value);
+                BeginInvoke((Action)(() => grid.OnViewFilterChanged(column, text)));
+            }
+            else if (row != null && row.IsDataRow)
+            {
+                ColumnAt(e.ColumnIndex).SetValue(row.ListObject, e.Value);
+            }
+        }
+
+        /// <summary>The filter row is always edited; a data row only where the grid and the column allow updates.</summary>
+        protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+        {
+            base.OnCellBeginEdit(e);
+            UltraGridRow row = RowAt(e.RowIndex);
+            if (!IsFilterRow(e.RowIndex) && (row == null || !row.IsDataRow || ColumnAt(e.ColumnIndex).ReadOnly
+                || grid.DisplayLayout.Override.AllowUpdate == DefaultableBoolean.False))
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>A group-by row shows its text across the whole row.</summary>
+        protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)
+        {
+            base.OnRowPostPaint(e);
+            UltraGridGroupByRow group = RowAt(e.RowIndex) as UltraGridGroupByRow;
+            if (group != null)
+            {
+                int left = RowHeadersVisible ? RowHeadersWidth : 0;
+                Rectangle bounds = new Rectangle(e.RowBounds.X + left + 2, e.RowBounds.Y, e.RowBounds.Width - left - 2, e.RowBounds.Height);
+                TextRenderer.DrawText(e.Graphics, group.Description, Font, bounds, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+            }
+        }
+
+        /// <summary>A click on a group-by row expands or collapses it.</summary>
+        protected override void OnCellMouseClick(DataGridViewCellMouseEventArgs e)
+        {
+            base.OnCellMouseClick(e);
+            UltraGridGroupByRow group = RowAt(e.RowIndex) as UltraGridGroupByRow;
+            if (group != null && e.Button == MouseButtons.Left)
+            {
+                group.Expanded = !group.Expanded;
+                grid.OnExpansionChanged();
             }
         }
 
@@ -173,11 +228,23 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
         {
             base.OnCellFormatting(e);
-            if (e.RowIndex < 0 || e.RowIndex >= grid.Rows.Count || e.ColumnIndex < 0)
+            UltraGridRow row = RowAt(e.RowIndex);
+            if (e.ColumnIndex < 0 || IsFilterRow(e.RowIndex))
+            {
+                e.CellStyle.BackColor = e.ColumnIndex < 0 ? e.CellStyle.BackColor : SystemColors.Info;
+                return;
+            }
+            if (row is UltraGridGroupByRow)
+            {
+                Appearance look = grid.DisplayLayout.Override.GroupByRowAppearance;
+                e.CellStyle.BackColor = Pick(a => a.BackColor, look) ?? SystemColors.ControlLight;
+                e.CellStyle.ForeColor = Pick(a => a.ForeColor, look) ?? e.CellStyle.ForeColor;
+                return;
+            }
+            if (row == null)
             {
                 return;
             }
-            UltraGridRow row = grid.Rows[e.RowIndex];
             UltraGridCell cell = row.FindCell(ColumnAt(e.ColumnIndex));
             UltraGridOverride over = grid.DisplayLayout.Override;
             Appearance[] chain =
@@ -201,14 +268,15 @@ namespace Infragistics.Win.UltraWinGrid
             }
             if (SelectionMode == DataGridViewSelectionMode.FullRowSelect)
             {
-                List<int> rows = SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToList();
+                List<int> rows = grid.DisplayLayout.Override.SelectTypeRow == SelectType.None ? new List<int>()
+                    : SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index - grid.FilterRowCount).ToList();
                 Report(() => grid.OnViewSelectionChanged(rows, null));
             }
             else
             {
                 List<UltraGridCell> cells = SelectedCells.Cast<DataGridViewCell>()
-                    .Where(c => c.RowIndex >= 0 && c.RowIndex < grid.Rows.Count)
-                    .Select(c => grid.Rows[c.RowIndex].Cells.Get(ColumnAt(c.ColumnIndex))).ToList();
+                    .Where(c => RowAt(c.RowIndex) != null && RowAt(c.RowIndex).IsDataRow)
+                    .Select(c => RowAt(c.RowIndex).Cells.Get(ColumnAt(c.ColumnIndex))).ToList();
                 Report(() => grid.OnViewSelectionChanged(null, cells));
             }
         }
@@ -216,11 +284,11 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnCurrentCellChanged(EventArgs e)
         {
             base.OnCurrentCellChanged(e);
-            if (pushing)
+            if (pushing || (CurrentCell != null && IsFilterRow(CurrentCell.RowIndex)))
             {
                 return;
             }
-            int row = CurrentCell != null ? CurrentCell.RowIndex : -1;
+            int row = CurrentCell != null ? CurrentCell.RowIndex - grid.FilterRowCount : -1;
             Report(() => grid.OnViewActiveRowChanged(row));
         }
 
@@ -305,6 +373,18 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        private bool IsFilterRow(int index)
+        {
+            return index == 0 && grid.FilterRowCount > 0;
+        }
+
+        /// <summary>The grid's row drawn at view row <paramref name="index"/>; null for the filter row.</summary>
+        private UltraGridRow RowAt(int index)
+        {
+            int shown = index - grid.FilterRowCount;
+            return shown >= 0 && shown < grid.ShownRows.Count ? grid.ShownRows[shown] : null;
+        }
+
         private UltraGridColumn ColumnAt(int index)
         {
             return (UltraGridColumn)Columns[index].Tag;
@@ -360,7 +440,7 @@ namespace Infragistics.Win.UltraWinGrid
                 DataGridViewColumn shown = Columns[i];
                 shown.HeaderText = column.Header.Caption;
                 shown.Visible = !column.Hidden;
-                shown.ReadOnly = column.ReadOnly;
+                shown.ReadOnly = column.ReadOnly && grid.FilterRowCount == 0;
                 shown.DefaultCellStyle.Format = column.Format ?? string.Empty;
                 if (shown.Width != column.Width)
                 {
@@ -383,10 +463,16 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>Makes the active row's cell current, unless the user is in the filter row.</summary>
         private void SyncCurrentRow()
         {
+            if (CurrentCell != null && IsFilterRow(CurrentCell.RowIndex))
+            {
+                return;
+            }
             UltraGridRow active = grid.ActiveRow;
-            if (active == null || active.Index >= RowCount)
+            int index = active == null || active.ViewIndex < 0 ? -1 : active.ViewIndex + grid.FilterRowCount;
+            if (index < 0 || index >= RowCount)
             {
                 if (CurrentCell != null)
                 {
@@ -394,7 +480,7 @@ namespace Infragistics.Win.UltraWinGrid
                 }
                 return;
             }
-            if (CurrentCell != null && CurrentCell.RowIndex == active.Index)
+            if (CurrentCell != null && CurrentCell.RowIndex == index)
             {
                 return;
             }
@@ -402,7 +488,7 @@ namespace Infragistics.Win.UltraWinGrid
                 ? Columns[CurrentCell.ColumnIndex] : FirstVisibleColumn();
             if (column != null)
             {
-                CurrentCell = this[column.Index, active.Index];
+                CurrentCell = this[column.Index, index];
             }
         }
 
@@ -412,7 +498,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 return;
             }
-            HashSet<int> wanted = new HashSet<int>(grid.Selected.Rows.Select(r => r.Index).Where(i => i < RowCount));
+            HashSet<int> wanted = new HashSet<int>(grid.Selected.Rows.Where(r => r.ViewIndex >= 0).Select(r => r.ViewIndex + grid.FilterRowCount).Where(i => i < RowCount));
             if (wanted.SetEquals(SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index)))
             {
                 return;

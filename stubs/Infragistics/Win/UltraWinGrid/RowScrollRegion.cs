@@ -23,15 +23,15 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void Scroll(RowScrollAction action)
         {
-            if (grid.Rows.Count > 0)
+            if (grid.ShownRows.Count > 0)
             {
-                grid.ScrollRowIntoView(action == RowScrollAction.FirstRow ? 0 : grid.Rows.Count - 1);
+                grid.ScrollRowIntoView(action == RowScrollAction.FirstRow ? 0 : grid.ShownRows.Count - 1);
             }
         }
 
         public void ScrollRowIntoView(UltraGridRow row)
         {
-            grid.ScrollRowIntoView(row.Index);
+            grid.ScrollRowIntoView(row.ViewIndex);
         }
     }
 }

@@ -1,17 +1,21 @@
 // Stand-in for the grid UI library's (Infragistics WinForms) RowsCollection: the grid's rows in the order shown
-// (the data source's order, or sorted by the band's sorted columns). This grid has no row filters and never groups
-// rows, so every row is a data row and is filtered in.
+// (the data source's order, or sorted by the band's sorted columns), or the rows of one group. Rows that the column
+// filters leave out are not in it, so every row in it is filtered in. While the rows are grouped, the grid's
+// collection holds the group-by rows of the outermost group.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Infragistics.Win.UltraWinGrid
 {
     public class RowsCollection : IEnumerable<UltraGridRow>
     {
+        private readonly UltraGridBase grid;
         private readonly List<UltraGridRow> rows = new List<UltraGridRow>();
 
-        internal RowsCollection()
+        internal RowsCollection(UltraGridBase grid)
         {
+            this.grid = grid;
         }
 
         public int Count
@@ -34,14 +38,24 @@ namespace Infragistics.Win.UltraWinGrid
             rows.CopyTo(array, index);
         }
 
-        /// <summary>Expands every row that has child rows; flat rows have none, so nothing changes.</summary>
+        /// <summary>Expands the group-by rows of this collection (<paramref name="recursive"/>: and of their groups).</summary>
         public void ExpandAll(bool recursive)
         {
+            foreach (UltraGridGroupByRow group in rows.OfType<UltraGridGroupByRow>())
+            {
+                group.Expanded = true;
+                if (recursive)
+                {
+                    group.Rows.ExpandAll(true);
+                }
+            }
+            grid.OnExpansionChanged();
         }
 
+        /// <summary>The data rows, with those inside groups.</summary>
         public UltraGridRow[] GetFilteredInNonGroupByRows()
         {
-            return rows.ToArray();
+            return rows.SelectMany(r => r is UltraGridGroupByRow ? ((UltraGridGroupByRow)r).Rows.GetFilteredInNonGroupByRows() : new[] { r }).ToArray();
         }
 
         /// <summary>Replaces the rows and numbers them in their new order.</summary>

@@ -27,11 +27,11 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Adds the column with this key as the last sort level (or moves it there); throws when the band
-        /// has no such column. <paramref name="ascending"/> false sorts it descending.</summary>
-        public void Add(string key, bool ascending)
+        /// has no such column. <paramref name="descending"/> true sorts it descending.</summary>
+        public void Add(string key, bool descending)
         {
             UltraGridColumn column = band.Columns[key];
-            Put(column, ascending ? SortIndicator.Ascending : SortIndicator.Descending);
+            Put(column, descending ? SortIndicator.Descending : SortIndicator.Ascending);
             band.Grid.OnSortChanged();
         }
 

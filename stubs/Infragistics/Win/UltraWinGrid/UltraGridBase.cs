@@ -1,8 +1,8 @@
 // Stand-in for the grid UI library's (Infragistics WinForms) UltraGridBase: the grid control. It reads the rows and
 // fields of its data source (a DataTable, a BindingSource, any list, or a virtual UltraDataSource), keeps them as
-// bands, columns and rows with their selection, active row and sort order, follows the source's change
-// notifications (re-reading the rows when they are next asked for), and shows them in a WinForms DataGridView that
-// fills the control (see GridView). Changes made between BeginUpdate and EndUpdate (or BeginInit and EndInit) are
+// bands, columns and rows with their selection, active row, sort order, column filters and groups, follows the
+// source's change notifications (re-reading the rows when they are next asked for), and shows them in a WinForms
+// DataGridView that fills the control (see GridView), under a group-by box while rows may be grouped (GroupByBoxView). Changes made between BeginUpdate and EndUpdate (or BeginInit and EndInit) are
 // shown at the end.
 using System;
 using System.Collections;
@@ -28,18 +28,24 @@ namespace Infragistics.Win.UltraWinGrid
         private bool constructed;
         private bool rowsStale;
         private bool refreshPosted;
-        private readonly RowsCollection rows = new RowsCollection();
+        private readonly RowsCollection rows;
+        private readonly List<UltraGridRow> shownRows = new List<UltraGridRow>();
+        private readonly HashSet<string> expandedGroups = new HashSet<string>();
+        private readonly GroupByBoxView groupByBox;
         private readonly Selected selected;
         private HashSet<UltraGridCell> selectedCells = new HashSet<UltraGridCell>();
 
         internal UltraGridBase()
         {
+            rows = new RowsCollection(this);
             view = new GridView(this);
             DisplayLayout = new UltraGridLayout(this);
             selected = new Selected(this);
             ActiveColScrollRegion = new ColScrollRegion(this);
             view.Dock = DockStyle.Fill;
             Controls.Add(view);
+            groupByBox = new GroupByBoxView(this) { Dock = DockStyle.Top };
+            Controls.Add(groupByBox);
             view.Click += (s, e) => OnClick(e as MouseEventArgs ?? new MouseEventArgs(MouseButtons, 1, PointToClient(MousePosition).X, PointToClient(MousePosition).Y, 0));
             view.DoubleClick += (s, e) => OnDoubleClick(e);
             view.MouseClick += (s, e) => OnMouseClick(e);
@@ -60,8 +66,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         public event EventHandler AfterRowActivate;
 
-        /// <summary>Raised after a column's row filter changed. This grid offers the user no row filters, so it is
-        /// never raised.</summary>
+        /// <summary>Raised after the user changed a column's condition in the filter row.</summary>
         public event AfterRowFilterChangedEventHandler AfterRowFilterChanged;
 
         public event RowScrollRegionEventHandler AfterRowRegionScroll;
@@ -161,6 +166,22 @@ namespace Infragistics.Win.UltraWinGrid
         /// <summary>Whether touch gestures scroll the grid; kept as set.</summary>
         public DefaultableBoolean GesturesEnabled { get; set; }
 
+        /// <summary>The rows as drawn: the grid's rows, each group-by row followed by its rows while it is expanded.</summary>
+        internal IList<UltraGridRow> ShownRows
+        {
+            get
+            {
+                LoadRows();
+                return shownRows;
+            }
+        }
+
+        /// <summary>1 while the filter row is drawn above the rows, else 0.</summary>
+        internal int FilterRowCount
+        {
+            get { return DisplayLayout.Override.AllowRowFiltering == DefaultableBoolean.True ? 1 : 0; }
+        }
+
         /// <summary>Height of the drawn column header row, 0 when headers are not shown.</summary>
         internal int HeaderHeight
         {
@@ -207,14 +228,19 @@ namespace Infragistics.Win.UltraWinGrid
         /// the active row active and bring it into view.</summary>
         public void PerformAction(UltraGridAction action)
         {
-            if (ActiveRow == null)
+            if (ActiveRow == null || activeRow.ViewIndex < 0)
             {
                 return;
             }
-            int index = activeRow.Index + (action == UltraGridAction.AboveCell ? -1 : action == UltraGridAction.BelowCell ? 1 : 0);
-            if (index >= 0 && index < Rows.Count)
+            int step = action == UltraGridAction.AboveCell ? -1 : action == UltraGridAction.BelowCell ? 1 : 0;
+            int index = activeRow.ViewIndex + step;
+            while (step != 0 && index >= 0 && index < shownRows.Count && !shownRows[index].IsDataRow)
             {
-                ActiveRow = Rows[index];
+                index += step;
+            }
+            if (index >= 0 && index < shownRows.Count)
+            {
+                ActiveRow = shownRows[index];
                 ScrollRowIntoView(index);
             }
         }
@@ -286,20 +312,53 @@ namespace Infragistics.Win.UltraWinGrid
         internal IEnumerable<UltraGridRow> GetVisibleRows()
         {
             SyncPostedRefresh();
-            int first = view.FirstShownRow;
-            return Enumerable.Range(first, view.ShownRowCount(true)).Where(i => i < Rows.Count).Select(i => Rows[i]);
+            int first = view.FirstShownRow - FilterRowCount;
+            return Enumerable.Range(first, view.ShownRowCount(true)).Where(i => i >= 0 && i < ShownRows.Count).Select(i => shownRows[i]);
         }
 
+        /// <summary>Brings the row at <paramref name="index"/> of the rows as drawn into view.</summary>
         internal void ScrollRowIntoView(int index)
         {
             SyncPostedRefresh();
-            view.ShowRow(index);
+            if (index >= 0)
+            {
+                view.ShowRow(index + FilterRowCount);
+            }
         }
 
-        /// <summary>The user made the row at <paramref name="index"/> current (-1: none).</summary>
+        /// <summary>The user made the row at <paramref name="index"/> of the rows as drawn current (-1: none).</summary>
         internal void OnViewActiveRowChanged(int index)
         {
-            ActiveRow = index >= 0 && index < Rows.Count ? Rows[index] : null;
+            ActiveRow = index >= 0 && index < ShownRows.Count ? shownRows[index] : null;
+        }
+
+        /// <summary>The user typed <paramref name="text"/> as the condition of <paramref name="column"/> in the filter row.</summary>
+        internal void OnViewFilterChanged(UltraGridColumn column, string text)
+        {
+            column.Filter.FilterConditions.Text = text;
+            MarkRowsStale();
+            AfterRowFilterChanged?.Invoke(this, new AfterRowFilterChangedEventArgs());
+        }
+
+        /// <summary>The user picked <paramref name="column"/> in the group-by box: groups the rows by it too, or
+        /// no longer when they are grouped by it already.</summary>
+        internal void ToggleGroupBy(UltraGridColumn column)
+        {
+            List<string> keys = DisplayLayout.Bands[0].GroupByKeys;
+            if (!keys.Remove(column.Key))
+            {
+                keys.Add(column.Key);
+            }
+            MarkRowsStale();
+        }
+
+        /// <summary>A group-by row was expanded or collapsed: the rows as drawn follow.</summary>
+        internal void OnExpansionChanged()
+        {
+            expandedGroups.Clear();
+            AddExpanded(rows);
+            FlattenRows();
+            RefreshView();
         }
 
         /// <summary>The user selected these rows (in row-select mode) or these cells (in cell mode).</summary>
@@ -308,12 +367,12 @@ namespace Infragistics.Win.UltraWinGrid
             bool changed = false;
             if (rowIndexes != null)
             {
-                HashSet<UltraGridRow> chosen = new HashSet<UltraGridRow>(rowIndexes.Where(i => i < Rows.Count).Select(i => Rows[i]));
+                HashSet<UltraGridRow> chosen = new HashSet<UltraGridRow>(rowIndexes.Where(i => i >= 0 && i < ShownRows.Count && shownRows[i].IsDataRow).Select(i => shownRows[i]));
                 foreach (UltraGridRow row in Selected.Rows.ToList())
                 {
                     changed |= !chosen.Contains(row) && Selected.Rows.Set(row, false);
                 }
-                foreach (UltraGridRow row in chosen.OrderBy(r => r.Index))
+                foreach (UltraGridRow row in chosen.OrderBy(r => r.ViewIndex))
                 {
                     changed |= Selected.Rows.Set(row, true);
                 }
@@ -394,7 +453,8 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Reads the rows in the source's order if they changed, keeping the row objects (with their
-        /// appearance and selection) of items still there, and sorts them unless sorting is left to the data source.</summary>
+        /// appearance and selection) of items still there, sorts them unless sorting is left to the data source, leaves
+        /// out those the filter row's conditions do not meet, and groups them by the group-by columns.</summary>
         private void LoadRows()
         {
             if (!rowsStale)
@@ -405,7 +465,7 @@ namespace Infragistics.Win.UltraWinGrid
             IEnumerable items = virtualSource != null ? (IEnumerable)virtualSource.Rows
                 : dataSource != null ? ListBindingHelper.GetList(dataSource) as IEnumerable : null;
             Dictionary<object, UltraGridRow> old = new Dictionary<object, UltraGridRow>();
-            foreach (UltraGridRow row in rows)
+            foreach (UltraGridRow row in rows.GetFilteredInNonGroupByRows())
             {
                 old[row.ListObject] = row;
             }
@@ -420,12 +480,79 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 fresh = fresh.OrderBy(r => r, Comparer<UltraGridRow>.Create((x, y) => CompareRows(x, y, levels))).ToList();
             }
-            rows.Set(fresh);
+            UltraGridBand band = DisplayLayout.Bands[0];
+            if (FilterRowCount > 0)
+            {
+                List<UltraGridColumn> filtered = band.Columns.Where(c => c.Filter.FilterConditions.Count > 0).ToList();
+                fresh = fresh.Where(r => filtered.All(c => c.Filter.FilterConditions.Matches(c, c.GetValue(r.ListObject)))).ToList();
+            }
             HashSet<UltraGridRow> shown = new HashSet<UltraGridRow>(fresh);
+            List<UltraGridColumn> groupBy = DisplayLayout.ViewStyleBand != ViewStyleBand.OutlookGroupBy ? new List<UltraGridColumn>()
+                : band.GroupByKeys.Select(k => band.Columns.Find(k)).Where(c => c != null).ToList();
+            rows.Set(Group(fresh, groupBy, 0, string.Empty));
             selected.Rows.Retain(shown);
             if (activeRow != null && !shown.Contains(activeRow))
             {
                 activeRow = null;
+            }
+            FlattenRows();
+        }
+
+        /// <summary>The rows under group-by rows for each value of the column at <paramref name="level"/>, in the
+        /// column's order, or the rows themselves below the last group-by column.</summary>
+        private List<UltraGridRow> Group(List<UltraGridRow> items, List<UltraGridColumn> groupBy, int level, string path)
+        {
+            if (level >= groupBy.Count)
+            {
+                return items;
+            }
+            UltraGridColumn column = groupBy[level];
+            List<UltraGridRow> groups = new List<UltraGridRow>();
+            foreach (IGrouping<string, UltraGridRow> same in items.GroupBy(r => column.GetText(column.GetValue(r.ListObject))))
+            {
+                string groupPath = path + "\u0001" + column.Key + "=" + same.Key;
+                UltraGridGroupByRow group = new UltraGridGroupByRow(this, column, column.GetValue(same.First().ListObject), groupPath);
+                group.Rows.Set(Group(same.ToList(), groupBy, level + 1, groupPath));
+                group.Expanded = expandedGroups.Contains(groupPath);
+                groups.Add(group);
+            }
+            int sign = column.SortIndicator == SortIndicator.Descending ? -1 : 1;
+            return groups.OrderBy(g => g, Comparer<UltraGridRow>.Create((x, y) =>
+                sign * CompareValues(((UltraGridGroupByRow)x).Value, ((UltraGridGroupByRow)y).Value))).ToList();
+        }
+
+        private void AddExpanded(IEnumerable<UltraGridRow> list)
+        {
+            foreach (UltraGridGroupByRow group in list.OfType<UltraGridGroupByRow>())
+            {
+                if (group.Expanded)
+                {
+                    expandedGroups.Add(group.Path);
+                }
+                AddExpanded(group.Rows);
+            }
+        }
+
+        private void FlattenRows()
+        {
+            shownRows.Clear();
+            Flatten(rows, true);
+        }
+
+        private void Flatten(IEnumerable<UltraGridRow> list, bool shown)
+        {
+            foreach (UltraGridRow row in list)
+            {
+                row.ViewIndex = shown ? shownRows.Count : -1;
+                if (shown)
+                {
+                    shownRows.Add(row);
+                }
+                UltraGridGroupByRow group = row as UltraGridGroupByRow;
+                if (group != null)
+                {
+                    Flatten(group.Rows, shown && group.Expanded);
+                }
             }
         }
 
@@ -443,7 +570,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Empty values first; values of one comparable type by their own order; others by their text.</summary>
-        private static int CompareValues(object a, object b)
+        internal static int CompareValues(object a, object b)
         {
             bool aEmpty = a == null || a is DBNull;
             bool bEmpty = b == null || b is DBNull;
@@ -466,6 +593,7 @@ namespace Infragistics.Win.UltraWinGrid
                 return;
             }
             viewDirty = false;
+            groupByBox.Sync();
             view.Sync();
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the grid UI library's (Infragistics WinForms) UltraGridColumn: one field of the bound list (a
 // property of the list items, or a column of a virtual data source) with its width, visibility, caption, format
-// and sort direction.
+// sort direction, row filter and grouping.
 using System;
 using System.ComponentModel;
 using Infragistics.Win.UltraWinDataSource;
@@ -33,7 +33,6 @@ namespace Infragistics.Win.UltraWinGrid
             this.band = band;
             Key = key;
             Header = new ColumnHeader(this);
-            Filter = new ColumnFilter();
         }
 
         internal UltraGridBase Grid
@@ -41,7 +40,10 @@ namespace Infragistics.Win.UltraWinGrid
             get { return band.Grid; }
         }
 
-        internal ColumnFilter Filter { get; }
+        internal ColumnFilter Filter
+        {
+            get { return band.GetFilter(Key); }
+        }
 
         public string Key { get; }
 
@@ -65,10 +67,10 @@ namespace Infragistics.Win.UltraWinGrid
             set { hidden = value; Grid.OnLayoutChanged(); }
         }
 
-        /// <summary>This grid never groups rows, so no column is a group-by column.</summary>
+        /// <summary>Whether the rows are grouped by this column (the user picks such columns in the group-by box).</summary>
         public bool IsGroupByColumn
         {
-            get { return false; }
+            get { return band.GroupByKeys.Exists(k => string.Equals(k, Key, StringComparison.OrdinalIgnoreCase)); }
         }
 
         public SortIndicator SortIndicator { get; internal set; }

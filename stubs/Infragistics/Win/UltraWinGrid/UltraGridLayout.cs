@@ -1,12 +1,13 @@
 // Stand-in for the grid UI library's (Infragistics WinForms) UltraGridLayout: the grid's layout settings, its band
-// and its scroll region. Appearance gives the grid background; the other settings are kept
-// as set (the drawn grid always has a border and shows scroll bars when rows or columns overflow).
+// and its scroll region. Appearance gives the grid background and ViewStyleBand the grouping; the other settings
+// are kept as set (the drawn grid always has a border and shows scroll bars when rows or columns overflow).
 namespace Infragistics.Win.UltraWinGrid
 {
     public class UltraGridLayout
     {
         private readonly UltraGridBase grid;
         private Appearance appearance;
+        private ViewStyleBand viewStyleBand;
 
         internal UltraGridLayout(UltraGridBase grid)
         {
@@ -14,7 +15,7 @@ namespace Infragistics.Win.UltraWinGrid
             appearance = grid.HookAppearance(null, new Appearance());
             Bands = new BandsCollection(new UltraGridBand(grid));
             Override = new UltraGridOverride(grid);
-            GroupByBox = new GroupByBox();
+            GroupByBox = new GroupByBox(grid);
             EmptyRowSettings = new EmptyRowSettings();
             RowScrollRegions = new RowScrollRegionsCollection(new RowScrollRegion(grid));
         }
@@ -51,6 +52,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         public Scrollbars Scrollbars { get; set; }
 
-        public ViewStyleBand ViewStyleBand { get; set; }
+        /// <summary>OutlookGroupBy shows the group-by box and groups the rows by the columns picked in it.</summary>
+        public ViewStyleBand ViewStyleBand
+        {
+            get { return viewStyleBand; }
+            set { viewStyleBand = value; grid.OnSortChanged(); }
+        }
     }
 }

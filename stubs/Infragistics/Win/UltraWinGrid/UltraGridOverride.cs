@@ -1,6 +1,7 @@
 // Stand-in for the grid UI library's (Infragistics WinForms) UltraGridOverride: the default behaviour and
-// appearances of rows, cells and headers. AllowUpdate, CellClickAction, RowSelectors, HeaderClickAction and the
-// row, cell, active-row and header appearances reach the drawn grid; the others are kept as set.
+// appearances of rows, cells and headers. AllowUpdate, AllowRowFiltering (the filter row), AllowColSizing,
+// CellClickAction, SelectTypeRow, RowSelectors, HeaderClickAction and the row, cell, active-row, header and group-by
+// row appearances reach the drawn grid; the others are kept as set.
 namespace Infragistics.Win.UltraWinGrid
 {
     public class UltraGridOverride
@@ -11,6 +12,9 @@ namespace Infragistics.Win.UltraWinGrid
         private Appearance headerAppearance;
         private Appearance rowAppearance;
         private DefaultableBoolean allowUpdate;
+        private DefaultableBoolean allowRowFiltering;
+        private AllowColSizing allowColSizing;
+        private SelectType selectTypeRow;
         private CellClickAction cellClickAction;
         private DefaultableBoolean rowSelectors;
 
@@ -63,7 +67,19 @@ namespace Infragistics.Win.UltraWinGrid
 
         public DefaultableBoolean AllowDelete { get; set; }
 
-        public DefaultableBoolean AllowRowFiltering { get; set; }
+        /// <summary>True shows a filter row under the column headers; the conditions typed in it filter the rows.</summary>
+        public DefaultableBoolean AllowRowFiltering
+        {
+            get { return allowRowFiltering; }
+            set { allowRowFiltering = value; grid.OnSortChanged(); }
+        }
+
+        /// <summary>None stops the user from changing column widths.</summary>
+        public AllowColSizing AllowColSizing
+        {
+            get { return allowColSizing; }
+            set { allowColSizing = value; grid.OnLayoutChanged(); }
+        }
 
         public DefaultableBoolean AllowUpdate
         {
@@ -86,6 +102,13 @@ namespace Infragistics.Win.UltraWinGrid
         public HeaderClickAction HeaderClickAction { get; set; }
 
         public HeaderStyle HeaderStyle { get; set; }
+
+        /// <summary>How many rows the user may select: None, Single, or several (Extended, the default).</summary>
+        public SelectType SelectTypeRow
+        {
+            get { return selectTypeRow; }
+            set { selectTypeRow = value; grid.OnLayoutChanged(); }
+        }
 
         public DefaultableBoolean RowSelectors
         {

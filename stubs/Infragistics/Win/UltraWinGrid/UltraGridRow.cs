@@ -44,8 +44,12 @@ namespace Infragistics.Win.UltraWinGrid
             return cells?.Find(column);
         }
 
-        /// <summary>Position of the row in the grid's rows as shown.</summary>
+        /// <summary>Position of the row in its collection (the grid's rows, or its group's).</summary>
         public int Index { get; internal set; }
+
+        /// <summary>Position of the row among the rows drawn (group-by rows and the rows of expanded groups); -1 when
+        /// its group is collapsed.</summary>
+        internal int ViewIndex { get; set; }
 
         public virtual bool IsDataRow
         {

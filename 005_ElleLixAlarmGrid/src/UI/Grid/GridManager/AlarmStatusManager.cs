@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using ElleLix.AlarmGrid.Common.Constants;
 using Infragistics.Win.UltraWinGrid;
@@ -67,9 +68,12 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
          bar.Frozen = IsFrozen();
          bar.QueryName = m_Grid.FavoritesName;
          bar.FilterName = m_Grid.FavoritesFilterName;
-         bar.DisplayItemAll = m_Grid.RowCount;
-         bar.DisplayItemFrom = GetIndexOfFirstVisibleRow();
-         bar.DisplayItemTo = GetIndexOfLastVisibleRow();
+         // A historical query is shown a page at a time: positions count from the query's first row.
+         int page = m_Grid.IsDistributeAlarm() || m_Grid.m_currentposition < 0 ? 0 : m_Grid.m_currentposition;
+         int from = GetIndexOfFirstVisibleRow(), to = GetIndexOfLastVisibleRow();
+         bar.DisplayItemAll = Math.Max(m_Grid.RowCount, m_Grid.IsDistributeAlarm() ? 0 : m_Grid.PagedRowCount);
+         bar.DisplayItemFrom = from == 0 ? 0 : page + from;
+         bar.DisplayItemTo = to == 0 ? 0 : page + to;
          AlarmMgrDataProviderCOM.AlarmMgrDataProvider provider = m_Grid.AlarmProvider;
          int unackRtn, unack, ack, events, shelved, newest, percent, total, queried, hidden, rules, added, changed;
          if (m_Grid.IsDistributeAlarm() && provider != null && provider.SFGetStatistics(out unackRtn, out unack, out ack, out events, out shelved, out newest))

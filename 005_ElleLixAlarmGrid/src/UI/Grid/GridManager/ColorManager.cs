@@ -197,9 +197,8 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
 			AlarmClient alarmClient = GridControl;
 			AlarmColor alarmColor = alarmClient.AlarmColor;
 			EventColor eventColor = alarmClient.EventColor;
-			// Events are coloured here only for EventColor or None. With All, an event row goes to
-			// the alarm branch below.
-			if ((colorProp == ColorProperties.EventColor || colorProp == ColorProperties.None)
+			// Events take the event colours for EventColor or All; alarms go to the branch below.
+			if ((colorProp == ColorProperties.EventColor || colorProp == ColorProperties.All)
 				&& String.Compare(alarm.Class, AlarmClass.Event.ToString(), true) == 0)
 			{
 				row.Appearance.BackColor = eventColor.BackGround;

@@ -31,8 +31,10 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             List<string> parts = new List<string>();
             Add(parts, "Provider", HideAlarmManager.GetProviderFromScriptProvider(rule.AlarmProvider));
             Add(parts, "Group", rule.AlarmGroup);
-            if (rule.SupressAlarmType == SupressType.SUPRESS_TYPE_TAG)
+            if (rule.SupressAlarmType == SupressType.SUPRESS_TYPE_TAG || rule.SupressAlarmType == SupressType.SUPRESS_TYPE_ALARM)
                Add(parts, "Name", rule.AlarmName);
+            if (rule.SupressAlarmType == SupressType.SUPRESS_TYPE_ALARM)
+               Add(parts, "Type", rule.AlarmType);
             if (rule.SupressAlarmType != SupressType.SUPRESS_TYPE_GROUP)
                parts.Add("Priority >= " + rule.FromPriority + " AND Priority <= " + rule.ToPriority);
             if (parts.Count > 0)

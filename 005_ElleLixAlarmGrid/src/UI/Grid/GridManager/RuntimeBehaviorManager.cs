@@ -16,7 +16,8 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
       }
 
       /// <summary>
-      /// Applies a display setting to the grid (ShowGrid draws or leaves out the cell lines).
+      /// Applies a display setting to the grid: cell lines, column headers, the group-by box, column
+      /// sizing and how many rows may be selected ("No", "Single", otherwise several).
       /// </summary>
       public void ChangeGridBasic(RuntimeBehaviorProperties property)
       {
@@ -29,6 +30,15 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
             grid.DisplayLayout.Override.BorderStyleRow = style;
             grid.DisplayLayout.Override.BorderStyleCell = style;
          }
+         if (property == RuntimeBehaviorProperties.ShowHeading || property == RuntimeBehaviorProperties.All)
+            grid.DisplayLayout.Bands[0].ColHeadersVisible = GridControl.ShowHeading;
+         if (property == RuntimeBehaviorProperties.ShowGroupByHeader || property == RuntimeBehaviorProperties.All)
+            grid.DisplayLayout.GroupByBox.Hidden = !GridControl.ShowGroupByHeader;
+         if (property == RuntimeBehaviorProperties.AllowColumnResize || property == RuntimeBehaviorProperties.All)
+            grid.DisplayLayout.Override.AllowColSizing = GridControl.AllowColumnResize ? AllowColSizing.Free : AllowColSizing.None;
+         if (property == RuntimeBehaviorProperties.RowSelection || property == RuntimeBehaviorProperties.All)
+            grid.DisplayLayout.Override.SelectTypeRow = GridControl.RowSelection == "No" ? SelectType.None
+               : GridControl.RowSelection == "Single" ? SelectType.Single : SelectType.Extended;
          grid.Invalidate();
       }
 

@@ -1,7 +1,7 @@
 namespace ElleLix.AlarmGrid.UI.Grid.Properties
 {
    /// <summary>
-   /// Direction of the four sort columns: true is ascending.
+   /// Direction of the four sort columns: true is descending.
    /// </summary>
    public class SortOrder
    {

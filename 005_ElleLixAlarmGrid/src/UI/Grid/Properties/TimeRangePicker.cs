@@ -26,10 +26,20 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
       /// </summary>
       public double m_DurationMS { get; set; }
 
+      /// <summary>
+      /// A duration given in milliseconds is a user (custom) range: it ends at EndDate.
+      /// </summary>
       public double DurationMS
       {
          get { return m_DurationMS; }
-         set { m_DurationMS = value; }
+         set
+         {
+            m_DurationMS = value;
+            TimeDuration = (int)aaTimeRangeEnumeration.Custom;
+            DateTime end;
+            if (DateTime.TryParse(EndDate, CultureInfo.CurrentUICulture, DateTimeStyles.None, out end))
+               StartDate = ToText(end.AddMilliseconds(-value));
+         }
       }
 
       public void SetStartTime(object start)

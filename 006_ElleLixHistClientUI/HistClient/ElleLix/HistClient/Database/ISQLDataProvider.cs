@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 
 namespace ElleLix.HistClient.Database
@@ -42,5 +43,8 @@ namespace ElleLix.HistClient.Database
 
         /// <summary>Runs the query; its result sets fill the tables of the data set. Errors are thrown.</summary>
         DataSet GetSQLDataSet(string sqlQuery);
+
+        /// <summary>As GetSQLDataSet(sqlQuery), with the values of the query's @name parameters.</summary>
+        DataSet GetSQLDataSet(string sqlQuery, IDictionary<string, object> parameters);
     }
 }

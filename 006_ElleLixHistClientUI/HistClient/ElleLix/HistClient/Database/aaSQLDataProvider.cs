@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Configuration;
 using System.Data;
@@ -84,6 +85,11 @@ namespace ElleLix.HistClient.Database
 
         public DataSet GetSQLDataSet(string sqlQuery)
         {
+            return GetSQLDataSet(sqlQuery, null);
+        }
+
+        public DataSet GetSQLDataSet(string sqlQuery, IDictionary<string, object> parameters)
+        {
             lock (m_lock)
             {
                 DbConnection connection = OpenConnection();
@@ -94,6 +100,16 @@ namespace ElleLix.HistClient.Database
                     if (QueryTimeout > 0)
                     {
                         command.CommandTimeout = QueryTimeout;
+                    }
+                    if (parameters != null)
+                    {
+                        foreach (KeyValuePair<string, object> value in parameters)
+                        {
+                            DbParameter parameter = command.CreateParameter();
+                            parameter.ParameterName = value.Key;
+                            parameter.Value = value.Value ?? DBNull.Value;
+                            command.Parameters.Add(parameter);
+                        }
                     }
                     DbDataAdapter adapter = m_factory.CreateDataAdapter();
                     adapter.SelectCommand = command;

@@ -37,6 +37,7 @@ namespace ElleLix.HistClient.Database
         private string m_name;
         private bool m_loggedOn;
         private DateTime m_serverTime;
+        private DateTime m_serverTimeReadAt;
         private Version m_version = new Version(0, 0);
         private int m_nextAnnotationKey = 1;
 
@@ -84,9 +85,10 @@ namespace ElleLix.HistClient.Database
             get { lock (m_lock) return m_loggedOn; }
         }
 
+        /// <summary>The last time read from the server, running on with the local clock while logged on.</summary>
         public DateTime ServerTime
         {
-            get { lock (m_lock) return m_serverTime; }
+            get { lock (m_lock) return m_loggedOn ? m_serverTime + (DateTime.UtcNow - m_serverTimeReadAt) : m_serverTime; }
         }
 
         /// <summary>0.0 until the first logon.</summary>
@@ -158,7 +160,7 @@ namespace ElleLix.HistClient.Database
             {
                 m_loggedOn = true;
                 m_version = s_reportedVersion;
-                m_serverTime = DateTime.UtcNow;
+                m_serverTime = m_serverTimeReadAt = DateTime.UtcNow;
             }
             return true;
         }
@@ -196,7 +198,7 @@ namespace ElleLix.HistClient.Database
             {
                 if (m_loggedOn)
                 {
-                    m_serverTime = DateTime.UtcNow;
+                    m_serverTime = m_serverTimeReadAt = DateTime.UtcNow;
                 }
             }
         }
@@ -207,6 +209,7 @@ namespace ElleLix.HistClient.Database
             lock (m_lock)
             {
                 m_serverTime = simulatedTime;
+                m_serverTimeReadAt = DateTime.UtcNow;
             }
         }
 

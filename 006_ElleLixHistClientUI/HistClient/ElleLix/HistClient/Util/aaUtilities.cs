@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
@@ -95,8 +96,39 @@ namespace ElleLix.HistClient.Util
         public static Bitmap GetControlBitmap(Control control, Size size)
         {
             Bitmap bitmap = new Bitmap(size.Width, size.Height);
-            control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, size));
+            if (Type.GetType("Mono.Runtime") == null)
+            {
+                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, size));
+                return bitmap;
+            }
+            // Mono's DrawToBitmap paints the control alone, without its child controls: paint the
+            // control and each child at its place.
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                PaintWithChildren(control, graphics, Point.Empty);
+            }
             return bitmap;
+        }
+
+        private static void PaintWithChildren(Control control, Graphics graphics, Point at)
+        {
+            GraphicsState state = graphics.Save();
+            graphics.TranslateTransform(at.X, at.Y);
+            graphics.IntersectClip(new Rectangle(Point.Empty, control.Size));
+            PaintEventArgs args = new PaintEventArgs(graphics, new Rectangle(Point.Empty, control.Size));
+            foreach (string paint in new[] { "OnPaintBackground", "OnPaint" })
+            {
+                typeof(Control).GetMethod(paint, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
+            }
+            graphics.Restore(state);
+            for (int i = control.Controls.Count - 1; i >= 0; i--)
+            {
+                Control child = control.Controls[i];
+                if (child.Visible)
+                {
+                    PaintWithChildren(child, graphics, new Point(at.X + child.Left, at.Y + child.Top));
+                }
+            }
         }
 
         /// <summary>
@@ -278,7 +310,7 @@ namespace ElleLix.HistClient.Util
 
         /// <summary>
         /// Saves the view as comma separated values (the culture's list separator) with a header
-        /// of column names. UTC times are written in the given zone, missing values as
+        /// of column captions. UTC times are written in the given zone, missing values as
         /// <see cref="NullText"/>. False, after telling the user, if the file cannot be written.
         /// </summary>
         public static bool SaveDataView(DataView view, aaTimeZone timeZone, string fileName)
@@ -291,7 +323,7 @@ namespace ElleLix.HistClient.Util
                     StringBuilder line = new StringBuilder();
                     foreach (DataColumn column in view.Table.Columns)
                     {
-                        AppendValue(line, separator, column.ColumnName);
+                        AppendValue(line, separator, column.Caption);
                     }
                     writer.WriteLine(line);
                     foreach (DataRowView row in view)

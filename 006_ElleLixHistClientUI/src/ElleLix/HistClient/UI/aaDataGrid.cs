@@ -15,6 +15,15 @@ namespace ElleLix.HistClient.UI
             m_dataForm = dataForm;
         }
 
+        /// <summary>Mono's grid edits its current cell on entering, which fails when the view has no rows.</summary>
+        protected override void OnEnter(System.EventArgs e)
+        {
+            if (VisibleRowCount > 0)
+            {
+                base.OnEnter(e);
+            }
+        }
+
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             Form form = m_dataForm as Form;

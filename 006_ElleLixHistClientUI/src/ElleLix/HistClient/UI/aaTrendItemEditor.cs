@@ -44,6 +44,7 @@ namespace ElleLix.HistClient.UI
             }
             m_list.SelectedIndexChanged += new EventHandler(list_SelectedIndexChanged);
             m_list.ItemChecked += new ItemCheckedEventHandler(list_ItemChecked);
+            m_list.DoubleClick += new EventHandler(list_DoubleClick);
             Controls.Add(m_list);
         }
 
@@ -357,6 +358,21 @@ namespace ElleLix.HistClient.UI
                 return;
             }
             item.Visible = e.Item.Checked;
+        }
+
+        /// <summary>A double-click on a pen's row opens the pen's configuration form; the rows show what it applied.</summary>
+        private void list_DoubleClick(object sender, EventArgs e)
+        {
+            aaTrendItem item = SelectedItem as aaTrendItem;
+            if (item == null) return;
+            using (aaTrendItemConfigurationForm form = new aaTrendItemConfigurationForm())
+            {
+                form.TrendItem = item;
+                form.TrendItemEditor = this;
+                form.ShowDialog(this);
+            }
+            // The form may have applied a new scale, alias or offset.
+            UpdateItems();
         }
 
         private void list_SelectedIndexChanged(object sender, EventArgs e)

@@ -243,7 +243,7 @@ namespace HmiSuite.Tests.AlarmGrid
                     host.Grid.AckSignature.Required = true;
                     LogOff(host);
                     string[] first = States(host);
-                    bool passwordOffered = false, cardChosen = false;
+                    bool passwordOffered = false, cardChosen = false, refused = false;
                     Answer(On<AckSignedCommentForm>(form =>
                     {
                         passwordOffered = form.IsSmartCardConfigured && Control<TextBox>(form, "txtbUser").Visible;
@@ -251,10 +251,15 @@ namespace HmiSuite.Tests.AlarmGrid
                         cardChosen = !Control<TextBox>(form, "txtbUser").Visible && Control<ComboBox>(form, "combUserList").Visible;
                         Control<TextBox>(form, "txtbPassword").Text = "1234";
                         Click(form, "btnOK");
-                    }), CloseMessageBox, On<AckSignedCommentForm>(form => Click(form, "btnCancel")));
+                    }), CloseMessageBox, On<AckSignedCommentForm>(form =>
+                    {
+                        refused = true;
+                        Click(form, "btnCancel");
+                    }));
                     new RuntimeAction(host.Grid).AckAll(true);
                     Assert.True(passwordOffered, "password sign-in offered");
                     Assert.True(cardChosen, "smart card chosen");
+                    Assert.True(refused, "sign-in refused");
                     host.Pump(1000);
                     Assert.Equal(first, States(host));
                 }

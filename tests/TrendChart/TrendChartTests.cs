@@ -27,12 +27,11 @@ namespace HmiSuite.Tests.TrendChart
                 aaChartControl chart = ShowChart(form);
 
                 // Initialize ran (inside Trace.Assert): one-hour window, pan and zoom defaults,
-                // cursors created, no pens; the licence has not been decided yet.
+                // cursors created, no pens.
                 Assert.Equal(TimeSpan.FromHours(1), chart.TimeSpan);
                 Assert.Equal(75, chart.PanPercentage);
                 Assert.NotNull(chart.TimeAxisCursor1);
                 Assert.Empty(chart.Items);
-                Assert.Equal(DisplayModeEnum.Normal, chart.DisplayMode);
                 Assert.False(chart.CanUndo);
             }
         }

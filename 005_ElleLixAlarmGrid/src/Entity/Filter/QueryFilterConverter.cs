@@ -14,7 +14,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
    /// Converts between the alarm query text of the alarm manager ("\\node\provider!group", or
    /// "\provider!group" for this machine, one segment per source, separated by blanks; a bare name
    /// is a provider, or an alarm group of the alarm-group file that the grid expands) and filter
-   /// trees, and parses saved filter scripts such as "(Provider = 'InTouch' AND Group = '$System')" into trees.
+   /// trees, and parses saved filter scripts such as "(Provider = 'Node1' AND Group = '$System')" into trees.
    /// A filter can be sent as an alarm query when its expression is an Or of groups (or one group)
    /// that each name a provider with "=", optionally a node and a group; Priority comparisons in it
    /// narrow the grid's priority range, and the other comparisons are left to the alarm manager's

@@ -11,6 +11,7 @@ using ElleLix.AlarmGrid.Entity.Configuration;
 using ElleLix.AlarmGrid.Entity.Filter;
 using ElleLix.AlarmGrid.UI.Grid;
 using ElleLix.AlarmGrid.UI.PopupWindow;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 
 namespace HmiSuite.Tests.AlarmGrid
@@ -183,7 +184,7 @@ namespace HmiSuite.Tests.AlarmGrid
         }
 
         // J20: a bare alarm-group name is expanded from the application's alarm-group file (found through the
-        // HMI profile) into the OR of its providers' queries.
+        // HMI profile) into the OR of its providers' queries; a provider naming a hot-backup pair is not filtered on.
         [Fact]
         public void AlarmGroupName_IsExpandedFromTheAlarmGroupFile()
         {
@@ -191,6 +192,7 @@ namespace HmiSuite.Tests.AlarmGrid
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "almgrp.ini"), "[Plant]\nProvider1=\\Galaxy!Boilers\nProvider2=\\Process!Utilities\n");
             File.WriteAllText(Path.Combine(dir, "profile.ini"), "[InTouch]\nApplicationDirectory=" + dir + "\n");
+            File.WriteAllText(Path.Combine(dir, "HotBackup.ini"), "[HotBackup]\nGalaxy=\\\\Node1\\Galaxy,\\\\Node2\\Galaxy\n");
             Environment.SetEnvironmentVariable("ITAPPPATH_PROFILE", Path.Combine(dir, "profile.ini"));
             try
             {
@@ -201,6 +203,9 @@ namespace HmiSuite.Tests.AlarmGrid
                         host.Grid.QueryFilters.DefaultFilter.FilterCriteria);
                     Assert.True(ShowsOnly(host, "Group", "Boilers", "Utilities"));
                     Assert.Contains("Utilities", Column(host.Grid, "Group"));
+                    // Galaxy names a hot-backup pair (HotBackup.ini beside the alarm-group file): its alarms come from
+                    // either provider of the pair, so the filter of the grid's rows sets no provider condition.
+                    Assert.Equal(string.Empty, host.Grid.QueryFilters.DefaultFilter.FilterScript);
                 }
             }
             finally
@@ -229,7 +234,38 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J31: the sort script calls order the rows; the reset goes back to the configured order.
+        // J10: with the group-by header on (ShowGroupByHeader, as the runtime-behaviour page sets it), the alarms read
+        // from the database show the group-by box above the grid; a column picked in it groups the rows: one group row per value, holding its rows; a click on a group row
+        // expands it, another collapses it.
+        [Fact]
+        public void GroupByHeader_GroupsTheRows_ThatExpandAndCollapse()
+        {
+            using (AlarmGridFixture host = new AlarmGridFixture("config-history.xml", false, g => g.ShowGroupByHeader = true))
+            {
+                Assert.True(host.WaitFor(() => host.Grid.RowCount == 57, 20000));
+                List<int> counts = Column(host.Grid, "Group").GroupBy(g => g).Select(g => g.Count()).OrderBy(n => n).ToList();
+                UltraGrid grid = Descendants(host.Grid).OfType<UltraGrid>().Single();
+                Label box = Descendants(grid).OfType<Label>().Single(l => l.GetType().Name == "GroupByBoxView");
+                Assert.True(host.WaitFor(() => box.Visible));
+                box.ContextMenuStrip.Show(box, Point.Empty);
+                box.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Group").PerformClick();
+                box.ContextMenuStrip.Close();
+                Assert.True(host.WaitFor(() => grid.Rows.Count == counts.Count && grid.Rows.All(r => r is UltraGridGroupByRow)));
+                Assert.Equal(counts, grid.Rows.Select(r => ((UltraGridGroupByRow)r).Rows.Count).OrderBy(n => n).ToList());
+
+                DataGridView view = Descendants(grid).OfType<DataGridView>().Single();
+                int collapsed = view.RowCount, first = collapsed - grid.Rows.Count; // below the filter row
+                Action clickFirst = () => typeof(DataGridView).GetMethod("OnCellMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(view, new object[] { new DataGridViewCellMouseEventArgs(0, first, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                clickFirst();
+                Assert.Equal(collapsed + ((UltraGridGroupByRow)grid.Rows[0]).Rows.Count, view.RowCount);
+                clickFirst();
+                Assert.Equal(collapsed, view.RowCount);
+            }
+        }
+
+        // J31: the sort script calls and a header click order the rows; the sort form's Reset goes back to the
+        // configured order.
         [Fact]
         public void SortCalls_OrderTheRows()
         {
@@ -245,7 +281,16 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.True(host.WaitFor(() => Column(host.Grid, "Name").SequenceEqual(configured.OrderByDescending(n => n, StringComparer.CurrentCulture))));
                 host.Grid.SetSort(3);
                 Assert.True(sortedBy("Group"));
-                host.Grid.ResetSortCriteria();
+
+                DataGridView view = Descendants(host.Grid).OfType<DataGridView>().First();
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view,
+                    new object[] { new DataGridViewCellMouseEventArgs(view.Columns["Name"].Index, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+                Assert.True(sortedBy("Name"));
+                using (RuntimeSortingForm form = new RuntimeSortingForm(host.Grid))
+                {
+                    form.Shown += (s, e) => Find<Button>(form, "btnReset").PerformClick();
+                    Assert.Equal(DialogResult.OK, form.ShowDialog());
+                }
                 Assert.True(host.WaitFor(() => Column(host.Grid, "Name").SequenceEqual(configured)));
             }
         }

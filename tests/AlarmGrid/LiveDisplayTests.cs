@@ -146,6 +146,35 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // J17: when the viewer's ini file changes its language, the grid drops its translated states and reads its rows
+        // again from the alarm manager.
+        [Fact]
+        public void IniLanguageChange_RelocalizesTheRows()
+        {
+            string app = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "alarmgrid-app-" + Guid.NewGuid().ToString("N"));
+            string ini = System.IO.Path.Combine(app, "InTouch.ini");
+            System.IO.Directory.CreateDirectory(app);
+            System.IO.File.WriteAllText(ini, "[InTouch]\nLanguageID=1033\n");
+            ElleLix.AlarmGrid.Common.Localization.AlmCmtLocalization.InTouchAppPath = app;
+            try
+            {
+                using (AlarmGridFixture host = new AlarmGridFixture())
+                {
+                    int rows = host.Grid.RowCount;
+                    ElleLix.AlarmGrid.Common.Util.StringUtil.StateMapping["Unquittiert"] = "UNACK_ALM";
+                    System.IO.File.WriteAllText(ini, "[InTouch]\nLanguageID=1031\n");
+                    Assert.True(host.WaitFor(() => !ElleLix.AlarmGrid.Common.Util.StringUtil.StateMapping.ContainsKey("Unquittiert")));
+                    Assert.True(host.WaitFor(() => ElleLix.AlarmGrid.Common.Util.StringUtil.StateMapping.ContainsKey("UNACK_ALM")));
+                    Assert.Equal(rows, host.Grid.RowCount);
+                }
+            }
+            finally
+            {
+                ElleLix.AlarmGrid.Common.Localization.AlmCmtLocalization.InTouchAppPath = null;
+                System.IO.Directory.Delete(app, true);
+            }
+        }
+
         // J18: the live rows show the alarm manager's times in the configured format; the status bar names the
         // configured time zone.
         [Fact]
@@ -218,6 +247,29 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // J33: a column the user drags elsewhere or widens changes the grid's column list; Reset widths brings back
+        // the configured layout.
+        [Fact]
+        public void ColumnMovedAndResized_IsKept_AndResetRestoresConfiguredLayout()
+        {
+            using (AlarmGridFixture host = new AlarmGridFixture())
+            {
+                Func<string> layout = () => string.Join(" ", host.Grid.ColumnsDetailEntity.ColumnList.Where(c => c.IsVisible)
+                    .OrderBy(c => c.Order).Select(c => c.ColumnName + ":" + c.Width));
+                string configured = layout();
+                DataGridView view = Rows(host).Controls.OfType<DataGridView>().First();
+                DataGridViewColumn state = view.Columns["State"];
+                state.DisplayIndex = view.Columns.Cast<DataGridViewColumn>().Max(c => c.DisplayIndex);
+                state.Width += 40;
+                Assert.True(host.WaitFor(() => layout().EndsWith(" State:" + state.Width)), layout());
+
+                new ElleLix.AlarmGrid.UI.Action.RuntimeAction(host.Grid).ResetWidths();
+                Assert.True(host.WaitFor(() => layout() == configured), layout());
+                Assert.Equal(configured, string.Join(" ", Rows(host).DisplayLayout.Bands[0].Columns.Cast<UltraGridColumn>().Where(c => !c.Hidden)
+                    .OrderBy(c => c.Header.VisiblePosition).Select(c => c.Key + ":" + c.Width)));
+            }
+        }
+
         // J48, J50: the host's start and end: Startup after the operator expressions are subscribed, the expressions
         // the grid hands the host, OnChange when alarms are hidden, ShutDown when the window closes.
         [Fact]
@@ -239,6 +291,27 @@ namespace HmiSuite.Tests.AlarmGrid
                 host.Form.Close();
                 Assert.Equal("Startup OnChange ShutDown", events);
             }
+        }
+
+        // J50: switching the client mode on the mode page between live and historical tells the host (modeChanged)
+        // and the data bindings (PropertyChanged of RetrieveUsingREST), as the editor's dialog shows the page.
+        [Fact]
+        public void ModeSwitch_RaisesModeChangedAndPropertyChanged()
+        {
+            AlarmClient grid = new AlarmClient();
+            string events = "";
+            grid.modeChanged += () => events += "modeChanged ";
+            grid.PropertyChanged += (s, e) => events += e.PropertyName + " ";
+            AlarmGridHost.DesignSite site = new AlarmGridHost.DesignSite();
+            ((IWellKnownClientControl)grid).Initialize(site);
+            using (AlarmGridHost.PagesForm pages = new AlarmGridHost.PagesForm(grid, site))
+            {
+                pages.Show();
+                Control page = (Control)pages.Page(0);
+                ((ComboBox)page.Controls.Find("cmbClientMode", true).Single()).SelectedIndex = 2;
+                Assert.Equal("modeChanged RetrieveUsingREST ", events);
+            }
+            grid.Dispose();
         }
 
         // J51: the editor's toolbox entry of the grid.

@@ -289,11 +289,8 @@ namespace HmiSuite.Tests.AlarmGrid
         private static bool Gone(AlarmGridFixture host, AlarmRecord[] before, Func<AlarmRecord, bool> leaves) =>
             host.WaitFor(() => before.All(a => (Alarm(host, a.ar_AlarmID) == null) == leaves(a)));
 
-        // The alarm manager's list of the grid switched to the shelved (or the unshelved) alarms, as a shelve
-        // query favourite subscribes it.
-        private static void ShelvedView(AlarmGridFixture host, bool shelved) =>
-            host.Grid.AlarmProvider.UpdateAlarmQuery(host.Grid.AlarmQuery, 1, 999, eQueryType.ALM_CURRENT_ALARMS_QUERY, eSortFlags.ALM_SORT_ASC,
-                shelved ? eAlarmFilterState.ALM_STATETYPE_FILTER_SHELVED : eAlarmFilterState.ALM_STATETYPE_FILTER_NONE);
+        // The host's "Shelved" query favourite (the Default query And a shelved state) run, or the Default query.
+        private static void ShelvedView(AlarmGridFixture host, bool shelved) => host.Grid.RunQuery(shelved ? "Shelved" : "Default", false);
 
         private static readonly (string kind, Func<AlarmRecord, AlarmRecord, bool> picks)[] Selections =
         {

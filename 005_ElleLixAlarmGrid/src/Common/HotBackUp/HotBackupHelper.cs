@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using ElleLix.AlarmGrid.Common.Localization;
 
 namespace ElleLix.AlarmGrid.Common.HotBackUp
 {
    /// <summary>
    /// Looks up the hot-backup pairs of the application. They are kept in the application folder
-   /// in HotBackup.ini, one "Name=\\Primary\Provider,\\Backup\Provider" line each, under [HotBackup].
+   /// (beside the alarm-group file) in HotBackup.ini, one "Name=\\Primary\Provider,\\Backup\Provider" line each, under [HotBackup].
    /// </summary>
    public class HotBackupHelper
    {
@@ -16,10 +15,11 @@ namespace ElleLix.AlarmGrid.Common.HotBackUp
 
       public HotBackupHelper()
       {
-         string path = AlmCmtLocalization.InTouchAppPath;
-         if (string.IsNullOrEmpty(path))
+         string almgrp = string.Empty;
+         Util.Util.IsAlrmgrpFileExist(ref almgrp);
+         if (almgrp.Length == 0)
             return;
-         string file = Path.Combine(path, HOTBACKUP_FILE);
+         string file = Path.Combine(Path.GetDirectoryName(almgrp), HOTBACKUP_FILE);
          if (!File.Exists(file))
             return;
          bool inSection = false;

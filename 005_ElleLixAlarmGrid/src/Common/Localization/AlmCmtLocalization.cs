@@ -9,7 +9,7 @@ namespace ElleLix.AlarmGrid.Common.Localization
    /// </summary>
    public static class AlmCmtLocalization
    {
-      private const string INTOUCH_INI = "INTOUCH.INI";
+      private const string INTOUCH_INI = "InTouch.ini";
       private static string m_InTouchAppPath;
 
       /// <summary>

@@ -10,7 +10,7 @@ namespace ElleLix.AlarmGrid.Common.Localization
    /// </summary>
    public class LocalizationHelper
    {
-      private const string INTOUCH_INI = "INTOUCH.INI";
+      private const string INTOUCH_INI = "InTouch.ini";
 
       /// <summary>
       /// Set when the language changed and the visible rows must be localized again.

@@ -97,12 +97,12 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
       }
 
       /// <summary>
-      /// True when the named filter selects shelved alarms (its criteria test a shelved state).
+      /// True when the named filter selects shelved alarms (its criteria test a shelved state, SHELVE_…).
       /// </summary>
       public bool IsShelveFilter(string name)
       {
          Filter filter = GetFilterByName(name);
-         return filter != null && filter.FilterCriteria.IndexOf("SHELVED", StringComparison.OrdinalIgnoreCase) >= 0;
+         return filter != null && filter.FilterCriteria.IndexOf(ConstValues.SHELVE, StringComparison.OrdinalIgnoreCase) >= 0;
       }
 
       #region binary

@@ -61,11 +61,13 @@ namespace ElleLix.AlarmGrid.Entity.Filter
       }
 
       /// <summary>
-      /// The operands' scripts joined by the operator, in brackets; operands giving no text are left out.
+      /// The operands' scripts joined by the operator, in brackets. An operand giving no text sets no
+      /// condition: it is left out of an AND, and makes an OR set none either.
       /// </summary>
       internal override string GetScript(ScriptKind kind)
       {
-         string op = Oper == null || Oper.Operator == FilterOperator.And ? "AND" : "OR";
+         bool and = Oper == null || Oper.Operator == FilterOperator.And;
+         string op = and ? "AND" : "OR";
          if (kind == ScriptKind.OData)
             op = op.ToLowerInvariant();
          List<string> parts = new List<string>();
@@ -74,6 +76,8 @@ namespace ElleLix.AlarmGrid.Entity.Filter
             string s = child.GetScript(kind);
             if (!string.IsNullOrEmpty(s) && s.Trim().Length > 0)
                parts.Add(s.Trim());
+            else if (!and)
+               return string.Empty;
          }
          if (parts.Count == 0)
             return string.Empty;

@@ -18,7 +18,9 @@ namespace ElleLix.AlarmGrid.Entity.Filter
    /// A filter can be sent as an alarm query when its expression is an Or of groups (or one group)
    /// that each name a provider with "=", optionally a node and a group; Priority comparisons in it
    /// narrow the grid's priority range, and the other comparisons are left to the alarm manager's
-   /// filter. A filter that names no node or provider keeps the grid's alarm query.
+   /// filter. Such an expression may be And-ed with comparisons that hold for every group: the
+   /// shelved alarms of a query are "(query) AND State Like 'SHELVE%'", sent as the same alarm
+   /// query. A filter that names no node or provider keeps the grid's alarm query.
    /// </summary>
    public class QueryFilterConverter
    {
@@ -176,18 +178,30 @@ namespace ElleLix.AlarmGrid.Entity.Filter
          if (root == null || root.ChildNode == null)
             return null;
          List<FilterNode> groups = new List<FilterNode>();
-         FilterAndOrNode top = root.ChildNode as FilterAndOrNode;
+         List<FilterNode> common = new List<FilterNode>();
+         FilterNode query = root.ChildNode;
+         FilterAndOrNode top = query as FilterAndOrNode;
+         if (top != null && top.Oper.Operator == FilterOperator.And && top.ChildNodes.Exists(c => c is FilterAndOrNode))
+         {
+            List<FilterNode> parts = top.ChildNodes.FindAll(c => c is FilterAndOrNode);
+            if (parts.Count > 1)
+               return null;
+            common = top.ChildNodes.FindAll(c => !(c is FilterAndOrNode));
+            query = parts[0];
+            top = (FilterAndOrNode)query;
+         }
          if (top != null && top.Oper.Operator == FilterOperator.Or)
             groups.AddRange(top.ChildNodes);
          else
-            groups.Add(root.ChildNode);
+            groups.Add(query);
 
          int from = 1, to = 999;
          List<string> segments = new List<string>();
          foreach (FilterNode group in groups)
          {
             string node = null, provider = null, area = null;
-            List<FilterNode> leaves = group is FilterAndOrNode ? ((FilterAndOrNode)group).ChildNodes : new List<FilterNode> { group };
+            List<FilterNode> leaves = new List<FilterNode>(group is FilterAndOrNode ? ((FilterAndOrNode)group).ChildNodes : new List<FilterNode> { group });
+            leaves.AddRange(common);
             if (group is FilterAndOrNode && group.Oper.Operator != FilterOperator.And)
                return null;
             foreach (FilterNode leaf in leaves)

@@ -171,6 +171,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 {
                     List<Column> columnDetailsList = (List<Column>)LoadXMLColumnList(node);
                     m_ColumnsManager.AddColumnListToContext(columnDetailsList);
+                    m_UIContext.AddParameter(ContextKey.OrigialColumnList.ToString(), m_ColumnsManager.CloneColumnList(columnDetailsList));
                     LoadXMLSortColumns(node);
                 }
 

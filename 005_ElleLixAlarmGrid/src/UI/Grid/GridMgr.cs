@@ -285,10 +285,17 @@ namespace ElleLix.AlarmGrid.UI.Grid
       }
 
       /// <summary>
-      /// Back to the configured view: not frozen, nothing selected, the configured sort, queried again.
+      /// Back to the configured view: the configured columns, not frozen, nothing selected, the configured sort,
+      /// queried again.
       /// </summary>
       public void Reset()
       {
+         List<Column> configured = m_Grid.UIContext.GetParameter(ContextKey.OrigialColumnList.ToString()) as List<Column>;
+         if (configured != null)
+         {
+            m_Grid.ColumnsManager.AddColumnListToContext(m_Grid.ColumnsManager.CloneColumnList(configured));
+            m_Grid.ColumnsManager.BindColumns();
+         }
          FreezeDisplay(false);
          m_Grid.UnSelectAll();
          ResetSortCriteria();

@@ -21,6 +21,7 @@ namespace Infragistics.Win.UltraWinGrid
         private bool fromView;
         private bool resyncPending;
         private bool columnsChangePending;
+        private Action userColumns;
 
         internal GridView(UltraGridBase grid)
         {
@@ -394,6 +395,21 @@ namespace Infragistics.Win.UltraWinGrid
         /// grid's columns and reported once, after the view has finished.</summary>
         private void ReportColumnsChanged()
         {
+            // The user's layout is taken now: a refresh of the view before the report would show the old one again.
+            List<DataGridViewColumn> shown = Columns.Cast<DataGridViewColumn>().ToList();
+            List<int> positions = shown.Select(c => c.DisplayIndex).ToList();
+            List<int> widths = shown.Select(c => c.Width).ToList();
+            userColumns = () =>
+            {
+                for (int i = 0; i < shown.Count; i++)
+                {
+                    ((UltraGridColumn)shown[i].Tag).Header.VisiblePosition = positions[i];
+                }
+                for (int i = 0; i < shown.Count; i++)
+                {
+                    ((UltraGridColumn)shown[i].Tag).Width = widths[i];
+                }
+            };
             if (columnsChangePending)
             {
                 return;
@@ -402,16 +418,7 @@ namespace Infragistics.Win.UltraWinGrid
             Action report = () =>
             {
                 columnsChangePending = false;
-                List<DataGridViewColumn> shown = Columns.Cast<DataGridViewColumn>().ToList();
-                List<int> widths = shown.Select(c => c.Width).ToList();
-                foreach (DataGridViewColumn column in shown)
-                {
-                    ((UltraGridColumn)column.Tag).Header.VisiblePosition = column.DisplayIndex;
-                }
-                for (int i = 0; i < shown.Count; i++)
-                {
-                    ((UltraGridColumn)shown[i].Tag).Width = widths[i];
-                }
+                userColumns();
                 grid.OnViewColumnsChanged();
             };
             if (IsHandleCreated)

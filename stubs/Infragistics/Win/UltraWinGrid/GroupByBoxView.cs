@@ -1,6 +1,6 @@
 // Part of the stand-in for the grid UI library (Infragistics WinForms): the group-by box drawn above the grid while
 // its band's view style is OutlookGroupBy and the box is not hidden. It shows the prompt, or the captions of the
-// group-by columns; a click on it lists the columns, and picking one groups the rows by it (or stops doing so).
+// group-by columns; a click on it opens its menu of the columns, and picking one groups the rows by it (or stops doing so).
 using System.Linq;
 using System.Windows.Forms;
 
@@ -17,6 +17,8 @@ namespace Infragistics.Win.UltraWinGrid
             Padding = new Padding(4, 0, 0, 0);
             TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             BorderStyle = BorderStyle.FixedSingle;
+            ContextMenuStrip = new ContextMenuStrip();
+            ContextMenuStrip.Opening += (s, e) => ListColumns();
         }
 
         internal void Sync()
@@ -31,15 +33,21 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
-            ContextMenuStrip menu = new ContextMenuStrip();
+            if (e.Button == MouseButtons.Left)
+            {
+                ContextMenuStrip.Show(this, e.Location);
+            }
+        }
+
+        private void ListColumns()
+        {
+            ContextMenuStrip.Items.Clear();
             foreach (UltraGridColumn column in grid.DisplayLayout.Bands[0].Columns.Where(c => !c.Hidden))
             {
                 ToolStripMenuItem item = new ToolStripMenuItem(column.Header.Caption) { Checked = column.IsGroupByColumn, Tag = column };
                 item.Click += (s, a) => grid.ToggleGroupBy((UltraGridColumn)((ToolStripItem)s).Tag);
-                menu.Items.Add(item);
+                ContextMenuStrip.Items.Add(item);
             }
-            menu.Closed += (s, a) => BeginInvoke((MethodInvoker)menu.Dispose);
-            menu.Show(this, e.Location);
         }
     }
 }

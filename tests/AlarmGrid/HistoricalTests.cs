@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ElleLix.AlarmGrid.Common.Constants;
 using ElleLix.AlarmGrid.UI.Grid;
@@ -37,26 +38,36 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.True(host.WaitFor(() => host.Grid.RowCount == rows, Seconds), "rows: " + host.Grid.RowCount);
         }
 
-        // J08: a page holds the maximum records; a click on the down square below the last row shows the next page,
-        // and the status bar counts its rows from the query's first.
+        // J08: a page holds the maximum records; a click on the down square (on the scroll bar) once the last row
+        // shows brings the next page, and the status bar's shown rows, counted from the query's first, lie in it.
         [Fact]
         public void AlarmDatabase_PagesThroughTheRows()
         {
             using (Config config = new Config("config-history.xml", "<MaximumRecords>100<", "<MaximumRecords>20<"))
             using (AlarmGridFixture host = new AlarmGridFixture(config.File, waitForRows: false))
             {
+                host.Form.ClientSize = new Size(800, 300);
                 UltraGrid grid = host.Grid.Controls.OfType<UltraGrid>().Single();
-                MethodInfo click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                Rectangle area = grid.ClientRectangle;
+                DataGridView view = grid.Controls.OfType<DataGridView>().Single();
+                ScrollBar bar = (ScrollBar)typeof(DataGridView).GetProperty("VerticalScrollBar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                // The user clicks the down square, the scroll bar's down arrow, until the next page comes.
+                Func<bool> clickDown = () =>
+                {
+                    Point at = bar.PointToClient(grid.PointToScreen(new Point(grid.ClientRectangle.Right - 8, grid.ClientRectangle.Bottom - 25)));
+                    Assert.True(bar.Visible && bar.ClientRectangle.Contains(at), "bar " + bar.Bounds + ", click " + at);
+                    MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
+                    foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { press });
+                    return false;
+                };
                 int first = 1;
                 foreach (int rows in new[] { 20, 20, 17 })
                 {
-                    string status = "Display: " + first + " - ";
-                    Assert.True(host.WaitFor(() => host.Grid.RowCount == rows && Texts(host.Grid).Any(t => t.StartsWith(status) && t.EndsWith(" of 57")), Seconds),
-                        "rows: " + host.Grid.RowCount);
+                    int last = first + rows - 1;
+                    Func<bool> shown = () => host.Grid.RowCount == rows && Texts(host.Grid).Select(t => Regex.Match(t, @"^Display: (\d+) - (\d+) of 57$"))
+                        .Any(m => m.Success && int.Parse(m.Groups[1].Value) >= first && int.Parse(m.Groups[2].Value) <= last);
+                    Assert.True(host.WaitFor(first == 1 ? shown : () => shown() || clickDown(), Seconds), "rows: " + host.Grid.RowCount);
                     first += rows;
-                    host.Pump(300);
-                    click.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, area.Right - 8, area.Bottom - 25, 0) });
                 }
             }
         }

@@ -79,6 +79,12 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>The vertical scroll bar, a child control whose clicks the view does not raise as its own.</summary>
+        internal ScrollBar VerticalBar
+        {
+            get { return VerticalScrollBar; }
+        }
+
         /// <summary>Index of the top row in view (-1 without rows). Read from the scroll offset, because Mono's
         /// FirstDisplayedScrollingRowIndex does not follow scrolling; all rows have the template's height.</summary>
         internal int FirstShownRow

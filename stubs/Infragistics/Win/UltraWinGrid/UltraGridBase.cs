@@ -47,6 +47,12 @@ namespace Infragistics.Win.UltraWinGrid
             groupByBox = new GroupByBoxView(this) { Dock = DockStyle.Top };
             Controls.Add(groupByBox);
             view.Click += (s, e) => OnClick(e as MouseEventArgs ?? new MouseEventArgs(MouseButtons, 1, PointToClient(MousePosition).X, PointToClient(MousePosition).Y, 0));
+            // The real grid draws its scroll bars itself, so a click on them is a click on the grid too.
+            view.VerticalBar.MouseUp += (s, e) =>
+            {
+                System.Drawing.Point at = PointToClient(view.VerticalBar.PointToScreen(e.Location));
+                OnClick(new MouseEventArgs(e.Button, e.Clicks, at.X, at.Y, 0));
+            };
             view.DoubleClick += (s, e) => OnDoubleClick(e);
             view.MouseClick += (s, e) => OnMouseClick(e);
             view.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);

@@ -1,5 +1,5 @@
 // Start of 003: does the platform's part for the runtime primitive that deploys an application
-// folder to this node, and no more.
+// folder to this node, and no more: the deployment step (GetPrimitiveInfo2 and the files its resource lists) first.
 // Usage: RuntimePrimitiveHost.exe <SHARE> <ROOT> [TAGNAME] [--viewer] [--deny] [--refuse-notify N]
 //   SHARE   the application folder as the configuration node shares it (the copy's source)
 //   ROOT    this node's framework root; the application is deployed to ROOT/TAGNAME
@@ -7,8 +7,11 @@
 //   --deny           the user who undeploys has no permission
 //   --refuse-notify  the platform refuses the first N completion notifications
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Resources;
 using System.Threading;
 using ArchestrA.MessageExchange;
 using Archestra.Visualization.InTouchViewAppRuntimePrimitive;
@@ -52,6 +55,13 @@ namespace RuntimePrimitiveHost
             Semaphore viewerRunning = viewer ? new Semaphore(1, 1, @"Global\Viewer:" + tagname.ToLower()) : null;
 
             aaInTouchViewAppRuntime primitive = new aaInTouchViewAppRuntime();
+            string primitiveFile, resourceName;
+            ((IPrimitiveDeployment2)primitive).GetPrimitiveInfo2(out primitiveFile, out resourceName);
+            Console.WriteLine("Deployment info: file {0}, resource {1}", primitiveFile, resourceName);
+            using (Stream stream = Assembly.LoadFrom(primitiveFile).GetManifestResourceStream(resourceName))
+            using (ResourceReader reader = new ResourceReader(stream))
+                foreach (DictionaryEntry entry in reader)
+                    Console.WriteLine("  {0} = {1}", entry.Key, entry.Value);
             primitive.Initialize(100, site);
             tagPlatformRegistrationInformation platform = new tagPlatformRegistrationInformation { platformName = "PLATFORM1" };
             tagClusterRegistrationInformation cluster = new tagClusterRegistrationInformation();

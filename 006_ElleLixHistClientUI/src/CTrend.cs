@@ -1272,8 +1272,8 @@ namespace ElleLix.HistClient.UI
         /// </summary>
         EndMarkerOnly = 3,
         /// <summary>
-        /// This is the highest member. Any integer above 4 cast to this type names no member, and
-        /// Enum.IsDefined reports false for it.
+        /// Automatic (5) is the highest member. Any integer above 5 cast to this type names no
+        /// member, and Enum.IsDefined reports false for it.
         /// </summary>
         NoMarkerOrTimeLabels = 4,
         Automatic = 5
@@ -1503,8 +1503,8 @@ namespace ElleLix.HistClient.UI
         /// </summary>
         Trend = 0,
         /// <summary>
-        /// This enum is ComVisible with a fixed Guid. With only two members, an integer other than
-        /// 0 or 1 cast to this type matches neither IsTrendChartType nor IsXYScatterPlotChartType.
+        /// This enum is ComVisible with a fixed Guid. A value other than 0 or 1 (FastBar, FastLine,
+        /// any other integer cast) matches neither IsTrendChartType nor IsXYScatterPlotChartType.
         /// </summary>
         XYScatterPlot = 1,
         aaTrendChart = Trend,

@@ -1150,7 +1150,7 @@ namespace ElleLix.HistClient.UI
         /// of 0.5 gives 4 - 0 = 4, and a span of 1,000,000 gives 4 - 6 = -2, which is clamped to 0.
         /// Equal min and max give 3, because Log10(0) would be negative infinity.
         /// </summary>
-        internal double GetAutoPrecisionValue(double min, double max)
+        internal static double GetAutoPrecisionValue(double min, double max)
         {
             int iPrec = 4;
             double autoPrecVal = 0;

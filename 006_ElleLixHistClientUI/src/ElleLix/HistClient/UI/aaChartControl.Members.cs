@@ -48,21 +48,12 @@ namespace ElleLix.HistClient.UI
         }
 
         /// <summary>
-        /// Decimal places that show a value range with about three significant digits: a span of
-        /// 1000 or more gets none, a span of 1 gets two, a span of 0.01 gets four (at most six).
+        /// Decimal places for a value range, by the pen configuration form's formula, so the chart
+        /// and the form pick the same.
         /// </summary>
         private double GetAutoPrecisionValue(double min, double max)
         {
-            double span = Math.Abs(max - min);
-            if (span == 0 || double.IsNaN(span) || double.IsInfinity(span))
-            {
-                span = Math.Abs(max);
-            }
-            if (span == 0 || double.IsNaN(span) || double.IsInfinity(span))
-            {
-                return 2;
-            }
-            return Math.Max(0, Math.Min(6, 2 - Math.Floor(Math.Log10(span))));
+            return aaTrendItemConfigurationForm.GetAutoPrecisionValue(min, max);
         }
 
         /// <summary>

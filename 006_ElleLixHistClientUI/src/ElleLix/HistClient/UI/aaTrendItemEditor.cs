@@ -369,6 +369,7 @@ namespace ElleLix.HistClient.UI
             {
                 form.TrendItem = item;
                 form.TrendItemEditor = this;
+                form.EnableDisableTab();
                 form.ShowDialog(this);
             }
             // The form may have applied a new scale, alias or offset.

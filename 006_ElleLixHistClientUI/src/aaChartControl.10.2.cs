@@ -752,7 +752,7 @@ namespace ElleLix.HistClient.UI
                     string eventImageFolderPath = Environment.GetFolderPath( Environment.SpecialFolder.CommonApplicationData );
                     // The marker image path is built from the pen colour name and the event type.
                     // Events whose image file does not pass ValidateImage get no marker.
-                    string eventImagePath = eventImageFolderPath + @"\ArchestrA\ActiveFactory\EventImages\" + trendItem.PenColor.Name + @"\" +  eventList.Type + ".png";
+                    string eventImagePath = eventImageFolderPath + @"\ElleLix\ActiveFactory\EventImages\" + trendItem.PenColor.Name + @"\" +  eventList.Type + ".png";
 
                     if (eventList.Source_ProcessVariable.Equals(tagName, StringComparison.InvariantCultureIgnoreCase) 
                         && eventList.Namespace.Equals(trendItem.Tag.SourceServer, StringComparison.InvariantCultureIgnoreCase)

@@ -643,7 +643,7 @@ namespace ElleLix.HistClient.UI
                     type = trendItem.Tag.TypeAsTagType;
                 }
 
-                if (!(type == aaTagType.aaAnalogRaw || type == aaTagType.aaAnalogSummary))
+                if (!(type == aaTagType.Analog || type == aaTagType.aaAnalogRaw || type == aaTagType.aaAnalogSummary))
                 {
                     // set the original scale
                     trendItem.SetOriginalRange();

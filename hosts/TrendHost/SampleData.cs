@@ -98,12 +98,12 @@ namespace TrendHost
             }
         }
 
-        /// <summary>The alarms and events of the tags from start to end (UTC), newest first, as the historian returns them.</summary>
+        /// <summary>The alarms and events of the tags from start to end (UTC), in time order, as a history query returns them.</summary>
         public DataTable SelectEvents(IEnumerable<string> tagNames, DateTime start, DateTime end)
         {
             HashSet<string> names = new HashSet<string>(tagNames, StringComparer.OrdinalIgnoreCase);
             DataTable result = m_events.Clone();
-            foreach (DataRow row in m_events.Select(string.Empty, "EventTimeUtc DESC"))
+            foreach (DataRow row in m_events.Select(string.Empty, "EventTimeUtc"))
             {
                 DateTime when = (DateTime)row["EventTimeUtc"];
                 if (when >= start && when <= end && names.Contains((string)row["Source_ProcessVariable"]))

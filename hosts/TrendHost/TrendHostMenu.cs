@@ -55,6 +55,7 @@ namespace TrendHost
                 Item("&Undo", () => chart.Undo()),
                 Item("&Redo", () => chart.Redo()),
                 Item("A&nnotate chart", () => chart.AnnotateChart()),
+                Item("&Auto-scale pens", () => chart.ScaleAutoAllTags()),
                 Item("&Freeze", () => chart.SetFreezeMode()),
                 Item("Ru&n", () => chart.ResetFreezeMode()),
                 Item("Reset &sign-on", () => chart.ResetSSOLogin()),

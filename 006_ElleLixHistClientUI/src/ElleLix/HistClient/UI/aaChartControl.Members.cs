@@ -83,7 +83,8 @@ namespace ElleLix.HistClient.UI
                     }
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(targetImagePath));
-                colored.Save(targetImagePath, ImageFormat.Png);
+                // The full path, as GDI+ on Mono takes the callers' "\" joins literally.
+                colored.Save(Path.GetFullPath(targetImagePath), ImageFormat.Png);
             }
         }
     }

@@ -18,20 +18,15 @@ namespace AlarmMgrDataProviderCOM
 
         internal static string Path => Environment.GetEnvironmentVariable(Setting);
 
-        internal static DateTime LastWrite
+        internal static DateTime LastWrite(string path)
         {
-            get
-            {
-                string path = Path;
-                return string.IsNullOrEmpty(path) || !File.Exists(path) ? DateTime.MinValue : File.GetLastWriteTimeUtc(path);
-            }
+            return string.IsNullOrEmpty(path) || !File.Exists(path) ? DateTime.MinValue : File.GetLastWriteTimeUtc(path);
         }
 
         // No setting or no file gives an empty list. A file that can't be opened throws IOException.
-        internal static List<AlarmRecord> Read()
+        internal static List<AlarmRecord> Read(string path)
         {
             List<AlarmRecord> alarms = new List<AlarmRecord>();
-            string path = Path;
             if (string.IsNullOrEmpty(path) || !File.Exists(path))
                 return alarms;
             XDocument doc;

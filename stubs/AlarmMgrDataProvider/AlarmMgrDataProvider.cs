@@ -1,7 +1,9 @@
 // Stand-in for the alarm manager's COM client (AlarmMgrDataProviderCOM.AlarmMgrDataProvider): keeps the alarms of
-// the alarm file (see AlarmFile) in memory, re-reading the file when it changes. A subscription selects the alarms
-// its query names (AlarmQuery) within the priority range, the current alarms (not acknowledged-and-returned, no
-// events) or, for the event query, every record, and the unshelved or the shelved ones; hide rules take alarms out.
+// the alarm file (see AlarmFile) in memory, re-reading the file when it changes; the records and hide rules are the
+// alarm manager's (AlarmStore), shared by every client of the file, the selection is the client's own. A
+// subscription selects the alarms its query names (AlarmQuery) within the priority range, the current alarms (not
+// acknowledged-and-returned, no events) or, for the event query, every record, and the unshelved or the shelved
+// ones; hide rules take alarms out.
 // SFSetFilterA (AlarmFilter) and SFSetSortA narrow and order that list; SFCreateSnapshot freezes it for GetAlarm.
 // The SFAckA, SFShelveA, SFSelectAlarm, SFSupressAlarm and UnSupress calls are for the grid manager's operator
 // actions: they change the records, so later reads show them.
@@ -16,10 +18,9 @@ namespace AlarmMgrDataProviderCOM
 {
     public class AlarmMgrDataProvider : IDisposable
     {
-        private readonly object m_sync = new object();
-        private List<AlarmRecord> m_alarms = new List<AlarmRecord>();
-        private DateTime m_fileTime = DateTime.MinValue;
-        private bool m_lockFailed;
+        private readonly AlarmStore m_store = AlarmStore.ForFile();
+        private object m_sync => m_store;
+        private readonly HashSet<int> m_selected = new HashSet<int>();
         private bool m_subscribed;
         private AlarmQuery m_query;
         private short m_fromPriority;
@@ -30,8 +31,6 @@ namespace AlarmMgrDataProviderCOM
         private CultureInfo m_culture = CultureInfo.CurrentCulture;
         private List<KeyValuePair<string, int>> m_sort = new List<KeyValuePair<string, int>>();
         private AlarmRecord[] m_snapshot = new AlarmRecord[0];
-        private readonly List<SupressAlarmRecord> m_rules = new List<SupressAlarmRecord>();
-        private int m_nextRuleHandle = 1;
         private readonly Dictionary<int, AlarmRecord> m_reported = new Dictionary<int, AlarmRecord>();
         private Dictionary<int, string> m_counted = new Dictionary<int, string>();
         private string[] m_operator = { "", "", "", "" };
@@ -44,12 +43,12 @@ namespace AlarmMgrDataProviderCOM
         {
             lock (m_sync)
             {
-                m_fileTime = DateTime.MinValue;
-                Refresh();
-                if (m_lockFailed || !SetQuery(query, fromPriority, toPriority, queryType, sortFlags, filterState))
+                m_store.FileTime = DateTime.MinValue;
+                m_store.Refresh();
+                if (m_store.LockFailed || !SetQuery(query, fromPriority, toPriority, queryType, sortFlags, filterState))
                     return false;
                 if (!retainHidden)
-                    m_rules.Clear();
+                    m_store.Rules.Clear();
                 m_subscribed = true;
                 m_reported.Clear();
                 m_counted.Clear();
@@ -91,7 +90,7 @@ namespace AlarmMgrDataProviderCOM
         public bool IsSubscriptionFailedDueToFailureToLockAlarmList()
         {
             lock (m_sync)
-                return m_lockFailed;
+                return m_store.LockFailed;
         }
 
         public void SFSetFilterA(string filter, int lcid)
@@ -136,9 +135,9 @@ namespace AlarmMgrDataProviderCOM
         {
             lock (m_sync)
             {
-                Refresh();
+                m_store.Refresh();
                 m_snapshot = !m_subscribed ? new AlarmRecord[0]
-                    : Visible().OrderBy(a => a, Comparer<AlarmRecord>.Create(CompareRecords)).Select(a => a.Copy(AlarmRecordTransition.eAlarmChanged)).ToArray();
+                    : Visible().Select(a => Own(a, AlarmRecordTransition.eAlarmChanged)).OrderBy(a => a, Comparer<AlarmRecord>.Create(CompareRecords)).ToArray();
                 count = (uint)m_snapshot.Length;
             }
         }
@@ -176,15 +175,15 @@ namespace AlarmMgrDataProviderCOM
         {
             lock (m_sync)
             {
-                Refresh();
+                m_store.Refresh();
                 List<AlarmRecord> list = Listed().ToList();
                 List<AlarmRecord> visible = list.Where(m_filter).ToList();
                 percent = m_subscribed ? 100 : 0;
                 total = visible.Count;
                 queried = list.Count;
-                hidden = m_alarms.Count(a => InQuery(a) && IsHidden(a));
-                hideRules = m_rules.Count;
-                Dictionary<int, string> counted = visible.ToDictionary(a => a.ar_AlarmID, a => a.Signature);
+                hidden = m_store.Alarms.Count(a => InQuery(a) && IsHidden(a));
+                hideRules = m_store.Rules.Count;
+                Dictionary<int, string> counted = visible.ToDictionary(a => a.ar_AlarmID, a => Own(a, 0).Signature);
                 newCount = counted.Keys.Count(id => !m_counted.ContainsKey(id));
                 changeCount = counted.Count(c => !m_counted.ContainsKey(c.Key) || m_counted[c.Key] != c.Value) + m_counted.Keys.Count(id => !counted.ContainsKey(id));
                 m_counted = counted;
@@ -205,14 +204,14 @@ namespace AlarmMgrDataProviderCOM
         {
             lock (m_sync)
             {
-                Refresh();
-                IEnumerable<AlarmRecord> selected = Visible().Where(a => a.ar_AlmSelected > 0 && !a.IsEvent);
+                m_store.Refresh();
+                IEnumerable<AlarmRecord> selected = Visible().Where(a => m_selected.Contains(a.ar_AlarmID) && !a.IsEvent);
                 switch (set)
                 {
                     case 0: count = (uint)selected.Count(a => !a.Acked); break;
                     case 1: count = (uint)selected.Count(a => a.Shelved); break;
                     case 2: count = (uint)selected.Count(a => !a.Shelved); break;
-                    case 3: count = (uint)m_alarms.Count(a => InQuery(a) && IsHidden(a)); break;
+                    case 3: count = (uint)m_store.Alarms.Count(a => InQuery(a) && IsHidden(a)); break;
                 }
             }
         }
@@ -224,11 +223,11 @@ namespace AlarmMgrDataProviderCOM
                 AlarmRecord[] records = null;
                 lock (m_sync)
                 {
-                    Refresh();
+                    m_store.Refresh();
                     m_reported.Clear();
                     if (m_subscribed)
                     {
-                        records = Listed().Select(a => a.Copy(AlarmRecordTransition.eAlarmNew)).ToArray();
+                        records = Listed().Select(a => Own(a, AlarmRecordTransition.eAlarmNew)).ToArray();
                         foreach (AlarmRecord r in records)
                             m_reported[r.ar_AlarmID] = r;
                     }
@@ -244,7 +243,7 @@ namespace AlarmMgrDataProviderCOM
                 List<AlarmRecord> changes = null;
                 lock (m_sync)
                 {
-                    Refresh();
+                    m_store.Refresh();
                     if (m_subscribed)
                         changes = Changes();
                 }
@@ -309,9 +308,10 @@ namespace AlarmMgrDataProviderCOM
                 {
                     AlarmRecord row = m_snapshot[i];
                     row.ar_AlmSelected = mode == 2 ? 1 - Math.Sign(row.ar_AlmSelected) : mode;
-                    AlarmRecord alarm = m_alarms.FirstOrDefault(a => a.ar_AlarmID == row.ar_AlarmID);
-                    if (alarm != null)
-                        alarm.ar_AlmSelected = row.ar_AlmSelected;
+                    if (row.ar_AlmSelected > 0)
+                        m_selected.Add(row.ar_AlarmID);
+                    else
+                        m_selected.Remove(row.ar_AlarmID);
                 }
             }
         }
@@ -322,8 +322,8 @@ namespace AlarmMgrDataProviderCOM
             lock (m_sync)
             {
                 SupressAlarmRecord copy = rule.Copy();
-                copy.SupressedAlarmHandle = m_nextRuleHandle++;
-                m_rules.Add(copy);
+                copy.SupressedAlarmHandle = m_store.NextRuleHandle++;
+                m_store.Rules.Add(copy);
                 return copy.SupressedAlarmHandle;
             }
         }
@@ -332,9 +332,9 @@ namespace AlarmMgrDataProviderCOM
         {
             lock (m_sync)
             {
-                if (index < 0 || index >= m_rules.Count)
+                if (index < 0 || index >= m_store.Rules.Count)
                     return false;
-                rule = m_rules[index].Copy();
+                rule = m_store.Rules[index].Copy();
                 return true;
             }
         }
@@ -342,13 +342,13 @@ namespace AlarmMgrDataProviderCOM
         public void UnSupressSupressedAlarm(int handle)
         {
             lock (m_sync)
-                m_rules.RemoveAll(r => r.SupressedAlarmHandle == handle);
+                m_store.Rules.RemoveAll(r => r.SupressedAlarmHandle == handle);
         }
 
         public void UnSupressAll()
         {
             lock (m_sync)
-                m_rules.Clear();
+                m_store.Rules.Clear();
         }
 
         private bool SetQuery(string query, short fromPriority, short toPriority, eQueryType queryType, eSortFlags sortFlags, eAlarmFilterState filterState)
@@ -364,45 +364,6 @@ namespace AlarmMgrDataProviderCOM
             return true;
         }
 
-        // Re-reads a changed alarm file: records whose element is unchanged keep what operators did to them. Ends
-        // shelving that has run out.
-        private void Refresh()
-        {
-            DateTime fileTime = AlarmFile.LastWrite;
-            if (fileTime != m_fileTime)
-            {
-                try
-                {
-                    Dictionary<int, AlarmRecord> old = m_alarms.ToDictionary(a => a.ar_AlarmID);
-                    m_alarms = AlarmFile.Read().Select(f =>
-                    {
-                        AlarmRecord o;
-                        if (!old.TryGetValue(f.ar_AlarmID, out o))
-                            return f;
-                        if (o.Source == f.Source)
-                            return o;
-                        f.ar_AlmSelected = o.ar_AlmSelected;
-                        return f;
-                    }).ToList();
-                    m_fileTime = fileTime;
-                    m_lockFailed = false;
-                }
-                catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException)
-                {
-                    Trace.TraceWarning("Alarm file {0} could not be read: {1}", AlarmFile.Path, e.Message);
-                    m_lockFailed = true;
-                }
-            }
-            DateTime now = DateTime.Now;
-            foreach (AlarmRecord a in m_alarms.Where(a => a.Shelved && a.ar_ShelveEndTime <= now))
-            {
-                a.Shelved = false;
-                a.ar_Time = a.ar_ShelveEndTime;
-            }
-            foreach (AlarmRecord a in m_alarms)
-                a.UpdateState();
-        }
-
         private bool InQuery(AlarmRecord a)
         {
             return m_query != null && m_query.Matches(a) && a.ar_Priority >= m_fromPriority && a.ar_Priority <= m_toPriority
@@ -412,7 +373,7 @@ namespace AlarmMgrDataProviderCOM
 
         private bool IsHidden(AlarmRecord a)
         {
-            return m_rules.Any(r => Hides(r, a));
+            return m_store.Rules.Any(r => Hides(r, a));
         }
 
         private static bool Hides(SupressAlarmRecord r, AlarmRecord a)
@@ -439,7 +400,7 @@ namespace AlarmMgrDataProviderCOM
 
         private IEnumerable<AlarmRecord> Listed()
         {
-            return m_subscribed ? m_alarms.Where(a => InQuery(a) && !IsHidden(a)) : Enumerable.Empty<AlarmRecord>();
+            return m_subscribed ? m_store.Alarms.Where(a => InQuery(a) && !IsHidden(a)) : Enumerable.Empty<AlarmRecord>();
         }
 
         private IEnumerable<AlarmRecord> Visible()
@@ -449,8 +410,9 @@ namespace AlarmMgrDataProviderCOM
 
         private IEnumerable<AlarmRecord> Targets(string filter)
         {
-            Refresh();
-            return Visible().Where(AlarmFilter.Parse(filter, m_culture)).Where(a => !a.IsEvent);
+            m_store.Refresh();
+            Func<AlarmRecord, bool> matches = AlarmFilter.Parse(filter, m_culture);
+            return Visible().Where(a => matches(Own(a, 0))).Where(a => !a.IsEvent);
         }
 
         private void SetOperator(AlarmRecord a)
@@ -483,17 +445,25 @@ namespace AlarmMgrDataProviderCOM
             foreach (AlarmRecord a in current.Values)
             {
                 AlarmRecord last;
-                if (!m_reported.TryGetValue(a.ar_AlarmID, out last) || last.Signature != a.Signature)
-                    changes.Add(m_reported[a.ar_AlarmID] = a.Copy(last == null ? AlarmRecordTransition.eAlarmNew : AlarmRecordTransition.eAlarmChanged));
+                if (!m_reported.TryGetValue(a.ar_AlarmID, out last) || last.Signature != Own(a, 0).Signature)
+                    changes.Add(m_reported[a.ar_AlarmID] = Own(a, last == null ? AlarmRecordTransition.eAlarmNew : AlarmRecordTransition.eAlarmChanged));
             }
             foreach (AlarmRecord gone in m_reported.Values.Where(r => !current.ContainsKey(r.ar_AlarmID)).ToList())
             {
-                AlarmRecord now = m_alarms.FirstOrDefault(a => a.ar_AlarmID == gone.ar_AlarmID);
+                AlarmRecord now = m_store.Alarms.FirstOrDefault(a => a.ar_AlarmID == gone.ar_AlarmID);
                 bool deleted = now == null || (now.Acked && !now.InAlarm);
-                changes.Add((now ?? gone).Copy(deleted ? AlarmRecordTransition.eAlarmDeleted : AlarmRecordTransition.eAlarmPurged));
+                changes.Add(Own(now ?? gone, deleted ? AlarmRecordTransition.eAlarmDeleted : AlarmRecordTransition.eAlarmPurged));
                 m_reported.Remove(gone.ar_AlarmID);
             }
             return changes;
+        }
+
+        // The record as this client hands it out: a copy with this client's selection.
+        private AlarmRecord Own(AlarmRecord a, AlarmRecordTransition transition)
+        {
+            AlarmRecord copy = a.Copy(transition);
+            copy.ar_AlmSelected = m_selected.Contains(a.ar_AlarmID) ? 1 : 0;
+            return copy;
         }
 
         private static void Raise(Action raise)

@@ -6,10 +6,10 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
 {
    /// <summary>
    /// One column of the alarm grid: its name, the text shown in the header, its value type,
-   /// visibility, width and display order.
+   /// visibility, width and display order. Columns sort by their display order.
    /// </summary>
    [Serializable]
-   public class Column
+   public class Column : IComparable<Column>
    {
       /// <summary>
       /// Names of the historian's event properties that stand for grid columns in OData and in the
@@ -64,6 +64,11 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
       public Column Clone()
       {
          return (Column)MemberwiseClone();
+      }
+
+      public int CompareTo(Column other)
+      {
+         return Order.CompareTo(other.Order);
       }
 
       /// <summary>

@@ -89,6 +89,9 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
         public ColumnsDetailControl()
         {
             InitializeComponent();
+            // Mono's check-box cell knows bool values only (see TextCheckBoxCell).
+            if (Type.GetType("Mono.Runtime") != null)
+                ColumnName.CellTemplate = new TextCheckBoxCell { TrueValue = ColumnName.TrueValue, FalseValue = ColumnName.FalseValue };
 
             this.ctlSorting.DoSortChangedEvent += new AlarmGrid.UI.CommonControl.SortingControl.DoSortChanged(this.ctlSorting_DoSortChangedEvent);           
         }

@@ -22,6 +22,9 @@ namespace Infragistics.Win.UltraWinGrid
         private bool resyncPending;
         private bool columnsChangePending;
         private Action userColumns;
+        private DataGridViewColumn dragColumn;
+        private Point dragStart;
+        private bool dragged;
 
         internal GridView(UltraGridBase grid)
         {
@@ -61,6 +64,12 @@ namespace Infragistics.Win.UltraWinGrid
                 if (RowCount != rowCount)
                 {
                     RowCount = rowCount;
+                    // Mono keeps the scroll offset of the longer list: it is brought back so the last rows fill the view.
+                    int last = Math.Max(0, RowCount - Math.Max(1, RowsFitting(false)));
+                    if (VerticalScrollingOffset / RowTemplate.Height > last)
+                    {
+                        ShowRow(last);
+                    }
                 }
                 if (fromView)
                 {
@@ -97,14 +106,16 @@ namespace Infragistics.Win.UltraWinGrid
         internal int ShownRowCount(bool partial)
         {
             int first = FirstShownRow;
-            if (first < 0)
-            {
-                return 0;
-            }
+            return first < 0 ? 0 : Math.Min(RowsFitting(partial), RowCount - first);
+        }
+
+        /// <summary>Number of rows the rows area holds, counting a row cut off at the bottom when
+        /// <paramref name="partial"/> is set.</summary>
+        private int RowsFitting(bool partial)
+        {
             int area = ClientSize.Height - (ColumnHeadersVisible ? ColumnHeadersHeight : 0)
                 - (HorizontalScrollBar.Visible ? HorizontalScrollBar.Height : 0);
-            int count = Math.Max(0, area) / RowTemplate.Height + (partial && area % RowTemplate.Height > 0 ? 1 : 0);
-            return Math.Min(count, RowCount - first);
+            return Math.Max(0, area) / RowTemplate.Height + (partial && area % RowTemplate.Height > 0 ? 1 : 0);
         }
 
         /// <summary>Scrolls as little as needed to bring the row at <paramref name="index"/> into view.</summary>
@@ -160,6 +171,57 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnEnter(EventArgs e)
         {
             WithoutReports(() => base.OnEnter(e));
+        }
+
+        /// <summary>Only a left click selects a row or makes it current; after another button's click the grid's
+        /// active row and selection are shown again.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                // A header pressed away from its sizing edges may be dragged to another place (Mono's view does
+                // not move columns).
+                HitTestInfo hit = HitTest(e.X, e.Y);
+                Rectangle header = hit.Type == DataGridViewHitTestType.ColumnHeader ? GetColumnDisplayRectangle(hit.ColumnIndex, false) : Rectangle.Empty;
+                dragColumn = AllowUserToOrderColumns && e.X > header.Left + 4 && e.X < header.Right - 4 ? Columns[hit.ColumnIndex] : null;
+                dragStart = e.Location;
+                dragged = false;
+                base.OnMouseDown(e);
+            }
+            else
+            {
+                WithoutReports(() => base.OnMouseDown(e));
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            dragged |= dragColumn != null && Math.Abs(e.X - dragStart.X) > SystemInformation.DragSize.Width;
+        }
+
+        /// <summary>A dragged header is dropped before the shown column under the mouse, or after it when dropped on
+        /// that column's right half; the grid's columns take the new order and report it. A drag sorts nothing.</summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            DataGridViewColumn moved = dragged ? dragColumn : null;
+            dragColumn = null;
+            if (moved != null)
+            {
+                List<DataGridViewColumn> order = Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).ToList();
+                DataGridViewColumn target = order.FirstOrDefault(c => c.Visible && c != moved && e.X < GetColumnDisplayRectangle(c.Index, false).Right);
+                order.Remove(moved);
+                int place = target == null ? order.Count : order.IndexOf(target);
+                Rectangle bounds = target == null ? Rectangle.Empty : GetColumnDisplayRectangle(target.Index, false);
+                order.Insert(place + (target != null && e.X > bounds.Left + bounds.Width / 2 ? 1 : 0), moved);
+                for (int i = 0; i < order.Count; i++)
+                {
+                    ((UltraGridColumn)order[i].Tag).Header.VisiblePosition = i;
+                }
+                Sync();
+                grid.OnViewColumnsChanged();
+            }
+            base.OnMouseUp(e);
         }
 
         protected override void OnCellValueNeeded(DataGridViewCellValueEventArgs e)
@@ -302,7 +364,7 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnColumnHeaderMouseClick(DataGridViewCellMouseEventArgs e)
         {
             base.OnColumnHeaderMouseClick(e);
-            if (e.Button == MouseButtons.Left && e.ColumnIndex >= 0)
+            if (e.Button == MouseButtons.Left && e.ColumnIndex >= 0 && !dragged)
             {
                 grid.OnViewHeaderClicked(ColumnAt(e.ColumnIndex), (ModifierKeys & Keys.Shift) == Keys.Shift);
             }
@@ -437,20 +499,23 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>The view's columns are added in the grid's column order (Mono's DisplayIndex setter only sorts by the
+        /// new number, so a column set to a taken place may land beside it).</summary>
         private void SyncColumns(ColumnsCollection columns, Appearance headerAppearance)
         {
-            if (Columns.Count != columns.Count || columns.Where((c, i) => Columns[i].Tag != c).Any())
+            List<UltraGridColumn> order = columns.OrderBy(c => c.Header.VisiblePosition).ToList();
+            if (Columns.Count != columns.Count || order.Where((c, i) => Columns[i].Tag != c || Columns[i].DisplayIndex != i).Any())
             {
                 Columns.Clear();
-                foreach (UltraGridColumn column in columns)
+                foreach (UltraGridColumn column in order)
                 {
                     Columns.Add(new DataGridViewTextBoxColumn { Name = column.Key, Tag = column, SortMode = DataGridViewColumnSortMode.Programmatic });
                 }
             }
             for (int i = 0; i < columns.Count; i++)
             {
-                UltraGridColumn column = columns[i];
                 DataGridViewColumn shown = Columns[i];
+                UltraGridColumn column = ColumnAt(i);
                 shown.HeaderText = column.Header.Caption;
                 shown.Visible = !column.Hidden;
                 shown.ReadOnly = column.ReadOnly && grid.FilterRowCount == 0;
@@ -464,15 +529,6 @@ namespace Infragistics.Win.UltraWinGrid
                 Appearance own = column.Header.HasAppearance ? column.Header.Appearance : null;
                 shown.HeaderCell.Style.BackColor = Pick(a => a.BackColor, own, headerAppearance) ?? Color.Empty;
                 shown.HeaderCell.Style.ForeColor = Pick(a => a.ForeColor, own, headerAppearance) ?? Color.Empty;
-            }
-            foreach (int i in Enumerable.Range(0, columns.Count).OrderBy(i => columns[i].Header.VisiblePosition))
-            {
-                DataGridViewColumn shown = Columns[i];
-                int position = Math.Min(columns[i].Header.VisiblePosition, Columns.Count - 1);
-                if (shown.DisplayIndex != position)
-                {
-                    shown.DisplayIndex = position;
-                }
             }
         }
 

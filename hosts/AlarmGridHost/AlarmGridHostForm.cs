@@ -1,5 +1,6 @@
 // Start of 005: the graphic runtime's window holding one alarm grid: it gives the grid a run-time site, loads its
-// configuration (the graphic's stream), and calls the run-time events when the window is shown and closed.
+// configuration (the graphic's stream), and calls the run-time events when the window is shown and closed; once the
+// grid has started it compiles the grid's expressions (GetExpressions, Compile), as the graphic runtime does.
 using System;
 using System.Windows.Forms;
 using System.Xml;
@@ -14,19 +15,26 @@ namespace AlarmGridHost
         public RuntimeSite GraphicSite { get; }
 
         // configFile: the grid's XML configuration (as the grid saves it) or, ending in .bin, its binary stream;
-        // tagFile: the tag values the site serves (none: the site offers no expression services).
-        public AlarmGridHostForm(string configFile, string tagFile)
+        // tagFile: the tag values the site serves (none: the site offers no expression services); instance: the name of
+        // the object holding the grid, which the site gives it (none: the grid uses its own name).
+        public AlarmGridHostForm(string configFile, string tagFile, string instance = null)
         {
             Text = "Alarm grid - " + configFile;
             Width = 1200;
             Height = 600;
             Grid = new AlarmClient { Dock = DockStyle.Fill };
-            GraphicSite = new RuntimeSite(tagFile);
+            GraphicSite = new RuntimeSite(tagFile, instance);
             IWellKnownClientControl control = Grid;
             control.Initialize(GraphicSite);
             control.Load(new GraphicStream(ConfigFile.IsBinary(configFile) ? System.IO.File.ReadAllBytes(configFile) : Graphic(configFile)));
             Controls.Add(Grid);
-            Shown += (s, e) => { ((IRuntimeEvents)Grid).OnStartup(); ((IRuntimeEvents)Grid).OnShow(); };
+            Shown += (s, e) =>
+            {
+                ((IRuntimeEvents)Grid).OnStartup();
+                control.GetExpressions(out _);
+                control.Compile(null);
+                ((IRuntimeEvents)Grid).OnShow();
+            };
             FormClosing += (s, e) => { ((IRuntimeEvents)Grid).OnHide(); ((IRuntimeEvents)Grid).OnShutDown(); };
         }
 

@@ -1,7 +1,8 @@
 // Start of 005: the graphic runtime's site for the alarm grid: run time (DesignMode false), and the expression
 // services, which evaluate references from the tag file: "reference=value[|quality]" lines ("#" starts a comment).
 // A reference written as "Provider:Name" is also found under "Name". The file is read again when it changes, and the
-// active subscriptions whose value changed are told. No tag file: the site offers no expression services.
+// active subscriptions whose value changed are told. No tag file: the site offers no expression services. Given an
+// instance name, the site names the object holding the grid (IContainerHost), which keys the grid's user query file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,17 +11,19 @@ using ElleLix.Visualization.GraphicLibraryPublic;
 
 namespace AlarmGridHost
 {
-    public class RuntimeSite : IGraphicSite, IExpressionCreator, IExpressionSubscription, IDisposable
+    public class RuntimeSite : IGraphicSite, IExpressionCreator, IExpressionSubscription, IContainerHost, IDisposable
     {
         private readonly string tagFile;
+        private readonly string instance;
         private readonly Dictionary<string, string> tags = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly List<Subscription> subscriptions = new List<Subscription>();
         private readonly Timer poll = new Timer { Interval = 500 };
         private DateTime lastWrite;
 
-        public RuntimeSite(string tagFile)
+        public RuntimeSite(string tagFile, string instance = null)
         {
             this.tagFile = tagFile;
+            this.instance = instance;
             ReadTags();
             poll.Tick += (s, e) => { if (File.GetLastWriteTimeUtc(tagFile) != lastWrite) { ReadTags(); Notify(false); } };
             if (File.Exists(tagFile))
@@ -31,11 +34,15 @@ namespace AlarmGridHost
 
         public object GetService(Type serviceType)
         {
+            if (serviceType == typeof(IContainerHost))
+                return instance != null ? this : null;
             bool expressions = serviceType == typeof(IExpressionCreator) || serviceType == typeof(IExpressionSubscription);
             return expressions && File.Exists(tagFile) ? this : null;
         }
 
         public IExpression CreateExpression() => new TagExpression(this);
+
+        public void GetFullyQualifiedName(out string name) => name = instance;
 
         // The text a reference has in the tag file, or null when the file does not name it.
         internal string Lookup(string reference)

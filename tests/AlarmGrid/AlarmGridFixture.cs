@@ -23,8 +23,8 @@ namespace HmiSuite.Tests.AlarmGrid
 
         // config: a configuration file beside the host (config.xml: current alarms; config-recent.xml: recent alarms
         // and events) or a path; waitForRows: wait until the first rows are shown; starting: runs before the window is
-        // shown (e.g. to handle the grid's events).
-        public AlarmGridFixture(string config = "config.xml", bool waitForRows = true, Action<AlarmClient> starting = null)
+        // shown (e.g. to handle the grid's events); instance: the grid's instance name, which the site gives it.
+        public AlarmGridFixture(string config = "config.xml", bool waitForRows = true, Action<AlarmClient> starting = null, string instance = null)
         {
             Directory.CreateDirectory(dir);
             AlarmFile = Path.Combine(dir, "alarms.xml");
@@ -32,7 +32,7 @@ namespace HmiSuite.Tests.AlarmGrid
             File.Copy(Path.Combine(HostDir, "alarms.xml"), AlarmFile);
             File.Copy(Path.Combine(HostDir, "tags.txt"), TagFile);
             Environment.SetEnvironmentVariable("ALARMMGR_ALARM_FILE", AlarmFile);
-            Form = new AlarmGridHostForm(Path.Combine(HostDir, config), TagFile);
+            Form = new AlarmGridHostForm(Path.Combine(HostDir, config), TagFile, instance);
             starting?.Invoke(Grid);
             Form.Show();
             if (waitForRows)

@@ -175,8 +175,8 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J18: the live rows show the alarm manager's times in the configured format; the status bar names the
-        // configured time zone.
+        // J18: the live rows show the alarm manager's (local) times in the configured format and zone; the status bar
+        // names the configured time zone.
         [Fact]
         public void Times_AreShownInConfiguredFormat_AndZoneIsNamed()
         {
@@ -190,7 +190,8 @@ namespace HmiSuite.Tests.AlarmGrid
             xml.Save(config);
             using (AlarmGridFixture host = new AlarmGridFixture(config))
             {
-                Assert.Equal("2026-12-14 08:07", host.Grid.GetItem(RowOf(host, "Tank1.Level.LoLo"), "TimeLCT"));
+                Assert.Equal(tokyo.FromUtc(new DateTime(2026, 12, 14, 8, 7, 0, DateTimeKind.Local).ToUniversalTime()).ToString("yyyy-MM-dd HH:mm"),
+                    host.Grid.GetItem(RowOf(host, "Tank1.Level.LoLo"), "TimeLCT"));
                 Assert.Equal(tokyo.DisplayName, ((StatusStrip)host.Grid.Controls.Find("statusStrip1", true).Single()).Items["LblTimeZone"].ToolTipText);
             }
             System.IO.File.Delete(config);

@@ -35,8 +35,14 @@ namespace ElleLix.AlarmGrid.Common.Localization
          return string.IsNullOrEmpty(m_Grid.m_TimeFormat_Format) ? GetDetaultNetFormat() : m_Grid.m_TimeFormat_Format;
       }
 
+      /// <summary>
+      /// A time as shown: a local or UTC time in the shown zone; a time of no kind (read back from
+      /// the grid's text) is taken as shown already.
+      /// </summary>
       public object GetTimeString(DateTime t)
       {
+         if (t.Kind != DateTimeKind.Unspecified)
+            t = GetTimeByZone(t);
          return t.ToString(GetShowTimeFormat(), CultureInfo.CurrentUICulture);
       }
 

@@ -204,7 +204,7 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
       /// <summary>
       /// Loads the grid instance's user file, when the grid keeps user queries and the file exists:
       /// its favourites replace the configured ones when the grid overwrites them, otherwise the
-      /// ones with new names are added.
+      /// ones with new names are added; the query the user left running runs.
       /// </summary>
       public FilterProperty Load(AlarmClient grid)
       {
@@ -227,6 +227,16 @@ namespace ElleLix.AlarmGrid.Entity.Configuration
             {
                foreach (Filter f in user.FavoriteFilters)
                   FavoriteFilters.AddFilter(f);
+            }
+            // The query ticked in the file is the one the user left running (the queries page saves
+            // before it names the running query): it alone is ticked, and the grid runs it.
+            Filter running = user.GetSelectedQuery();
+            if (running != null)
+            {
+               foreach (Filter f in GetAllQueries())
+                  f.IsSelected = string.Equals(f.FilterName, running.FilterName, StringComparison.OrdinalIgnoreCase);
+               RunFilterName = running.DisplayName;
+               grid.m_FavoritesName = running.FilterName;
             }
          }
          return this;

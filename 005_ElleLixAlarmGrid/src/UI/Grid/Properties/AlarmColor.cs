@@ -9,7 +9,8 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
 {
    /// <summary>
    /// Alarm colours: acknowledged, unacknowledged and flashing alarms by priority band, and
-   /// returned-to-normal alarms. Assigning a part raises ColorEvent.
+   /// returned-to-normal alarms (one colour, which Ack.RTN and Unack.RTN share). Assigning a part
+   /// raises ColorEvent.
    /// </summary>
    public class AlarmColor : IDisposable
    {
@@ -20,16 +21,21 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
 
       public event ColorEventHandler ColorEvent;
 
+      public AlarmColor()
+      {
+         m_Ack.RTN = m_Unack.RTN = m_RTN;
+      }
+
       public Acknowledge Ack
       {
          get { return m_Ack; }
-         set { m_Ack = value; OnColorChanged(); }
+         set { m_Ack = value; m_Ack.RTN = m_RTN; OnColorChanged(); }
       }
 
       public Unacknowledge Unack
       {
          get { return m_Unack; }
-         set { m_Unack = value; OnColorChanged(); }
+         set { m_Unack = value; m_Unack.RTN = m_RTN; OnColorChanged(); }
       }
 
       public Flash Flash
@@ -41,7 +47,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
       public RTNColor RTN
       {
          get { return m_RTN; }
-         set { m_RTN = value; OnColorChanged(); }
+         set { m_RTN = m_Ack.RTN = m_Unack.RTN = value; OnColorChanged(); }
       }
 
       /// <summary>

@@ -36,7 +36,7 @@ namespace ElleLix.AlarmGrid.UI.Grid.Properties
       public Color[] BackGround { get; set; }
 
       /// <summary>
-      /// Colours of returned-to-normal alarms of this kind.
+      /// Colours of returned-to-normal alarms of this kind (AlarmColor gives both kinds its one RTN colour).
       /// </summary>
       public RTNColor RTN { get; set; }
 

@@ -10,16 +10,11 @@ namespace AlarmGridHost
     {
         public static bool IsBinary(string file) => Path.GetExtension(file).ToLowerInvariant() == ".bin";
 
+        // An XML configuration is loaded through the graphic's stream, as the runtime loads it, so the grid shows its
+        // configured mode and columns.
         public static void Load(IWellKnownClientControl control, string file)
         {
-            if (IsBinary(file))
-            {
-                control.Load(new GraphicStream(File.ReadAllBytes(file)));
-                return;
-            }
-            XmlDocument doc = new XmlDocument();
-            doc.Load(file);
-            control.Load(doc.DocumentElement);
+            control.Load(new GraphicStream(IsBinary(file) ? File.ReadAllBytes(file) : AlarmGridHostForm.Graphic(file)));
         }
 
         public static void Save(IWellKnownClientControl control, string file)

@@ -1,7 +1,12 @@
 // Start of 005, design mode: the graphic editor's part for the alarm grid: the grid on a design-time site, its
-// property pages, undo and redo, and saving the configuration both as XML and as the binary stream.
+// property pages, undo and redo, saving the configuration both as XML and as the binary stream, the grid's toolbox
+// entry, and translating its localizable texts (the column headers) with the translations file beside the program.
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ElleLix.AlarmGrid.UI.Grid;
 using ElleLix.Visualization.GraphicLibraryPublic;
@@ -12,6 +17,9 @@ namespace AlarmGridHost
     {
         private readonly string configFile;
         private readonly ToolStripButton undo = new ToolStripButton("Undo"), redo = new ToolStripButton("Redo");
+        // translations.txt: "language|text|translation" lines.
+        private readonly string[][] translations = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "translations.txt"))
+            .Select(line => line.Split('|')).Where(parts => parts.Length == 3).ToArray();
 
         public AlarmClient Grid { get; } = new AlarmClient { Dock = DockStyle.Fill };
         public DesignSite EditorSite { get; } = new DesignSite();
@@ -33,7 +41,16 @@ namespace AlarmGridHost
             redo.Click += (s, e) => { EditorSite.Redo(); UpdateUndoRedo(); };
             tools.Items.AddRange(new ToolStripItem[] { undo, redo });
             tools.Items.Add("Save", null, (s, e) => Save());
+            ToolStripDropDownButton translate = new ToolStripDropDownButton("Translate");
+            foreach (string language in translations.Select(t => t[0]).Distinct())
+                translate.DropDownItems.Add(language, null, (s, e) => Translate(language));
+            tools.Items.Add(translate);
+            // The toolbox entry the grid's ToolboxItem attribute names.
+            IaaToolBoxItem item = (IaaToolBoxItem)Activator.CreateInstance(typeof(AlarmClient).GetCustomAttribute<ToolboxItemAttribute>().ToolboxItemType);
+            ToolStrip toolbox = new ToolStrip { Dock = DockStyle.Left, LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow };
+            toolbox.Items.Add(new ToolStripLabel(item.DisplayName, item.EnabledImage) { TextImageRelation = TextImageRelation.ImageAboveText });
             Controls.Add(Grid);
+            Controls.Add(toolbox);
             Controls.Add(tools);
             UpdateUndoRedo();
         }
@@ -44,6 +61,15 @@ namespace AlarmGridHost
             ConfigFile.Save(Grid, configFile);
             ConfigFile.Save(Grid, twin);
             Text = "Alarm grid editor - saved " + configFile + " and " + twin;
+        }
+
+        // The grid's localizable texts in the given language; a text the file does not translate stays as it is.
+        public void Translate(string language)
+        {
+            IWellKnownClientControl control = Grid;
+            control.GetLocalizedContent(out Dictionary<int, string> content);
+            control.SetLocalizedContent(content.ToDictionary(c => c.Key,
+                c => translations.FirstOrDefault(t => t[0] == language && t[1] == c.Value)?[2] ?? c.Value));
         }
 
         private void UpdateUndoRedo()

@@ -652,7 +652,9 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
             columnsDetailEntity.ColumnList = columnList;
             columnsDetailEntity.SortColumn = ctlSorting.SortColumn;
             columnsDetailEntity.SortOrder = ctlSorting.SortOrder;
-            //set the column entity to save
+            //set the column entity to save; the preview put the unsaved columns into the grid, so the
+            //columns as they were before the edit go back first and the undo entry holds them
+            GridControl.ColumnsManager.AddColumnListToContext(GridControl.LastSavedValues);
             GridControl.ColumnsDetailEntity = columnsDetailEntity;
 
             //bind the column list to related classes

@@ -10,12 +10,12 @@ namespace TrendHost
 {
     /// <summary>
     /// The trend application's window: the chart with its time-range picker above it, one historian
-    /// server logged on, the samples container, and the pens for the tags asked for, over the
-    /// last span (historical mode) or as real-time pens (real-time mode).
+    /// server logged on to the historian's database, the samples container, and the pens for the
+    /// tags asked for, over the last span (historical mode) or as real-time pens (real-time mode).
     /// </summary>
     public sealed class TrendHostForm : Form
     {
-        /// <summary>The server the samples belong to; the name must resolve for the logon.</summary>
+        /// <summary>The server the samples belong to, whose Runtime database the logon reaches.</summary>
         public const string ServerName = "localhost";
 
         private static readonly Color[] s_rtColors = { Color.Blue, Color.Red, Color.Green, Color.DarkOrange, Color.Purple };
@@ -23,7 +23,8 @@ namespace TrendHost
         private readonly string[] m_tags;
         private readonly TimeSpan m_span;
 
-        public TrendHostForm(string dataFile, string[] tags, TimeSpan span, bool realTime)
+        /// <summary>Logs on with the user and password given; with no user, with integrated security.</summary>
+        public TrendHostForm(string dataFile, string[] tags, TimeSpan span, bool realTime, string user, string password)
         {
             Text = "Trend";
             ClientSize = new Size(900, 560);
@@ -42,10 +43,13 @@ namespace TrendHost
             Servers = aaServersFactory.Create(true);
             Server = (aaServer)Servers.Add(ServerName, false);
             Samples.DefineTags(Server);
+            Server.IntegratedSecurity = string.IsNullOrEmpty(user);
+            Server.UserName = user;
+            Server.Password = password;
             string error;
             if (!Server.LogOn(out error))
             {
-                throw new InvalidOperationException(error);
+                throw new InvalidOperationException(string.Format("Cannot log on to the historian's database on {0}: {1}", ServerName, error));
             }
             Chart.Servers = Servers;
             Chart.CurrentServer = Server;

@@ -1,6 +1,7 @@
 -- Stands in for the SQL Server databases the alarm grid reads: the alarm database WWAlmDb (alarm records in
 -- detailed form: one master row per alarm or event, one detail row per state change) and the historian's Runtime
--- database (its Events table and the Live table of current values, also reachable as dbo.Live).
+-- database (its Events table, the Live table of current values, also reachable as dbo.Live, its system parameters,
+-- and the annotations on its tags with the users who write them).
 -- Run by start.sh on MariaDB with sql_mode=MSSQL: [..] quoting and N'..' literals as in T-SQL. Times are UTC.
 -- The alarm view v_NewAlarmEventHistoryInternal is not here: the alarm grid creates it (NetworkUtil.CreateInitView).
 DROP DATABASE IF EXISTS WWAlmDb;
@@ -204,6 +205,27 @@ CREATE TABLE Live (
 );
 INSERT INTO Live (TagName, DateTime, Value) VALUES (N'SysStatusMode', '2025-06-02 06:00:00.000', 1);
 CREATE VIEW dbo.Live AS SELECT TagName, DateTime, Value FROM Runtime.Live;
+-- The historian's settings by name: the version it reports and its redundant partner.
+CREATE TABLE SystemParameter (
+  Name NVARCHAR(64) NOT NULL PRIMARY KEY,
+  Value NVARCHAR(256) NOT NULL
+);
+INSERT INTO SystemParameter (Name, Value) VALUES (N'HistorianVersion', N'23.1'), (N'HistorianPartner', N'historian2');
+-- The users who write annotations, added on their first one; the database gives out the keys.
+CREATE TABLE UserDetail (
+  UserKey INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserName NVARCHAR(256) NOT NULL UNIQUE
+);
+-- Annotations on tags: UserKey 0 for a public one, else its owner's; CreatedBy is the writer's. Times UTC.
+CREATE TABLE Annotation (
+  AnnotationKey INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TagName NVARCHAR(256) NOT NULL,
+  UserKey INT NOT NULL,
+  CreatedBy INT NOT NULL REFERENCES UserDetail (UserKey),
+  DateTime DATETIME(3) NOT NULL,
+  DateCreated DATETIME(3) NOT NULL,
+  Content NVARCHAR(1024) NOT NULL
+);
 INSERT INTO Events (ID, IsAlarm, EventTime, ReceivedTime, EventTimeUTCOffsetMins, Type, Priority, Severity, Provider_System, Provider_NodeName, Provider_InstanceName, Source_ProcessVariable, Source_Object, Source_Area, Source_Units, Alarm_State, Alarm_Class, Alarm_Type, Alarm_Condition, Alarm_LimitString, Alarm_InAlarm, Alarm_Acknowledged, Alarm_OriginationTime, Alarm_DurationMs, Alarm_UnAckDurationMs, Alarm_IsShelved, Alarm_IsSilenced, ValueString, PreviousValueString, User_Name, User_Account, User_NodeName, Comment) VALUES
 (N'0d9e49aa-00d2-55a1-880d-0ad3794eb22a', 1, '2025-06-02 07:28:32.875', '2025-06-02 07:28:33.125', 0, N'HiHi', 900, 4, N'Galaxy', N'NODE1', N'Engine1', N'Tank1.Level', N'Tank1', N'Area1', N'%', N'UNACK_ALM', N'VALUE', N'HiHi', N'HiHi', N'90', 1, 0, '2025-06-02 07:28:32.875', 0, 0, 0, 0, N'93.5', NULL, NULL, NULL, NULL, N'Tank1 HiHi alarm'),
 (N'28c46eb4-e440-5466-8870-ab91e43054e5', 1, '2025-06-02 07:39:33.875', '2025-06-02 07:39:34.125', 0, N'HiHi', 900, 4, N'Galaxy', N'NODE1', N'Engine1', N'Tank1.Level', N'Tank1', N'Area1', N'%', N'ACK_ALM', N'VALUE', N'HiHi', N'HiHi', N'90', 1, 1, '2025-06-02 07:28:32.875', 0, 661000, 0, 0, N'93.5', NULL, N'Ann Smith', N'PLANT\\asmith', N'OPS1', N'Tank1 HiHi alarm'),

@@ -9,17 +9,20 @@ namespace HmiSuite.Tests.TrendChart
 {
     /// <summary>
     /// The chart started as hosts/TrendHost starts it: the host's window (chart, time-range picker,
-    /// the logged-on server, the samples container, pens for the tags over the last hours), shown.
+    /// the server logged on to the historian's database, stubs/alarmdb, with the host's login, the
+    /// samples container, pens for the tags over the last hours), shown.
     /// </summary>
     public sealed class TrendFixture : IDisposable
     {
+        public const string User = "histuser", Password = "alarmpass";
+
         public TrendFixture(params string[] tags) : this(false, 24, tags)
         {
         }
 
         public TrendFixture(bool realTime, double hours, params string[] tags)
         {
-            Form = new TrendHostForm(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples.csv"), tags, TimeSpan.FromHours(hours), realTime);
+            Form = new TrendHostForm(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "samples.csv"), tags, TimeSpan.FromHours(hours), realTime, User, Password);
             Form.Show();
             Application.DoEvents();
         }

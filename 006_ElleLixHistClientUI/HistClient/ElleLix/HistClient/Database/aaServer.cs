@@ -2,20 +2,27 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Net;
+using System.Text;
 using ElleLix.Diagnostics;
 
 namespace ElleLix.HistClient.Database
 {
     /// <summary>
-    /// A historian server. The trend's container serves the samples; the server object keeps
-    /// what the client asks of the server itself: the logon and its settings, the server clock,
-    /// the tag definitions FillIn reads, and the annotations on the tags.
+    /// A historian server, reached as a client of its SQL database (Runtime) through
+    /// aaSQLDataProvider at the server it is named after ("host" or "host,port"). The trend's
+    /// container serves the samples; the server object keeps what the client asks of the server
+    /// itself: the logon and its settings, the server clock and version, the tag definitions
+    /// FillIn reads, and the annotations on the tags, which the database keeps.
     /// </summary>
     public class aaServer : IServerInterface
     {
-        /// <summary>The historian version these servers report, the one this client is built for.</summary>
-        private static readonly Version s_reportedVersion = new Version(23, 1);
+        private const string RuntimeDatabase = "Runtime";
+
+        /// <summary>
+        /// The logon settings (integrated security, user, password) that last logged on to each server name in
+        /// this process; a new server object of that name, in any server list, starts with them.
+        /// </summary>
+        private static readonly Dictionary<string, Tuple<bool, string, string>> s_logons = new Dictionary<string, Tuple<bool, string, string>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>Units that convert into each other, one dimension a row.</summary>
         private static readonly string[][] s_dimensions =
@@ -32,20 +39,28 @@ namespace ElleLix.HistClient.Database
 
         private readonly object m_lock = new object();
         private readonly Dictionary<string, aaTag> m_tags = new Dictionary<string, aaTag>(StringComparer.OrdinalIgnoreCase);
-        private readonly DataTable m_annotations = CreateAnnotationTable();
-        private readonly Dictionary<string, int> m_userKeys = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+        private readonly ISQLDataProvider m_provider = new aaSQLDataProvider();
         private string m_name;
         private bool m_loggedOn;
         private DateTime m_serverTime;
         private DateTime m_serverTimeReadAt;
         private Version m_version = new Version(0, 0);
-        private int m_nextAnnotationKey = 1;
 
         public aaServer(string name)
         {
             m_name = name;
             IntegratedSecurity = true;
             AutoConnect = true;
+            Tuple<bool, string, string> logon;
+            lock (s_logons)
+            {
+                if (name != null && s_logons.TryGetValue(name, out logon))
+                {
+                    IntegratedSecurity = logon.Item1;
+                    UserName = logon.Item2;
+                    Password = logon.Item3;
+                }
+            }
         }
 
         /// <summary>Raised by TriggerStateNotification.</summary>
@@ -53,11 +68,11 @@ namespace ElleLix.HistClient.Database
 
         internal bool AutoConnect { get; set; }
 
-        internal bool IntegratedSecurity { get; set; }
+        public bool IntegratedSecurity { get; set; }
 
-        internal string UserName { get; set; }
+        public string UserName { get; set; }
 
-        internal string Password { get; set; }
+        public string Password { get; set; }
 
         public string Name
         {
@@ -130,12 +145,15 @@ namespace ElleLix.HistClient.Database
         }
 
         /// <summary>
-        /// Logs on: the server's host must be found on the network, and a logon that is not a
-        /// Windows (integrated) one needs a user name.
+        /// Logs on: connects to the server's Runtime database, with integrated security or the
+        /// user and password held, and reads its clock and version. False, with the provider's
+        /// message, when the server is down or refuses the sign-in.
         /// </summary>
         public bool LogOn(out string errorMessage)
         {
             errorMessage = string.Empty;
+            DateTime serverTime;
+            Version version;
             try
             {
                 if (string.IsNullOrEmpty(HostName))
@@ -143,12 +161,14 @@ namespace ElleLix.HistClient.Database
                     errorMessage = "No server name is given.";
                     return false;
                 }
-                if (!IntegratedSecurity && string.IsNullOrEmpty(UserName))
-                {
-                    errorMessage = string.Format("A user name is needed to log on to {0}.", m_name);
-                    return false;
-                }
-                Dns.GetHostAddresses(HostName);
+                m_provider.ServerName = HostName;
+                m_provider.DBName = RuntimeDatabase;
+                m_provider.IntegratedSecurity = IntegratedSecurity;
+                m_provider.UserName = UserName;
+                m_provider.Password = Password;
+                serverTime = ReadServerTime();
+                DataTable parameter = Query("SELECT Value FROM SystemParameter WHERE Name = @name", "@name", "HistorianVersion");
+                version = new Version(Convert.ToString(parameter.Rows[0][0]));
             }
             catch (Exception ex)
             {
@@ -159,8 +179,13 @@ namespace ElleLix.HistClient.Database
             lock (m_lock)
             {
                 m_loggedOn = true;
-                m_version = s_reportedVersion;
-                m_serverTime = m_serverTimeReadAt = DateTime.UtcNow;
+                m_version = version;
+                m_serverTime = serverTime;
+                m_serverTimeReadAt = DateTime.UtcNow;
+            }
+            lock (s_logons)
+            {
+                s_logons[m_name] = Tuple.Create(IntegratedSecurity, UserName, Password);
             }
             return true;
         }
@@ -191,15 +216,25 @@ namespace ElleLix.HistClient.Database
             }
         }
 
-        /// <summary>Reads the server's clock, which is this machine's; the last time is kept when logged off.</summary>
+        /// <summary>Reads the server's clock; the last time is kept when logged off or when the server does not answer.</summary>
         public void RefreshServerTime()
         {
-            lock (m_lock)
+            if (!LoggedOn)
             {
-                if (m_loggedOn)
+                return;
+            }
+            try
+            {
+                DateTime serverTime = ReadServerTime();
+                lock (m_lock)
                 {
-                    m_serverTime = m_serverTimeReadAt = DateTime.UtcNow;
+                    m_serverTime = serverTime;
+                    m_serverTimeReadAt = DateTime.UtcNow;
                 }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogWarning(string.Format("Reading the clock of {0} failed: {1}", m_name, ex.Message));
             }
         }
 
@@ -283,74 +318,57 @@ namespace ElleLix.HistClient.Database
 
         public void AddAnnotation(aaTag tag, DateTime when, bool isPublic, string text)
         {
-            lock (m_lock)
-            {
-                CheckLoggedOn();
-                DataRow row = m_annotations.NewRow();
-                row["AnnotationKey"] = m_nextAnnotationKey++;
-                row["DateCreated"] = DateTime.UtcNow;
-                row["UserName"] = Environment.UserName;
-                SetAnnotation(row, tag, when, isPublic, text);
-                m_annotations.Rows.Add(row);
-            }
+            CheckLoggedOn();
+            int userKey = CurrentUserKey();
+            Dictionary<string, object> values = AnnotationValues(tag, when, isPublic ? 0 : userKey, text);
+            values.Add("@createdBy", userKey);
+            values.Add("@created", ServerTime);
+            m_provider.GetSQLDataSet("INSERT INTO Annotation (TagName, UserKey, CreatedBy, DateTime, DateCreated, Content) "
+                + "VALUES (@tagName, @userKey, @createdBy, @when, @created, @content)", values);
         }
 
         public void UpdateAnnotation(int annotationKey, aaTag tag, DateTime when, bool isPublic, string text)
         {
-            lock (m_lock)
-            {
-                SetAnnotation(FindAnnotation(annotationKey), tag, when, isPublic, text);
-            }
+            CheckLoggedOn();
+            Dictionary<string, object> values = AnnotationValues(tag, when, isPublic ? 0 : CurrentUserKey(), text);
+            values.Add("@key", annotationKey);
+            m_provider.GetSQLDataSet("UPDATE Annotation SET TagName = @tagName, UserKey = @userKey, DateTime = @when, Content = @content "
+                + "WHERE AnnotationKey = @key", values);
         }
 
         public void RemoveAnnotation(int annotationKey)
         {
-            lock (m_lock)
-            {
-                m_annotations.Rows.Remove(FindAnnotation(annotationKey));
-            }
+            CheckLoggedOn();
+            Query("DELETE FROM Annotation WHERE AnnotationKey = @key", "@key", annotationKey);
         }
 
         /// <summary>
         /// Public annotations come when publicAnnotations is set; private ones when they are the
-        /// current user's or allUsers is set.
+        /// current user's or allUsers is set. UserName is the writer's.
         /// </summary>
         public DataView GetAnnotations(IEnumerable tags, IEnumerable ignoredTags, DateTime startTime, DateTime endTime, bool publicAnnotations, bool allUsers)
         {
+            CheckLoggedOn();
+            Dictionary<string, object> values = new Dictionary<string, object>
+            {
+                { "@start", startTime }, { "@end", endTime }, { "@public", publicAnnotations }, { "@allUsers", allUsers }, { "@user", CurrentUserName() },
+            };
+            StringBuilder sql = new StringBuilder("SELECT a.AnnotationKey, a.TagName, a.DateTime, a.DateCreated, a.Content, a.UserKey, u.UserName "
+                + "FROM Annotation a JOIN UserDetail u ON u.UserKey = a.CreatedBy WHERE a.DateTime >= @start AND a.DateTime <= @end "
+                + "AND ((a.UserKey = 0 AND @public = 1) OR (a.UserKey <> 0 AND (@allUsers = 1 "
+                + "OR a.UserKey IN (SELECT UserKey FROM UserDetail WHERE UserName = @user))))");
             HashSet<string> wanted = TagNames(tags);
             HashSet<string> ignored = TagNames(ignoredTags);
-            lock (m_lock)
+            if (wanted != null)
             {
-                CheckLoggedOn();
-                int myKey = CurrentUserKey();
-                DataTable result = m_annotations.Clone();
-                foreach (DataRow row in m_annotations.Rows)
-                {
-                    string tagName = (string)row["TagName"];
-                    DateTime when = (DateTime)row["DateTime"];
-                    int userKey = (int)row["UserKey"];
-                    bool visible = (userKey == 0) ? publicAnnotations : (allUsers || userKey == myKey);
-                    if (visible && when >= startTime && when <= endTime
-                        && (wanted != null ? wanted.Contains(tagName) : (ignored == null || !ignored.Contains(tagName))))
-                    {
-                        result.ImportRow(row);
-                    }
-                }
-                return result.DefaultView;
+                sql.Append(" AND a.TagName IN (").Append(TagParameters(wanted, "@tag", values, "NULL")).Append(')');
             }
-        }
-
-        private static DataTable CreateAnnotationTable()
-        {
-            DataTable table = new DataTable("Annotation");
-            table.Columns.Add("AnnotationKey", typeof(int));
-            table.Columns.Add("TagName", typeof(string));
-            table.Columns.Add("DateTime", typeof(DateTime));
-            table.Columns.Add("DateCreated", typeof(DateTime));
-            table.Columns.Add("Content", typeof(string));
-            table.Columns.Add("UserKey", typeof(int));
-            table.Columns.Add("UserName", typeof(string));
-            return table;
+            else if (ignored != null && ignored.Count > 0)
+            {
+                sql.Append(" AND a.TagName NOT IN (").Append(TagParameters(ignored, "@ignored", values, null)).Append(')');
+            }
+            sql.Append(" ORDER BY a.DateTime");
+            return m_provider.GetSQLDataSet(sql.ToString(), values).Tables[0].DefaultView;
         }
 
         private static HashSet<string> TagNames(IEnumerable tags)
@@ -368,51 +386,67 @@ namespace ElleLix.HistClient.Database
             return names;
         }
 
-        private void SetAnnotation(DataRow row, aaTag tag, DateTime when, bool isPublic, string text)
+        /// <summary>One parameter a name, added to values; the list of their names, or whenEmpty for no names.</summary>
+        private static string TagParameters(HashSet<string> names, string prefix, Dictionary<string, object> values, string whenEmpty)
+        {
+            List<string> parameters = new List<string>();
+            foreach (string name in names)
+            {
+                parameters.Add(prefix + parameters.Count);
+                values.Add(parameters[parameters.Count - 1], name);
+            }
+            return (parameters.Count > 0) ? string.Join(", ", parameters.ToArray()) : whenEmpty;
+        }
+
+        private static Dictionary<string, object> AnnotationValues(aaTag tag, DateTime when, int userKey, string text)
         {
             if (tag == null)
             {
                 throw new ArgumentNullException("tag");
             }
-            row["TagName"] = tag.Name;
-            row["DateTime"] = when;
-            row["Content"] = text ?? string.Empty;
-            row["UserKey"] = isPublic ? 0 : CurrentUserKey();
+            return new Dictionary<string, object> { { "@tagName", tag.Name }, { "@when", when }, { "@userKey", userKey }, { "@content", text ?? string.Empty } };
         }
 
-        private DataRow FindAnnotation(int annotationKey)
+        /// <summary>The user the annotations are written as: the Windows user with integrated security, else the login.</summary>
+        private string CurrentUserName()
         {
-            CheckLoggedOn();
-            foreach (DataRow row in m_annotations.Rows)
-            {
-                if ((int)row["AnnotationKey"] == annotationKey)
-                {
-                    return row;
-                }
-            }
-            throw new ArgumentException(string.Format("Server {0} has no annotation {1}.", m_name, annotationKey));
+            return IntegratedSecurity ? Environment.UserName : UserName;
         }
 
-        /// <summary>The key of the current user, given out from 1 in the order users first write.</summary>
+        /// <summary>The database's key of the current user, who is added to the historian's users on the first write.</summary>
         private int CurrentUserKey()
         {
-            int key;
-            if (!m_userKeys.TryGetValue(Environment.UserName, out key))
+            DataTable user = Query("SELECT UserKey FROM UserDetail WHERE UserName = @user", "@user", CurrentUserName());
+            if (user.Rows.Count == 0)
             {
-                key = m_userKeys.Count + 1;
-                m_userKeys.Add(Environment.UserName, key);
+                Query("INSERT INTO UserDetail (UserName) VALUES (@user)", "@user", CurrentUserName());
+                user = Query("SELECT UserKey FROM UserDetail WHERE UserName = @user", "@user", CurrentUserName());
             }
-            return key;
+            return Convert.ToInt32(user.Rows[0][0]);
         }
 
         private void CheckLoggedOn()
         {
-            if (!m_loggedOn)
+            if (!LoggedOn)
             {
                 throw new InvalidOperationException(string.Format("Not logged on to server {0}.", m_name));
             }
         }
 
         #endregion annotations
+
+        /// <summary>The server's clock: its local time, taken to be in this machine's time zone, as UTC.</summary>
+        private DateTime ReadServerTime()
+        {
+            DateTime local = Convert.ToDateTime(m_provider.GetSQLDataSet("SELECT CURRENT_TIMESTAMP").Tables[0].Rows[0][0]);
+            return DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();
+        }
+
+        /// <summary>The first result of a query with one parameter; an empty table for a statement without one.</summary>
+        private DataTable Query(string sql, string parameter, object value)
+        {
+            DataSet result = m_provider.GetSQLDataSet(sql, new Dictionary<string, object> { { parameter, value } });
+            return (result.Tables.Count > 0) ? result.Tables[0] : new DataTable();
+        }
     }
 }

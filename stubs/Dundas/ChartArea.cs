@@ -1,11 +1,13 @@
 // Stand-in for the chart library (renderer): a named plotting area of the chart with its four axes. It fills
 // its plot with its back colour, draws the zero-width strip lines of its value axes as lines across the plot
-// and its series as lines (Point series as markers) scaled to its axes, and draws its border; its memory image is drawn over the plot (repainting the chart when set); other images,
+// and its series as lines (Point series as markers) scaled to its axes, and draws its border; its memory image is drawn over the plot (repainting the chart when set to a different picture); other images,
 // gradients and 3D are kept, not drawn.
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Linq;
+using System.Runtime.InteropServices;
 
 namespace Dundas.Charting.WinControl
 {
@@ -62,8 +64,12 @@ namespace Dundas.Charting.WinControl
             get { return m_backImageMemory; }
             set
             {
+                bool changed = !SameImage(m_backImageMemory, value);
                 m_backImageMemory = value;
-                m_chart.Invalidate();
+                if (changed)
+                {
+                    m_chart.Invalidate();
+                }
             }
         }
 
@@ -228,6 +234,32 @@ namespace Dundas.Charting.WinControl
         private bool Shows(Series series)
         {
             return string.IsNullOrEmpty(series.ChartArea) ? m_chart.ChartAreas.IndexOf(this) == 0 : series.ChartArea == Name;
+        }
+
+        /// <summary>True if both are none, or both are the same size and their pixels are equal.</summary>
+        private static bool SameImage(Image first, Image second)
+        {
+            if (first == second)
+            {
+                return true;
+            }
+            if (first == null || second == null || first.Size != second.Size)
+            {
+                return false;
+            }
+            return Pixels(first).SequenceEqual(Pixels(second));
+        }
+
+        private static int[] Pixels(Image image)
+        {
+            using (Bitmap bitmap = new Bitmap(image))
+            {
+                BitmapData data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                int[] pixels = new int[bitmap.Width * bitmap.Height];
+                Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+                bitmap.UnlockBits(data);
+                return pixels;
+            }
         }
 
         private Color OrForeColor(Color color)

@@ -17,12 +17,25 @@ namespace ElleLix.HistClient.UI
 
         /// <summary>
         /// After a new sign-on the licence is requested again, as the timer would, so the
-        /// watermark follows what the licence helper finds for the new user.
+        /// watermark follows what the licence helper finds for the new user. The chart puts itself
+        /// in normal display mode after this call, so the watermark's state (demo with its start
+        /// time, or disabled) is announced again from the message loop once the caller is done.
         /// </summary>
         public void ResetSSOLicense()
         {
             DoLogString(0, string.Format("Licensing - SSO reset, EnableSSO {0}, entitlement {1}", EnableSSO, SSOLicenseAcquired));
             InitLicensing(true);
+
+            System.Windows.Forms.Timer announce = new System.Windows.Forms.Timer { Interval = 1 };
+            announce.Tick += delegate
+            {
+                announce.Dispose();
+                if (Instance == this)
+                {
+                    waterMark.DisplayMode = waterMark.DisplayMode;
+                }
+            };
+            announce.Start();
         }
 
         /// <summary>The licence name the helper reports (empty when none was acquired).</summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using ElleLix.HistClient.UI;
 using Xunit;
@@ -13,13 +15,15 @@ namespace HmiSuite.Tests.TrendChart
             typeof(TrendAction).GetMethod("licenseTimer_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(licence, new object[] { null, EventArgs.Empty });
         }
 
-        /// <summary>Counts the chart's paints; past 50 the chart is set to Normal, which ends an endless repaint, so the test fails instead of hanging.</summary>
-        private static int[] CountPaints(aaChartControl chart)
+        /// <summary>The chart's display mode at each of its paints. Past 50 paints the chart is set to Normal, which ends
+        /// an endless repaint, so a test fails instead of hanging.</summary>
+        private static List<DisplayModeEnum> Paints(aaChartControl chart)
         {
-            int[] paints = { 0 };
+            List<DisplayModeEnum> paints = new List<DisplayModeEnum>();
             chart.ChartImplementation.Paint += delegate
             {
-                if (++paints[0] > 50)
+                paints.Add(chart.DisplayMode);
+                if (paints.Count > 50)
                 {
                     chart.DisplayMode = DisplayModeEnum.Normal;
                 }
@@ -34,15 +38,16 @@ namespace HmiSuite.Tests.TrendChart
             {
                 // The first refused tick is skipped, the second starts demo mode.
                 aaChartControl chart = trend.Chart;
-                CountPaints(chart);
+                List<DisplayModeEnum> paints = Paints(chart);
                 TrendAction licence = TrendAction.Instance;
                 Tick(licence);
                 Tick(licence);
                 Assert.Equal(DisplayModeEnum.DemoMode, chart.DisplayMode);
                 DateTime started = chart.DemoModeStartedAt;
 
+                paints.Clear();
                 chart.ResetSSOLogin();
-                Assert.True(trend.PumpUntil(() => chart.DisplayMode == DisplayModeEnum.DemoMode, 2000));
+                Assert.True(trend.PumpUntil(() => chart.DisplayMode == DisplayModeEnum.DemoMode && paints.LastOrDefault() == DisplayModeEnum.DemoMode, 2000));
                 Assert.Equal(started, chart.DemoModeStartedAt);
 
                 // The demo time is up at the next tick, which disables the chart.
@@ -50,8 +55,9 @@ namespace HmiSuite.Tests.TrendChart
                 Tick(licence);
                 Assert.Equal(DisplayModeEnum.Disabled, chart.DisplayMode);
 
+                paints.Clear();
                 chart.ResetSSOLogin();
-                Assert.True(trend.PumpUntil(() => chart.DisplayMode == DisplayModeEnum.Disabled, 2000));
+                Assert.True(trend.PumpUntil(() => chart.DisplayMode == DisplayModeEnum.Disabled && paints.LastOrDefault() == DisplayModeEnum.Disabled, 2000));
             }
         }
 
@@ -61,10 +67,10 @@ namespace HmiSuite.Tests.TrendChart
             using (TrendFixture trend = new TrendFixture("Tank1.Level"))
             {
                 // Each paint sets the watermark image again; only a changed image asks for another paint.
-                int[] paints = CountPaints(trend.Chart);
+                List<DisplayModeEnum> paints = Paints(trend.Chart);
                 trend.Chart.DisplayMode = DisplayModeEnum.Disabled;
                 trend.PumpUntil(() => false, 1000);
-                Assert.InRange(paints[0], 1, 2);
+                Assert.InRange(paints.Count, 1, 2);
             }
         }
     }

@@ -19,7 +19,8 @@ namespace ElleLix.HistClient.UI
         /// After a new sign-on the licence is requested again, as the timer would, so the
         /// watermark follows what the licence helper finds for the new user. The chart puts itself
         /// in normal display mode after this call, so the watermark's state (demo with its start
-        /// time, or disabled) is announced again from the message loop once the caller is done.
+        /// time, or disabled) is announced again from the message loop once the caller is done, and
+        /// the trend is redrawn in it.
         /// </summary>
         public void ResetSSOLicense()
         {
@@ -33,6 +34,7 @@ namespace ElleLix.HistClient.UI
                 if (Instance == this)
                 {
                     waterMark.DisplayMode = waterMark.DisplayMode;
+                    myTrend.InvalidateDisplay = true;
                 }
             };
             announce.Start();

@@ -3,6 +3,8 @@
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# Mono's file dialogs fall back to the user's Desktop folder when the last folder is gone; a desktop session has one.
+mkdir -p "$HOME/Desktop"
 [ -x stubs/native/build.sh ] && { bash stubs/native/build.sh || exit 1; }
 dotnet build HmiSuite.slnx -nologo -v q || exit 1
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)

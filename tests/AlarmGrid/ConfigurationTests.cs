@@ -121,6 +121,25 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // J36: Test connection to the alarm database (MariaDB, stubs/alarmdb) with a SQL Server login reports the
+        // connection and the database's mode.
+        [Fact]
+        public void AlarmModePage_TestConnection_ReportsOk()
+        {
+            using (Editor e = new Editor())
+            {
+                Control page = e.Page(0);
+                Editor.Find<ComboBox>(page, "cmbClientMode").SelectedIndex = 2;
+                Editor.Find<ComboBox>(page, "cmbAuthenticationMode").SelectedIndex = 2;
+                Editor.Find<ComboBox>(page, "cmbServerName").Text = "127.0.0.1,3306";
+                Editor.Find<ComboBox>(page, "cmbTableName").Text = "WWAlmDb";
+                Editor.Find<TextBox>(page, "txtUserName").Text = "alarmuser";
+                Editor.Find<TextBox>(page, "txtPassword").Text = "alarmpass";
+                string log = Dialogs(() => Editor.Find<Button>(page, "btnTestConnection").PerformClick());
+                Assert.Matches("OK Sql Connection: 127.0.0.1,3306, (Detailed|Consolidated)", log);
+            }
+        }
+
         // J37, J42: a colour chosen on the colours page and a priority band changed are committed; undo brings the
         // earlier colours back and redo the new ones.
         [Fact]
@@ -169,6 +188,15 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.Equal("Alarm state", list.Single(col => col.OriginalDisplayName == name).DisplayName);
                 Assert.False(list.Single(col => col.OriginalDisplayName == hidden).IsVisible);
                 Assert.Equal(!descending, e.Grid.SortOrder.First);
+
+                // J42: undo brings the columns back as they were before the edit, and redo the edited ones.
+                Func<string, Column> column = n => e.Grid.ColumnsDetailEntity.ColumnList.Single(col => col.OriginalDisplayName == n);
+                e.Site.Undo();
+                Assert.Equal(name, column(name).DisplayName);
+                Assert.True(column(hidden).IsVisible);
+                e.Site.Redo();
+                Assert.Equal("Alarm state", column(name).DisplayName);
+                Assert.False(column(hidden).IsVisible);
             }
         }
 

@@ -63,13 +63,17 @@ namespace AlarmGridHost
             Text = "Alarm grid editor - saved " + configFile + " and " + twin;
         }
 
-        // The grid's localizable texts in the given language; a text the file does not translate stays as it is.
+        // The grid's localizable texts in the given language, from their source texts (a text already translated is
+        // looked up by its source); a text the file does not translate stays as it is.
         public void Translate(string language)
         {
             IWellKnownClientControl control = Grid;
             control.GetLocalizedContent(out Dictionary<int, string> content);
-            control.SetLocalizedContent(content.ToDictionary(c => c.Key,
-                c => translations.FirstOrDefault(t => t[0] == language && t[1] == c.Value)?[2] ?? c.Value));
+            control.SetLocalizedContent(content.ToDictionary(c => c.Key, c =>
+            {
+                string source = translations.FirstOrDefault(t => t[2] == c.Value)?[1] ?? c.Value;
+                return translations.FirstOrDefault(t => t[0] == language && t[1] == source)?[2] ?? c.Value;
+            }));
         }
 
         private void UpdateUndoRedo()

@@ -71,19 +71,19 @@ namespace HmiSuite.Tests.AlarmGrid
         [Fact]
         public void TimeZone_IsKeptThroughTheXml()
         {
-            aaTimeZone hawaii = new aaServers().TimeZones.GetTimeZoneByRegistryName("Pacific/Honolulu");
+            aaTimeZone india = new aaServers().TimeZones.GetTimeZoneByRegistryName("Asia/Kolkata");
             XmlDocument doc = new XmlDocument();
             doc.AppendChild(doc.CreateElement("AlarmGridHost"));
             using (AlarmClient grid = new AlarmClient())
             {
-                grid.TimeZone.TimeZone = hawaii.DisplayName;
-                Assert.Equal(hawaii.StandardName, grid.TimeZone.m_TimeZone);
+                grid.TimeZone.TimeZone = india.DisplayName;
+                Assert.Equal(india.StandardName, grid.TimeZone.m_TimeZone);
                 ((IWellKnownClientControl)grid).Save(doc, doc.DocumentElement);
                 using (AlarmClient copy = new AlarmClient { HideErrors = true })
                 {
                     ((IWellKnownClientControl)copy).Load(doc.DocumentElement);
-                    Assert.Equal(hawaii.StandardName, copy.TimeZone.m_TimeZone);
-                    Assert.Equal(grid.TimeZone.TimeZone, copy.TimeZone.TimeZone);
+                    Assert.Equal(india.StandardName, copy.TimeZone.m_TimeZone);
+                    Assert.Equal(india.DisplayName, copy.TimeZone.TimeZone);
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace HmiSuite.Tests.AlarmGrid
     public class EditorJobsTests
     {
         // J43, J51: the editor's toolbox shows the grid's entry; Translate gives the grid the headers of a language from
-        // the translations file, and Save keeps them: the saved configuration opens with them.
+        // the translations file, also over another language's, and Save keeps them: the saved configuration opens with them.
         [Fact]
         public void Translate_KeptBySave()
         {
@@ -29,13 +29,14 @@ namespace HmiSuite.Tests.AlarmGrid
                     Assert.NotNull(entry.Image);
 
                     form.Translate("de");
+                    form.Translate("fr");
                     form.Save();
                 }
                 using (DesignForm copy = new DesignForm(Path.Combine(dir, "config.xml")))
                 {
                     ((IWellKnownClientControl)copy.Grid).GetLocalizedContent(out Dictionary<int, string> content);
-                    Assert.Contains("Zustand", content.Values);
-                    Assert.DoesNotContain("State", content.Values);
+                    Assert.Contains("État", content.Values);
+                    Assert.DoesNotContain("Zustand", content.Values);
                 }
             }
             finally

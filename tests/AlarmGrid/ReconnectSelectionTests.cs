@@ -73,6 +73,23 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // A turn of the mouse wheel over the rows scrolls them, and the status bar names the rows then shown (before
+        // the next alarm update refreshes it).
+        [Fact]
+        public void WheelScroll_UpdatesTheStatusBar()
+        {
+            using (AlarmGridFixture host = new AlarmGridFixture())
+            {
+                host.Form.Height = 300;
+                ScrollBar bar = (ScrollBar)typeof(DataGridView).GetProperty("VerticalScrollBar", Hidden).GetValue(View(host));
+                Assert.True(host.WaitFor(() => bar.LargeChange > View(host).RowTemplate.Height && bar.Maximum - bar.LargeChange > 3 * View(host).RowTemplate.Height && Shown(host).StartsWith("Display: 1 - ")), Shown(host));
+                typeof(Control).GetMethod("OnMouseWheel", Hidden).Invoke(View(host), new object[] { new MouseEventArgs(MouseButtons.None, 0, 50, 50, -360) });
+                int top = View(host).VerticalScrollingOffset / View(host).RowTemplate.Height;
+                Assert.True(top > 0);
+                Assert.StartsWith("Display: " + (top + 1) + " - ", Shown(host));
+            }
+        }
+
         // Item 3: after scrolling to the end of the current alarms, the "Shelved" query's two rows are both in view.
         [Fact]
         public void ShorterList_IsShownFromItsFirstRow()

@@ -25,6 +25,7 @@ namespace Infragistics.Win.UltraWinGrid
         private DataGridViewColumn dragColumn;
         private Point dragStart;
         private bool dragged;
+        private int scrolledOffset;
 
         internal GridView(UltraGridBase grid)
         {
@@ -95,10 +96,11 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         /// <summary>Index of the top row in view (-1 without rows). Read from the scroll offset, because Mono's
-        /// FirstDisplayedScrollingRowIndex does not follow scrolling; all rows have the template's height.</summary>
+        /// FirstDisplayedScrollingRowIndex does not follow scrolling; all rows have the template's height. Mono's
+        /// mouse wheel may take the offset past the last rows, which it still shows at the bottom.</summary>
         internal int FirstShownRow
         {
-            get { return RowCount == 0 ? -1 : Math.Min(RowCount - 1, VerticalScrollingOffset / RowTemplate.Height); }
+            get { return RowCount == 0 ? -1 : Math.Min(Math.Max(0, RowCount - RowsFitting(false)), VerticalScrollingOffset / RowTemplate.Height); }
         }
 
         /// <summary>Number of rows in view from the top row, counting a row cut off at the bottom when
@@ -128,7 +130,7 @@ namespace Infragistics.Win.UltraWinGrid
             int first = FirstShownRow;
             int shown = Math.Max(1, ShownRowCount(false));
             int target = index < first ? index : index >= first + shown ? index - shown + 1 : first;
-            if (target == first)
+            if (target == first && VerticalScrollingOffset / RowTemplate.Height == first)
             {
                 return;
             }
@@ -388,10 +390,14 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>Mono's DataGridView may report a vertical scroll with the horizontal orientation: a change of
+        /// the vertical offset is what tells the grid that its rows scrolled.</summary>
         protected override void OnScroll(ScrollEventArgs e)
         {
             base.OnScroll(e);
-            if (!pushing && e.ScrollOrientation == ScrollOrientation.VerticalScroll)
+            bool scrolled = VerticalScrollingOffset != scrolledOffset;
+            scrolledOffset = VerticalScrollingOffset;
+            if (!pushing && scrolled)
             {
                 grid.OnViewScrolled();
             }

@@ -52,9 +52,11 @@ namespace ElleLix.HistClient.Util
             }
         }
 
+        /// <summary>The name that keys the zone in saved settings; where the system gives only an abbreviation,
+        /// which many zones share, the zone id.</summary>
         public string StandardName
         {
-            get { return m_zone.StandardName; }
+            get { return m_zone.DisplayName.StartsWith("(UTC", StringComparison.Ordinal) ? m_zone.StandardName : m_zone.Id; }
         }
 
         /// <summary>The zone id under which the system registers the zone; saved in files.</summary>

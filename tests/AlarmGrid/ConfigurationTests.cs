@@ -227,17 +227,20 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J40, J42: the time page composes a user format from a date and a time format (a format that formats no time is
-        // an error); undo goes back to the .NET format and redo to the user format.
+        // J40, J42: the time page shows the client's zone, which the grid names by the system's standard name; it composes
+        // a user format from a date and a time format (a format that formats no time is an error); undo goes back to the
+        // .NET format and redo to the user format.
         [Fact]
         public void TimeFormatPage_CommitsUserFormat_AndUndoRedoRestore()
         {
             using (Editor e = new Editor())
             {
                 string netFormat = e.Grid.Time.Format;
+                e.Grid.TimeZone.m_TimeZone = TimeZoneInfo.Local.StandardName;
                 Control page = e.Page(4);
                 page.Controls.OfType<CheckBox>().Single().Checked = false;
                 ComboBox[] parts = page.Controls.OfType<ComboBox>().ToArray();
+                Assert.Equal(new ElleLix.HistClient.Util.aaServers().TimeZones.LocalTimeZone.DisplayName, parts[2].Text);
                 parts[0].SelectedItem = "dd.MM.yyyy";
                 parts[1].SelectedItem = "HH:mm:ss";
                 TextBox format = page.Controls.OfType<TextBox>().Single();

@@ -67,7 +67,8 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J40, J45: a zone chosen by its display name is kept through the XML save and load.
+        // J40, J45: a zone chosen by its display name is kept through the XML save and load; an unknown zone
+        // gives the client's zone.
         [Fact]
         public void TimeZone_IsKeptThroughTheXml()
         {
@@ -84,6 +85,13 @@ namespace HmiSuite.Tests.AlarmGrid
                     ((IWellKnownClientControl)copy).Load(doc.DocumentElement);
                     Assert.Equal(india.StandardName, copy.TimeZone.m_TimeZone);
                     Assert.Equal(india.DisplayName, copy.TimeZone.TimeZone);
+                }
+                // An unknown zone falls back to the client's zone.
+                ((XmlElement)doc.SelectSingleNode("//*[@TimeZone]")).SetAttribute("TimeZone", "(UTC+09:00) Atlantis/Nowhere");
+                using (AlarmClient copy = new AlarmClient { HideErrors = true })
+                {
+                    ((IWellKnownClientControl)copy).Load(doc.DocumentElement);
+                    Assert.Equal(new aaServers().TimeZones.LocalTimeZone.DisplayName, copy.TimeZone.TimeZone);
                 }
             }
         }

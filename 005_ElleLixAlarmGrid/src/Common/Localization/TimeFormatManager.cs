@@ -96,7 +96,8 @@ namespace ElleLix.AlarmGrid.Common.Localization
       }
 
       /// <summary>
-      /// The zone with the standard or registry name; null when there is none.
+      /// The zone with the standard or registry name; the local zone for the system's standard name of
+      /// the local zone (the client's zone) where no zone has that key; null when there is none.
       /// </summary>
       public aaTimeZone GetTimeZone(aaServers servers, string name)
       {
@@ -106,6 +107,8 @@ namespace ElleLix.AlarmGrid.Common.Localization
                || string.Equals(zone.RegistryName, name, StringComparison.OrdinalIgnoreCase))
                return zone;
          }
+         if (string.Equals(TimeZoneInfo.Local.StandardName, name, StringComparison.OrdinalIgnoreCase))
+            return servers.TimeZones.LocalTimeZone;
          return null;
       }
 

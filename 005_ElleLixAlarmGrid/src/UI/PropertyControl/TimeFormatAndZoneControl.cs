@@ -141,12 +141,12 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
          ShowFormatState();
          cmbTimeZone.Items.Clear();
          cmbTimeZone.Items.Add(string.Empty);
-         string current = m_Grid.TimeZone.m_TimeZone;
+         string current = m_Grid.TimeZone.TimeZone;
          cmbTimeZone.SelectedIndex = 0;
          foreach (aaTimeZone zone in new aaServers().TimeZones)
          {
             int index = cmbTimeZone.Items.Add(zone);
-            if (!string.IsNullOrEmpty(current) && zone.StandardName == current)
+            if (!string.IsNullOrEmpty(current) && zone.DisplayName == current)
                cmbTimeZone.SelectedIndex = index;
          }
          m_HasErrors = false;

@@ -239,10 +239,15 @@ namespace ElleLix.Visualization.Synchronization
             int nFiles = srcDirInfo.GetFiles().Length;
             int waitTime = IsReadFolderSyncWaitTime();
             // Waits until the source holds at least one top-level file and the count stops growing
-            // between two samples. If the folder stays empty, this loop never ends. With a 1000 ms
+            // between two samples. If the folder stays empty, this loop ends only on a cancel. With a 1000 ms
             // retry period and the default multiplier of 50, each sample is 50 s apart.
             while (nFiles == 0 || lastFileCount < nFiles)
             {
+               if (OperationCancelStatus == ESyncOpCancelStatus.eSyncOpCancelRequested)
+               {
+                  OperationCancelStatus = ESyncOpCancelStatus.eSyncOpCancelComplete;
+                  return;
+               }
                lastFileCount = nFiles;
                Thread.Sleep(m_iRetryWaitPeriod * waitTime);
                nFiles = srcDirInfo.GetFiles().Length;
@@ -280,14 +285,15 @@ namespace ElleLix.Visualization.Synchronization
             }
 
             this.DeleteTempFolder();
-            // The Complete status is set only on the success path. An exception leaves the status
-            // at Transferring or Merging.
+            // The Complete status is set only on the success path. An exception ends the operation
+            // as idle, with the error message in LastError.
             SetSyncOperationInfo(ESyncOperationStatus.eSyncComplete, string.Empty);
          }
          catch(Exception eSyncFolder)
          {
             Logger.LogError("Exception caught in SynchronizeFolders method");
             Logger.LogError(eSyncFolder.Message);
+            SetSyncOperationInfo(ESyncOperationStatus.eSyncIdle, eSyncFolder.Message);
          }
 
          Logger.LogTrace("Exit SynchronizeFolders");
@@ -642,6 +648,7 @@ namespace ElleLix.Visualization.Synchronization
                // time.
                if (m_FolderDiff.AreFilesIdentical(strSrcFileName, strDestFileName) == false)
                {
+                  File.SetAttributes(strDestFileName, FileAttributes.Normal);
                   File.Copy(strSrcFileName, strDestFileName, true);
                }
             }

@@ -82,6 +82,12 @@ namespace HmiSuite.Tests.Synchronization
 
             Assert.Equal(ESyncErrorCode.eSyncOperationNotStarted, sync.AcknowledgeSyncCompletion("MIRROR", out error));
             Assert.Equal("The folder synchronization operation has not been started.", error);
+
+            // A source that cannot be read ends the copy as idle, with the error, and a cancel then returns at once.
+            sync.StartSyncOperation("MISSING", Path.Combine(m_root, "NONE"), dest, null, out error);
+            Assert.True(SpinWait.SpinUntil(() => sync.GetSyncOperationStatus("MISSING", out error) == ESyncOperationStatus.eSyncIdle && error != "", 5000));
+            Assert.Contains("NONE", error);
+            Assert.Equal(ESyncErrorCode.eSyncOperationNotStarted, sync.CancelSyncOperation("MISSING", out error));
         }
     }
 }

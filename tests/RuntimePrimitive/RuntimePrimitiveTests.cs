@@ -154,6 +154,11 @@ namespace HmiSuite.Tests.RuntimePrimitive
                 m_site.Values["101.104"] = RuntimeSite.Value(0);
                 m_primitive.Execute();
                 Assert.True(m_site.Values["101.108"].GetBoolean());
+
+                // The next attempt waits out the retry interval.
+                m_site.Values.Remove("101.108");
+                m_primitive.Execute();
+                Assert.False(m_site.Values.ContainsKey("101.108"));
             }
         }
 

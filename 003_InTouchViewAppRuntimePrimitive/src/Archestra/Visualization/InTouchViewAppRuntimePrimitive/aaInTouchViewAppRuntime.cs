@@ -345,13 +345,13 @@ namespace Archestra.Visualization.InTouchViewAppRuntimePrimitive
                 TimeSpan DelayToLetViewStabilize = TimeSpan.FromSeconds(2);
 
                 // On the first tick after the viewer appears, the attempt is pushed 2 seconds out
-                // so the view can settle; on later ticks the target is reset to now, so every tick
-                // while running qualifies for an attempt.
+                // so the view can settle; on later ticks a cleared target is reset to now, otherwise
+                // the scheduled retry time is kept.
                 if (!LastViewIsRunning)                             // when view first starts
                 {
                     NextReconnectionAttemptTime = DateTime.UtcNow + DelayToLetViewStabilize;     // wait for view to stabilize
                 }
-                else
+                else if (NextReconnectionAttemptTime == DateTime.MaxValue)
                 {
                     NextReconnectionAttemptTime = DateTime.UtcNow;
                 }

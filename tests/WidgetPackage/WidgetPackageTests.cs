@@ -31,6 +31,7 @@ namespace HmiSuite.Tests.WidgetPackage
         [Theory]
         [InlineData("Area1.Widget1", "Area1.Widget1._VisualElementDefinition")]
         [InlineData("", "_VisualElementDefinition")]
+        [InlineData(null, "_VisualElementDefinition")]
         public void DefinitionChangedIsForwardedUnderTheFullName(string fullName, string attribute)
         {
             PackageSite site = NewSite(fullName);

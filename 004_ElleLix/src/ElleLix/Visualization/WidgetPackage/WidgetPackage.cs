@@ -52,7 +52,7 @@ namespace ElleLix.Visualization.WidgetPackage
         /// </summary>
         string GetFullAttributeName(string attr)
         {
-            if (m_primitiveFullName.Length > 0) {
+            if (!string.IsNullOrEmpty(m_primitiveFullName)) {
                 return m_primitiveFullName + "." + attr;
             }
             else

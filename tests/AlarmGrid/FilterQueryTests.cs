@@ -54,6 +54,17 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // The filter sent to the historian over REST: a class at or above a bound keeps the bound's class, and a
+        // quote in a value is doubled, as OData writes it.
+        [Fact]
+        public void ODataFilter_KeepsTheBoundsClass_AndDoublesQuotes()
+        {
+            Column alarmClass = new Column("Class", "Class", ColumnType.Text, true, 80, 0);
+            Column group = new Column("Group", "Group", ColumnType.Text, true, 80, 1);
+            Assert.Equal("('Alarm_Class' ge 'Critical' or IsAlarm eq false)", new Oper(FilterOperator.LargeOrEqualTo).GetSaveODataScript(alarmClass, "Critical"));
+            Assert.Equal("'Source_Area' eq 'O''Hare'", new Oper(FilterOperator.EqualTo).GetSaveODataScript(group, "O'Hare"));
+        }
+
         // P5: the filter script parser refuses wrong scripts with its errors, and a node cannot move below itself.
         [Fact]
         public void FilterScriptErrors_AreReported()

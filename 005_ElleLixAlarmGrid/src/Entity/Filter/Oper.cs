@@ -90,7 +90,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
 
                 if (string.Compare(sPropertyName, "Alarm_Class", true) == 0)
                 {
-                    return GetSpecialODataScriptForAlarmClassFilter(rightparam, Operator);
+                    return GetSpecialODataScriptForAlarmClassFilter((rightparam ?? string.Empty).Replace("'", "''"), Operator);
                 }
 
                 return ConvertToODataPropertyName(column.Type, sPropertyName) + " " + ToODATAOperator(Operator) + " " + ConvertToODataValue(column.Type, rightparam);
@@ -146,7 +146,7 @@ namespace ElleLix.AlarmGrid.Entity.Filter
                         case FilterOperator.LargeThan:
                             return "('Alarm_Class' gt '" + queryValue + "' or IsAlarm eq false)";
                         case FilterOperator.LargeOrEqualTo:
-                            return "('Alarm_Class' gt '" + queryValue + "' or IsAlarm eq false)";
+                            return "('Alarm_Class' ge '" + queryValue + "' or IsAlarm eq false)";
                     }
                 }
                 else //> Event
@@ -201,14 +201,14 @@ namespace ElleLix.AlarmGrid.Entity.Filter
                     {
                         value = "ACK_ALM";
                     }
-                    return "'" + value + "'";
+                    return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
                 case ColumnType.Range:
                 // Numbers and ranges go out unquoted.
                 case ColumnType.Numeric:
                     return value;
                 case ColumnType.Text:
                 default:
-                    return "'" + value + "'";
+                    return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
             }
         }
 

@@ -184,7 +184,7 @@ namespace ElleLix.AlarmGrid.Logic.RestAccessManager
         {
             // Names are lowercased before lookup, so the header's propertyNames must be keyed in
             // lowercase.
-            int propertyNameIndex = GetPropertyNameIndex(seHeader, propertyName.ToLower());
+            int propertyNameIndex = GetPropertyNameIndex(seHeader, propertyName.ToLowerInvariant());
             if (propertyNameIndex == -1)
                 return null;
             if (!currentEvent.ContainsKey(propertyNameIndex))
@@ -229,9 +229,9 @@ namespace ElleLix.AlarmGrid.Logic.RestAccessManager
                 var idvalue = GetPropertyValue(newSlimEvent.header, dictionary, "ID");
                 if (idvalue == null)
                 {
-                    // This returns instead of continuing, so a record without ID drops itself and
-                    // every later record of this SlimEvent.
-                    return;
+                    // A record without ID is skipped, and the later records of this SlimEvent are
+                    // still processed.
+                    continue;
                 }
                 // A byte[] ID must be exactly 16 bytes for the Guid constructor. Any other type is
                 // stored by its ToString.
@@ -678,14 +678,14 @@ namespace ElleLix.AlarmGrid.Logic.RestAccessManager
         {
             // 0 07:47:26.4359200
             timeFormat = timeFormat.Trim(new[] { '\'' });
-            // Only the quote characters are trimmed. The text must then have at least three
-            // space-separated parts: days, hh:mm:ss, and a millisecond count. Fractional seconds
+            // Only the quote characters are trimmed. The text must then have days and hh:mm:ss,
+            // optionally followed by a millisecond count, which is 0 when absent. Fractional seconds
             // after the '.' are dropped.
             int days = (Convert.ToInt32(timeFormat.Split(' ')[0]) * 24 * 60 * 60 * 1000);
             int hours = (Convert.ToInt32(timeFormat.Split(' ')[1].Split(':')[0]) * 60 * 60 * 1000);
             int minutes = (Convert.ToInt32(timeFormat.Split(' ')[1].Split(':')[1]) * 60 * 1000);
             int seconds = (Convert.ToInt32(timeFormat.Split(' ')[1].Split(':')[2].Split('.')[0]) * 1000);
-            int ms = Convert.ToInt32(timeFormat.Split(' ')[2]);
+            int ms = timeFormat.Split(' ').Length > 2 ? Convert.ToInt32(timeFormat.Split(' ')[2]) : 0;
             // For example "1 02:03:04 500" gives 86400000 + 7200000 + 180000 + 4000 + 500 =
             // 93384500. An int holds at most 24 days 20:31:23.647, and larger spans wrap in an
             // unchecked build.

@@ -793,7 +793,7 @@ namespace ElleLix.AlarmGrid.UI.Action
             {
                 // This block runs only when LoginOperatorName is set. LoginOperator is preferred,
                 // and LoginOperatorName is used only when LoginOperator is empty.
-                m_loginUserName = GridControl.UIContext.GetParameter(ContextKey.LoginOperator.ToString()).ToString();
+                m_loginUserName = (GridControl.UIContext.GetParameter(ContextKey.LoginOperator.ToString()) ?? string.Empty).ToString();
                 if(String.Empty == m_loginUserName)
                 {
                     if (GridControl.UIContext.GetParameter(ContextKey.LoginOperatorName.ToString()) != null)

@@ -277,8 +277,8 @@ namespace ElleLix.AlarmGrid.UI
                 return false;
             }
             bool validatesuccess = false;
-            // Only duration is checked here. Other types depend on the key filters and Validating
-            // handlers below.
+            // Duration, range and numeric are checked here. Other types depend on the key filters
+            // and Validating handlers below.
             switch (m_CurrentNode.NodeColumn.Type)
             {
                 case ColumnType.AlarmState:
@@ -302,10 +302,10 @@ namespace ElleLix.AlarmGrid.UI
                     validatesuccess = true;
                     break;
                 case ColumnType.Range:
-                    validatesuccess = true;
+                    validatesuccess = ValidateIntText(txtRange);
                     break;
                 case ColumnType.Numeric:
-                    validatesuccess = true;
+                    validatesuccess = ValidateIntText(txtNumeric);
                     break;
                 default:
                     validatesuccess = true;
@@ -328,6 +328,23 @@ namespace ElleLix.AlarmGrid.UI
         {
             FilterNodeDurationValidation v = new FilterNodeDurationValidation();
             return v.Validate(value);
+        }
+
+        /// <summary>
+        /// Checks that the box text converts to an Int32; otherwise sets the error icon on it.
+        /// </summary>
+        /// <param name="box">The text box.</param>
+        /// <returns></returns>
+        private bool ValidateIntText(TextBox box)
+        {
+            int parsed;
+            if (int.TryParse(box.Text, out parsed))
+            {
+                return true;
+            }
+            errorProvider1.Clear();
+            errorProvider1.SetError(box, StringUtil.GetErrorMessage("Error_InvalidInRange"));
+            return false;
         }
 
         /// <summary>
@@ -409,6 +426,7 @@ namespace ElleLix.AlarmGrid.UI
                     errorProvider1.Clear();
                     errorProvider1.SetError(txtNumeric, StringUtil.GetErrorMessage("Error_InvalidInRange"));
                     e.Cancel = true;
+                    return;
                 }
             }
             e.Cancel = false;

@@ -67,6 +67,9 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 // changes, so undo restores the values as they were before this assignment.
                 if (m_UndoService != null)
                 {
+                    // The snapshot is built in a fresh object, so an assigned cached instance keeps
+                    // the caller's edits.
+                    m_RuntimeBehaviorProperty = null;
                     m_UndoService.AddUndoRedo(XMLRuntimeBehavior,
                         RuntimeBehaviorProperty.Clone(), EAC_Description.RuntimeBehavior_Undo_Descrition, this);
                 }
@@ -199,10 +202,11 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 // cannot be undone.
                 if (m_UndoService != null)
                 {
-                    // This trace reads ColumnList[2], so it needs at least three columns in the
-                    // current list. The matching trace after the change needs the same of the
-                    // assigned list.
-                    MessageUtil.LogTraceMessage("Column Add UndoRedo, before:" + ColumnsDetailEntity.ColumnList[2].ColumnName + ColumnsDetailEntity.ColumnList[2].Width.ToString());
+                    // This trace reads ColumnList[2], so it is written only when the current list
+                    // has at least three columns. The matching trace after the change does the
+                    // same for the assigned list.
+                    if (ColumnsDetailEntity.ColumnList.Count > 2)
+                        MessageUtil.LogTraceMessage("Column Add UndoRedo, before:" + ColumnsDetailEntity.ColumnList[2].ColumnName + ColumnsDetailEntity.ColumnList[2].Width.ToString());
                     m_UndoService.AddUndoRedo("ColumnsDetail",
                         ColumnsDetailEntity.Clone(), EAC_Description.ColumnsDetail_Undo_Descrition, this);
                 }
@@ -211,7 +215,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 ColumnsManager.AddColumnListToContext(value.ColumnList);
                 SortColumn_Internal = value.SortColumn;
                 SortOrder = value.SortOrder;
-                MessageUtil.LogTraceMessage("Column Add UndoRedo, after:" + value.ColumnList[2].ColumnName + value.ColumnList[2].Width.ToString());
+                if (value.ColumnList.Count > 2)
+                    MessageUtil.LogTraceMessage("Column Add UndoRedo, after:" + value.ColumnList[2].ColumnName + value.ColumnList[2].Width.ToString());
             }
         }
 
@@ -547,7 +552,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 // Galaxy providers (exactly "galaxy", or names beginning "galaxy_") keep the tag
                 // name as is. Other providers get a prefix, so provider intouch and tag Tank1 give
                 // "intouch:Tank1".
-                if (string.Compare(alarm.Provider, "galaxy", true) == 0 || string.Compare(alarm.Provider.Substring(0, 7), "galaxy_", true) == 0)
+                if (string.Compare(alarm.Provider, "galaxy", true) == 0 || alarm.Provider.StartsWith("galaxy_", StringComparison.CurrentCultureIgnoreCase))
                 {
                     tagName = alarm.TagName;
                 }

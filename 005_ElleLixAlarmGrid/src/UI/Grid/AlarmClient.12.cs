@@ -571,6 +571,26 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 else
                 {
                     MessageUtil.LogErrorMessage("CallBackGetAlarmsEvents():" + e.Message + "Stack:" + e.StackTrace.ToString());
+                    try
+                    {
+                        MethodInvoker resetRequery = delegate
+                        {
+                            m_AlarmStatusManager.SetDisconnectInfo();
+                            staAlarmStatusBar.BtnRequery.Enabled = true;
+                        };
+                        if (this.InvokeRequired)
+                        {
+                            this.BeginInvoke(resetRequery);
+                        }
+                        else
+                        {
+                            resetRequery();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageUtil.LogErrorMessage("CallBackGetAlarmsEvents():" + ex.Message);
+                    }
                 }
             }
         }

@@ -102,6 +102,20 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // The events alone, with a time column in the filter, are read from the Runtime database's events too.
+        [Fact]
+        public void HistorianEventsWithTimeFilter_ReadTheRuntimeDatabase()
+        {
+            using (Config config = new Config("config-like.xml", "\"HistoricalAlarms\"", "\"HistoricalEvents\"",
+                "Name LIKE 'Tank%'", "Name LIKE 'Tank%' AND TimeLCT &gt; '2025-06-01 00:00:00'"))
+            using (AlarmGridFixture host = new AlarmGridFixture(config.File, waitForRows: false))
+            {
+                Assert.True(host.WaitFor(() => host.Grid.RowCount == 5, Seconds), "rows: " + host.Grid.RowCount);
+                for (int row = 1; row <= 5; row++)
+                    Assert.StartsWith("Tank1.SP", host.Grid.GetItem(row, "Name"));
+            }
+        }
+
         // J04, J21: over REST the events come in pages of 20 and the historian's event properties become columns
         // (Alarm_IsShelved is one the grid does not know itself).
         // The modes of alarms alone and events alone ask for IsAlarm true and false.

@@ -203,6 +203,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
                     tempFavFilter.Contains("TimeLCTOAT") ||
                     tempFavFilter.Contains("UTCTime"))
                 {
+                    if (isODataEnabled)
+                        strMode = (this.ClientMode == 4) ? "IsAlarm = 0" : "IsAlarm = 1";
                     query = query + " Where " + strMode;
                 }
                 else

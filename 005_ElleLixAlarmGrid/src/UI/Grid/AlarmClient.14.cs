@@ -953,13 +953,13 @@ namespace ElleLix.AlarmGrid.UI.Grid {
                                 row["Name"].ToString(),
                                 row["TagCommentBak"].ToString());
                             // Type was localized at the line above, so this test and the comment
-                            // key both use the localized type text.
+                            // key both use the untranslated type text from TypeBak.
                             if (String.Compare(row["Provider"].ToString(), "Application Server", StringComparison.OrdinalIgnoreCase) == 0
-                                    && (row["Type"].ToString().ToUpper().Contains("HI")
-                                           || row["Type"].ToString().ToUpper().Contains("LO")))
+                                    && (row["TypeBak"].ToString().ToUpper().Contains("HI")
+                                           || row["TypeBak"].ToString().ToUpper().Contains("LO")))
                             {
                                 row["AlarmComment"] = LocHelper.GetLocalizedAlarmComment(
-                                    row["Name"].ToString() + "." + row["Type"].ToString().Trim(),
+                                    row["Name"].ToString() + "." + row["TypeBak"].ToString().Trim(),
                                     row["Provider"].ToString(),
                                     row["Group"].ToString(),
                                     row["AlarmCommentBak"].ToString());
@@ -993,10 +993,10 @@ namespace ElleLix.AlarmGrid.UI.Grid {
                                 row["Name"].ToString(),
                                 row["TagCommentBak"].ToString());
                             if (String.Compare(row["Provider"].ToString(), "Application Server", StringComparison.OrdinalIgnoreCase) == 0
-                                    && (row["Type"].ToString().ToUpper().Contains("HI")
-                                           || row["Type"].ToString().ToUpper().Contains("LO"))) {
+                                    && (row["TypeBak"].ToString().ToUpper().Contains("HI")
+                                           || row["TypeBak"].ToString().ToUpper().Contains("LO"))) {
                                 row["AlarmComment"] = LocHelper.GetLocalizedAlarmComment(
-                                    row["Name"].ToString() + "." + row["Type"].ToString().Trim(),
+                                    row["Name"].ToString() + "." + row["TypeBak"].ToString().Trim(),
                                     row["Provider"].ToString(),
                                     row["Group"].ToString(),
                                     row["AlarmCommentBak"].ToString());
@@ -1018,7 +1018,7 @@ namespace ElleLix.AlarmGrid.UI.Grid {
 
             // Only distributed mode re-enables timer1 here. In the other mode timer1 and timer2
             // stay disabled after this method.
-            if (this.IsDistributeAlarm()) {
+            if (this.IsDistributeAlarm() && this.timer1 != null) {
                 this.timer1.Enabled = true;
             }
         }

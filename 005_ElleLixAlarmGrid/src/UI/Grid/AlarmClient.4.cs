@@ -461,6 +461,9 @@ namespace ElleLix.AlarmGrid.UI.Grid
                             clientModeText = StringUtil.GetLocalizationString("ClientMode_HistoricalAlarmsAndEvents");
                         }
                         RuntimeBehaviorManager.DisplayErrorMessage(StringUtil.GetErrorMessage("Error_UnableToSwitchAlarmMode", clientModeText));
+                            isHistoricalMode = oldValue;
+                            ModifyColumnList();
+                            UpdateColumnList();
                             return;
                         }
                     }

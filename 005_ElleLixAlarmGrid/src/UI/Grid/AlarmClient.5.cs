@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using ElleLix.HistClient.UI;
@@ -658,6 +659,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             }
             MemoryStream stream1 = new MemoryStream(bytes);
             BinaryFormatter bFormatter = new BinaryFormatter();
+            bFormatter.Binder = new ConfigSerializationBinder();
             object value = bFormatter.Deserialize(stream1);
 
             if (value != null)
@@ -758,6 +760,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             byte[] bytes = reader.ReadBytes(length);
             MemoryStream stream1 = new MemoryStream(bytes);
             BinaryFormatter bFormatter = new BinaryFormatter();
+            bFormatter.Binder = new ConfigSerializationBinder();
             object value = bFormatter.Deserialize(stream1);
 
             List<ElleLix.AlarmGrid.Entity.Configuration.Column> cols = new List<ElleLix.AlarmGrid.Entity.Configuration.Column>();
@@ -798,6 +801,46 @@ namespace ElleLix.AlarmGrid.UI.Grid
 
                     m_ColumnsManager.AddColumnListToContext(cols);
                 }
+            }
+        }
+
+        // Limits the types that may be created when reading saved configuration data
+        private sealed class ConfigSerializationBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new SerializationException("Unexpected type in configuration data: " + typeName);
+                }
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    foreach (Type arg in type.GetGenericArguments())
+                    {
+                        if (!IsAllowed(arg))
+                        {
+                            return false;
+                        }
+                    }
+                    type = type.GetGenericTypeDefinition();
+                    if (type == typeof(List<>) || type == typeof(Nullable<>))
+                    {
+                        return true;
+                    }
+                }
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) ||
+                    type == typeof(TimeSpan) || type == typeof(decimal) || type == typeof(Guid) ||
+                    (type.Namespace != null && type.Namespace.StartsWith("ElleLix.AlarmGrid", StringComparison.Ordinal));
             }
         }
         #endregion

@@ -442,6 +442,8 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
                         sortingRules += ";" + AddSortColumnsToGrid(GridControl.SortColumn_Internal.Fourth, GridControl.SortOrder.Fourth);
                     }
                 }
+
+                SetSortRules(sortingRules);
             }
             catch (Exception ex)
             {

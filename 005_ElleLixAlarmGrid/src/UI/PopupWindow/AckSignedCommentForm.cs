@@ -463,11 +463,11 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
                {
                   m_strComment = txtbComment.Text;
                   // In smart-card configuration the user name is only taken from the text box when
-                  // the domain box is enabled, meaning the password path was used. Otherwise it
+                  // the password path was used (domain box enabled or no reader found). Otherwise it
                   // keeps the certificate picked in the combo.
                   if (IsSmartCardConfigured)
                   {
-                     if (txtbDomain.Enabled)
+                     if (txtbDomain.Enabled || m_nReadersCount == 0)
                      {
                         m_strUserName = txtbUser.Text;
                      }

@@ -397,7 +397,7 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
                         // Each selected column adds one compare node under Root, and the last one
                         // added ends up selected in the tree.
                         BindFilterTree();
-                        tvFilterTree.SelectedNode = newNode;
+                        SelectedNode = newNode;
                     }
                 }
             }
@@ -709,9 +709,10 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
                     {
                         droppedNode = m_copiednode.MoveTo(SelectedNode);
                         BindFilterTree();
-                        // After a moving paste the clipboard goes back to copy mode while
-                        // m_copiednode still refers to the moved node.
+                        // After a moving paste the clipboard goes back to copy mode and
+                        // m_copiednode holds a clone of the moved node.
                         m_iscopy = true;
+                        m_copiednode = (FilterNode)m_copiednode.Clone();
                     }
                     SetTreeFocus(droppedNode, m_copiednode);
                 }
@@ -843,7 +844,7 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
             // client height of 200, any Y above 190 scrolls down.
             if (targetPoint.Y + 10 > tvFilterTree.ClientSize.Height)
                 SendMessage(tvFilterTree.Handle, WM_VSCROLL, (IntPtr)SB_LINEDOWN, 0);
-            else if (targetPoint.Y < tvFilterTree.Top + 10)
+            else if (targetPoint.Y < 10)
                 SendMessage(tvFilterTree.Handle, WM_VSCROLL, (IntPtr)SB_LINEUP, 0);
         }
         private void TreeDragDrop(System.Drawing.Point targetPoint, DragDropEffects effect)

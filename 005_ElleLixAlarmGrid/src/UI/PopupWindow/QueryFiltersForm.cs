@@ -193,7 +193,10 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
                             {
                                 DialogResult = DialogResult.None;
                                 GridControl.QueryFilters.DefaultFilter.IsSelected = false;
-                                GridControl.m_FavoritesName = m_currentQuery.FilterName;
+                                if (m_currentQuery != null)
+                                {
+                                    GridControl.m_FavoritesName = m_currentQuery.FilterName;
+                                }
                                 return;
                             }
                         }

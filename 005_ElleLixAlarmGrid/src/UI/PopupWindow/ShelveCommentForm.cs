@@ -946,10 +946,10 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
                             if (IsSmartCardConfigured == true)
                             {
                                 // Getting UserName wheen User supplied
-                                if (txtbDomain.Enabled == true)
+                                if (txtbDomain.Enabled == true || m_nReadersCount == 0)
                                 {
-                                    // On the smart card path the domain box is disabled, so
-                                    // m_strUserName keeps the certificate picked in the list.
+                                    // On the smart card path (a reader found, the domain box
+                                    // disabled) m_strUserName keeps the certificate picked in the list.
                                     m_strUserName = txtbUser.Text;
                                 }
 
@@ -1494,7 +1494,7 @@ namespace ElleLix.AlarmGrid.UI.PopupWindow
         /// <param name="comment">comment to use as default</param>
         internal void UpdateComment(string comment)
         {
-            txtReason.Text = this.m_Reason;
+            txtReason.Text = comment;
             txtReason.Enabled = true;
         }
 

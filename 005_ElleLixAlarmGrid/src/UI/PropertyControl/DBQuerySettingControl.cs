@@ -57,11 +57,11 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
         }
         public void SaveData(Grid.AlarmClient control, ref AlarmModeEntity alarmModeEntity)
         {
-            alarmModeEntity.Domain = txtDomain.Text;
-            alarmModeEntity.Database.ServerName = cmbServerName.Text;
-            alarmModeEntity.Database.UserID = txtUserName.Text;
-            alarmModeEntity.Database.Password = txtPassword.Text;
-            alarmModeEntity.Database.Name = cmbTableName.Text;
+            alarmModeEntity.Domain = txtDomain.Text.Trim();
+            alarmModeEntity.Database.ServerName = cmbServerName.Text.Trim();
+            alarmModeEntity.Database.UserID = txtUserName.Text.Trim();
+            alarmModeEntity.Database.Password = txtPassword.Text.Trim();
+            alarmModeEntity.Database.Name = cmbTableName.Text.Trim();
             // A blank or whitespace-only count saves as 0. Any other text goes through int.Parse,
             // so it must already hold an integer.
             if (txtMaxRecords.Text.Trim() == "")
@@ -102,13 +102,12 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
 
         private bool ValidateConnectionData()
         {   
-            // Writing the trimmed text back raises TextChanged on any control whose text actually
-            // changes. Those handlers re-enter this validation through ValidateForKeyPress.
-            txtDomain.Text = txtDomain.Text.Trim();            
-            cmbServerName.Text = cmbServerName.Text.Trim();
-            txtUserName.Text = txtUserName.Text.Trim();
-            txtPassword.Text = txtPassword.Text.Trim();
-            cmbTableName.Text = cmbTableName.Text.Trim();
+            // The text is trimmed only for the checks below; the controls keep the text as typed,
+            // so no TextChanged is raised here.
+            string serverName = cmbServerName.Text.Trim();
+            string userName = txtUserName.Text.Trim();
+            string password = txtPassword.Text.Trim();
+            string tableName = cmbTableName.Text.Trim();
             
             // Windows Integrated needs only the database and server names. The other modes also
             // need a user name, and only Windows Account requires a password, so SQL Server mode
@@ -116,14 +115,14 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
             // the first error reported.
             if (m_authenticationMode == SQLServerAuthenticationMode.WindowsIntegratedMode)
             {                
-                if (string.IsNullOrEmpty(cmbTableName.Text))
+                if (string.IsNullOrEmpty(tableName))
                 {
                     UIUtil.SetControlColor(cmbTableName, true);
                     // Failures are reported by throwing InputException with the offending field
                     // highlighted. The method never returns false.
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_DBName")));
                 }
-                if (string.IsNullOrEmpty(cmbServerName.Text))
+                if (string.IsNullOrEmpty(serverName))
                 {
                     UIUtil.SetControlColor(cmbServerName, true);
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_ServerName")));
@@ -131,23 +130,23 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
             }
             else
             {                
-                if (string.IsNullOrEmpty(cmbTableName.Text))
+                if (string.IsNullOrEmpty(tableName))
                 {
                     UIUtil.SetControlColor(cmbTableName, true);
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_DBName")));
                 }
-                if (string.IsNullOrEmpty(cmbServerName.Text))
+                if (string.IsNullOrEmpty(serverName))
                 {
                     UIUtil.SetControlColor(cmbServerName, true);
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_ServerName")));
                 }
-                if (string.IsNullOrEmpty(txtUserName.Text))
+                if (string.IsNullOrEmpty(userName))
                 {
                     UIUtil.SetControlColor(txtUserName, true);
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_UserName")));
                 }
                 if (m_authenticationMode == SQLServerAuthenticationMode.WindowsAccountMode &&
-                    string.IsNullOrEmpty(txtPassword.Text))
+                    string.IsNullOrEmpty(password))
                 {
                     UIUtil.SetControlColor(txtPassword, true);
                     throw new InputException(StringUtil.GetErrorMessage(ERROR_EMPTY_STRING_KEY, StringUtil.GetLocalizationString("DBSetting_Password")));

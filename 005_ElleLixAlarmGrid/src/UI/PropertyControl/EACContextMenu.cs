@@ -422,6 +422,11 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
             // Visibility is recomputed from the configuration on every opening, before enabled
             // state is worked out.
             SetItem();
+            if (this.ControlGrid == null || this.ControlGrid.ContextMenu == null || !this.ControlGrid.ShowContextMenu)
+            {
+                e.Cancel = true;
+                return;
+            }
             bool alarms = false;
             bool selection = false;
 

@@ -270,12 +270,15 @@ namespace HmiSuite.Tests.AlarmGrid
         {
             using (Editor e = new Editor())
             {
+                e.Grid.DisableFileBrowsing = false;
                 Control page = e.Page(5);
                 Editor.Find<CheckBox>(page, "chkShowStatusBar").Checked = false;
                 Editor.Find<ComboBox>(page, "cmbRowSelection").SelectedIndex = 0;
                 Editor.Find<CheckBox>(page, "chkAutoResumeAfter").Checked = true;
                 Editor.Find<TextBox>(page, "txtSeconds").Text = "x";
                 ICustomConfigurationControl c = (ICustomConfigurationControl)page;
+                c.Cancel();
+                Assert.False(e.Grid.DisableFileBrowsing);
                 c.Validate();
                 Assert.True(c.HasErrors);
 
@@ -290,6 +293,11 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.Equal("False", menu.GetAttribute("Statistics"));
                 Assert.Equal("False", menu.GetAttribute("AckAll"));
                 Assert.Equal("True", menu.GetAttribute("AckVisible"));
+
+                // A second commit keeps the page's edits.
+                Editor.Find<CheckBox>(page, "chkShowStatusBar").Checked = true;
+                Editor.Commit(page);
+                Assert.True(e.Grid.ShowStatusBar);
             }
         }
 

@@ -386,6 +386,7 @@ namespace ElleLix.AlarmGrid.UI.PropertyControl
             chkHideErrorsandWarnings.Checked = GridControl.HideErrors; ;
             chkEnableRetainHidden.Checked = GridControl.RetainHidden;
             chkAutoScrolltoNewAlarms.Checked = GridControl.AutoScroll;
+            m_DisableFileBrowsing = GridControl.DisableFileBrowsing;
             chkDisableQueryFilterFileButtons.Checked = GridControl.DisableFileBrowsing;
             chkSaveUserQueriesNFilters.Checked = GridControl.SaveUserQueryFilter;
             // The path is loaded whatever the state of the save checkbox.

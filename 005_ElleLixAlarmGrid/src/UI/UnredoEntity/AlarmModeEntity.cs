@@ -159,6 +159,7 @@ namespace ElleLix.AlarmGrid.UI.UnredoEntity
             // The private constructor leaves m_ControlGrid null on the copy.
             AlarmModeEntity retval = new AlarmModeEntity();
             retval.ClientMode = this.ClientMode;
+            retval.RetrievalMode = this.RetrievalMode;
             retval.AlarmQuery = this.AlarmQuery;
             // Reading AckComment creates one on this instance if absent, so this check always
             // passes and the copy gets its own clone.

@@ -419,19 +419,19 @@ namespace ElleLix.HistClient.UI
                 throw new System.ArgumentNullException("item");
             }
 
-            // A relative name comes back lowercased except for the owning object name. Replace
-            // acts on every occurrence, not only the prefix: with owner "Tank1", "Me.Level"
-            // becomes "Tank1.level" and "me.a.me.b" becomes "Tank1.a.Tank1.b".
+            // A relative name comes back lowercased except for the owning object name. Only the
+            // leading prefix is replaced: with owner "Tank1", "Me.Level" becomes "Tank1.level"
+            // and "me.a.me.b" becomes "Tank1.a.me.b".
             if (item.Name.ToLower().StartsWith("me."))
-                return item.Name.ToLower().Replace("me.", m_owningObjectName + ".");
+                return m_owningObjectName + "." + item.Name.ToLower().Substring("me.".Length);
             if (item.Name.ToLower().StartsWith("myplatform."))
-                return item.Name.ToLower().Replace("myplatform.", m_owningObjectName + ".");
+                return m_owningObjectName + "." + item.Name.ToLower().Substring("myplatform.".Length);
             if (item.Name.ToLower().StartsWith("myengine."))
-                return item.Name.ToLower().Replace("myengine.", m_owningObjectName + ".");
+                return m_owningObjectName + "." + item.Name.ToLower().Substring("myengine.".Length);
             if (item.Name.ToLower().StartsWith("myarea."))
-                return item.Name.ToLower().Replace("myarea.", m_owningObjectName + ".");
+                return m_owningObjectName + "." + item.Name.ToLower().Substring("myarea.".Length);
             if (item.Name.ToLower().StartsWith("mycontainer."))
-                return item.Name.ToLower().Replace("mycontainer.", m_owningObjectName + ".");
+                return m_owningObjectName + "." + item.Name.ToLower().Substring("mycontainer.".Length);
 
             // Names without a relative prefix keep their original case.
             return item.Name;

@@ -338,8 +338,14 @@ namespace ElleLix.HistClient.UI
             // Undo recording is switched off while ReadFromXml sets properties, so a load does not
             // show up as undo steps.
             m_allowUndoAdditions = false;
-            ReadFromXml(doc);
-            m_allowUndoAdditions = true;
+            try
+            {
+                ReadFromXml(doc);
+            }
+            finally
+            {
+                m_allowUndoAdditions = true;
+            }
             
             return doc;
         }

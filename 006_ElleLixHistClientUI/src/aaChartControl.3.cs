@@ -1166,7 +1166,7 @@ namespace ElleLix.HistClient.UI
         public bool MovePreviousTag()
         {
             // Stepping back stops at the first item and does not wrap to the end.
-            if (Items.Length == 0 || SelectedIndex == 0)
+            if (Items.Length == 0 || SelectedIndex <= 0)
             {
                 return false;
             }

@@ -1154,7 +1154,8 @@ namespace ElleLix.HistClient.UI
                 m_liveModeTimer.Enabled = value;
 				if (m_bLiveMode != bPrevious)
 				{
-                    TimeRangePicker.TrendMode = aaTimeRangePickerModeType.Live;
+                    if (m_bLiveMode)
+                        TimeRangePicker.TrendMode = aaTimeRangePickerModeType.Live;
 
 					if (m_bLiveMode == false)
 					{

@@ -35,9 +35,9 @@ namespace ElleLix.HistClient.UI
 
     internal void FireTrendItemDisplayChanged(aaTrendItem trendItem)
     {
-      // The update chain runs only when a handler is attached and updates are not suppressed.
+      // The update chain runs only when updates are not suppressed.
       // Handlers are raised last, so they see the refreshed list, colours and axes.
-      if (OnTrendItemDisplayCharacteristicsChanged != null && !avoidTrendItemUiUpdate)
+      if (!avoidTrendItemUiUpdate)
       {
         UpdateTrendItemsList();
 
@@ -47,7 +47,8 @@ namespace ElleLix.HistClient.UI
 
         RefreshChartForValueAxis();
 
-        OnTrendItemDisplayCharacteristicsChanged(this, trendItem);
+        if (OnTrendItemDisplayCharacteristicsChanged != null)
+          OnTrendItemDisplayCharacteristicsChanged(this, trendItem);
       }
     }
 

@@ -188,6 +188,9 @@ namespace ElleLix.HistClient.UI
 			this.penTimeAxisCursor2.Size = ((System.Drawing.Size)(resources.GetObject("penTimeAxisCursor2.Size")));
 			this.penTimeAxisCursor2.TabIndex = ((int)(resources.GetObject("penTimeAxisCursor2.TabIndex")));
 			this.penTimeAxisCursor2.Visible = ((bool)(resources.GetObject("penTimeAxisCursor2.Visible")));
+			this.penTimeAxisCursor2.PenColorChanged += new aaPenEditor.PenColorChangedDelegate(this.PropertiesChanged);
+			this.penTimeAxisCursor2.PenWidthChanged += new aaPenEditor.PenWidthChangedDelegate(this.PropertiesChanged);
+			this.penTimeAxisCursor2.PenStyleChanged += new aaPenEditor.PenStyleChangedDelegate(this.PropertiesChanged);
 			// 
 			// nudTimeAxisZoomOutPercentage
 			// 

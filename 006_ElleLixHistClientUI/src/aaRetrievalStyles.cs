@@ -150,6 +150,7 @@ namespace ElleLix.HistClient.UI
       {
          // Prepare for failure.
          m_bValidStylesLoaded = false;
+         m_bValidationSuccess = true;
 
          // If first time into this method, construct the error list.
          // Otherwise, empty the errors that accumulated from last time.
@@ -795,7 +796,7 @@ namespace ElleLix.HistClient.UI
 
          // Recomputed on every call so GetStyles tags styles as UserDefined against the current
          // document.
-         UserDefinedStyleExists = UserDefinedQueryAvailable();
+         UserDefinedStyleExists = m_XmlDocument != null && UserDefinedQueryAvailable();
          if (GetStyles(language, minVersion, ref list, itemLevel))
          {
             // Check if the style list contains custom query strings already
@@ -1090,8 +1091,8 @@ namespace ElleLix.HistClient.UI
 
       private static void ValidationCallback(Object sender, ValidationEventArgs e)
       {
-         // Only records the error; the flags are never reset to true, so after one failure every
-         // later load also reports failure.
+         // Only records the error; the success flag is set back to true at the start of each
+         // load.
          m_ValidationErrorList.Add(e.Message);
          m_bValidationSuccess = false;
       }

@@ -352,8 +352,8 @@ namespace ElleLix.HistClient.UI
                 {
                     for (int i = first + amount; i < first; i++)
                     {
-                        object obj = m_elements[i];
-                        m_elements.RemoveAt(i);
+                        object obj = m_elements[first + amount];
+                        m_elements.RemoveAt(first + amount);
                         m_elements.Insert(last, obj);
                     }
                 }
@@ -363,7 +363,7 @@ namespace ElleLix.HistClient.UI
                     {
                         object obj = m_elements[i];
                         m_elements.RemoveAt(i);
-                        m_elements.Insert(first, obj);
+                        m_elements.Insert(first + (i - last - 1), obj);
                     }
                 }
 

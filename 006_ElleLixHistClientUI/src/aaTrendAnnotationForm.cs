@@ -665,6 +665,10 @@ namespace ElleLix.HistClient.UI
             Annotation.UpdateOnServer(ref error);
           }
         }
+        else
+        {
+          error = TagName;
+        }
       }
       catch (Exception ex)
       {

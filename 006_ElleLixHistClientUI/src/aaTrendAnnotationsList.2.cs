@@ -260,8 +260,30 @@ namespace ElleLix.HistClient.UI
               }
 
               // The combined request starts from the unshifted view start, then moves forward past
-              // annotations already held from this server.
+              // annotations already held from this server when every unshifted item holds some.
               after = startTime;
+
+              bool advanceAfter = true;
+
+              foreach (aaTrendItem stableItem in stableTimeTagsItems)
+              {
+                bool held = false;
+
+                foreach (aaTrendAnnotation annotation in Points)
+                {
+                  if (annotation.TrendItem == stableItem)
+                  {
+                    held = true;
+                    break;
+                  }
+                }
+
+                if (!held)
+                {
+                  advanceAfter = false;
+                  break;
+                }
+              }
 
               SortedList nameFamily = new SortedList();
 
@@ -272,7 +294,7 @@ namespace ElleLix.HistClient.UI
                 {
                   nameFamily.Add(annotation.Key,annotation);
 
-                  if (annotation.When > after)
+                  if (advanceAfter && annotation.When > after)
                   {
                     after = annotation.When;
                   }

@@ -159,11 +159,12 @@ namespace ElleLix.HistClient.UI
         {
           // Remove unused annotations
           ArrayList toRemove = new ArrayList();
-          // Drops held annotations older than the window start, shifted by each one's offset.
-          // Later ones are kept, so only newer comments need fetching.
+          // Drops held annotations outside the window, shifted by each one's offset.
+          // Those inside are kept, and the whole window is fetched again; held ones are
+          // skipped by key.
           foreach ( aaTrendAnnotation annot in Points )
           {
-            if ( annot.When < startTime + annot.TimeOffset )
+            if ( annot.When < startTime + annot.TimeOffset || annot.When > endTime + annot.TimeOffset )
               toRemove.Add( annot );
           }
           foreach ( aaTrendAnnotation annot in toRemove )
@@ -206,10 +207,6 @@ namespace ElleLix.HistClient.UI
                     if (annot.TrendItem == item)
                     {
                       family.Add(annot.Key, annot);
-                      // The query starts at the newest annotation already held. For example,
-                      // window 08:00-09:00 with one held at 08:40 fetches 08:40-09:00.
-                      if (annot.When > minTimeForAnnot)
-                        minTimeForAnnot = annot.When;
                     }
                   }
                   aaTag[] tags = new aaTag[] { item.Tag };
@@ -226,8 +223,6 @@ namespace ElleLix.HistClient.UI
                 if (annot.Tag.Server.CompareTo(server) == 0 && familyIgnoreList[annot.Tag.Name] == null)
                 {
                   family.Add(annot.Key, annot);
-                  if (annot.When > minTimeForRaw)
-                    minTimeForRaw = annot.When;
                 }
               }
               // With ShowAnnotationsForAllTags the query gets no tag list and the ignore list

@@ -333,8 +333,8 @@ namespace ElleLix.HistClient.UI
         return;
 
       // Removing with a new delegate works because delegates compare equal by target and method.
-      // The axis given to the constructor is disposed too, so it must not be used after the
-      // cursor.
+      // The axis given to the constructor belongs to the chart, so it is only released here,
+      // not disposed.
       if( disposing )
       {
         // Clean event listeners
@@ -343,7 +343,7 @@ namespace ElleLix.HistClient.UI
 
         // Free any other managed objects here. 
         if ( m_axis != null )
-          m_axis.Dispose();
+          m_axis = null;
       }
 
       disposed = true;

@@ -474,6 +474,7 @@ namespace ElleLix.HistClient.UI
                     }
                 }
 
+                dataGrid.TableStyles.Clear();
                 dataGrid.TableStyles.Add(tableStyle);
 
                 // now that we've added these styles, determine how big to size the grid.

@@ -615,10 +615,10 @@ namespace ElleLix.HistClient.UI
          aaChartControl trend = trendItem.Trend;
 
          #region Handle special keyword for query
-         // Numeric placeholders are written with the current culture's number format.
-         userDefinedQuery = userDefinedQuery.Replace("@Resolution", resolution.ToString(System.Globalization.CultureInfo.CurrentCulture));
-         userDefinedQuery = userDefinedQuery.Replace("@TimeDeadband", timeDeadband.ToString(System.Globalization.CultureInfo.CurrentCulture));
-         userDefinedQuery = userDefinedQuery.Replace("@ValueDeadband", valueDeadband.ToString(System.Globalization.CultureInfo.CurrentCulture));
+         // Numeric placeholders are written with the invariant culture's number format.
+         userDefinedQuery = userDefinedQuery.Replace("@Resolution", resolution.ToString(System.Globalization.CultureInfo.InvariantCulture));
+         userDefinedQuery = userDefinedQuery.Replace("@TimeDeadband", timeDeadband.ToString(System.Globalization.CultureInfo.InvariantCulture));
+         userDefinedQuery = userDefinedQuery.Replace("@ValueDeadband", valueDeadband.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
          // Enum and state placeholders are inserted wrapped in single quotes.
          userDefinedQuery = userDefinedQuery.Replace("@TimeStampRule", SingleQuote(timeStampRule));

@@ -2446,7 +2446,7 @@ namespace ElleLix.HistClient.UI
         // Splitting with a limit of 2 leaves any further colons in the second part.
         string[] splits = identifier.Split( ":".ToCharArray(), 2 );
         serverName = splits[0];
-        tagName = m_tagname;
+        tagName = m_HierarchicalNameSelected ? m_tagname : splits[1];
       }
       catch
       {

@@ -80,6 +80,7 @@ namespace ElleLix.HistClient.UI
         private System.Windows.Forms.MenuItem mnuItemPaste;
         private CheckBox ChkAutoPrecision;
         private ExpressionValidator m_ExpressionValidator;
+        private bool m_bApplyFailed = false;
         private const int MAX_EXPRESSION_lENGTH = 4000;
         #region aaTrendItemConfigurationForm Construction & Destruction
 
@@ -865,6 +866,7 @@ namespace ElleLix.HistClient.UI
         {
             aaChartControl trend = TrendItem.Trend;
 
+            m_bApplyFailed = true;
             // Time offset
             TimeSpan timeOffset = new TimeSpan(0);
             // In absolute-date mode the offset comes from the typed text. Otherwise it is derived
@@ -928,6 +930,8 @@ namespace ElleLix.HistClient.UI
                 // edits on the form stay pending until a valid X axis is chosen.
                 return;
             }
+
+            m_bApplyFailed = false;
 
             // pen changed
             if( TrendItem.PenColor != trendPen.PenColor ||
@@ -1118,7 +1122,10 @@ namespace ElleLix.HistClient.UI
             if (IsExpressionEdited || IsAliasEdited)
             {
                 if (!m_ExpressionValidator.Validate(this, ExpressionName))
+                {
+                    m_bApplyFailed = true;
                     return;
+                }
                 int iTagNumber = TrendItem.Number;
                 // A changed alias sets the tag's changed flag for good. Otherwise the flag's
                 // previous value is carried through to the list-view update.
@@ -1173,6 +1180,12 @@ namespace ElleLix.HistClient.UI
             OnApply(sender, e);
             EnableApply(false);
             
+            if (m_bApplyFailed)
+            {
+                EnableApply(true);
+                return;
+            }
+
             // The items-changed notice is sent only for a visible item that has event or alarm
             // series.
             if( TrendItem.Visible && TrendItem.EventAndAlarmSeries.Count > 0 )
@@ -1188,6 +1201,12 @@ namespace ElleLix.HistClient.UI
             DialogResult = DialogResult.None;
             OnApply(sender, e);
             EnableApply(false);
+
+            if (m_bApplyFailed)
+            {
+                EnableApply(true);
+                return;
+            }
 
             // keep track of the applied target region
             m_targetRegion = TrendItem.TargetRegion.Copy();

@@ -86,6 +86,11 @@ namespace HmiSuite.Tests.TrendChart
             {
 Dialogs.Drive("aaTrendItemConfigurationForm", () => Dialogs.OpenPenConfiguration(trend.Chart, 1), form =>
                 {
+                    // A value that does not parse keeps the dialog open, with Apply still on.
+                    Dialogs.Find<TextBox>(form, "txtTopY").Text = "abc";
+                    Dialogs.Click(form, "btnOK");
+                    Assert.Equal(DialogResult.None, form.DialogResult);
+                    Assert.True(Dialogs.Find<Button>(form, "btnApply").Enabled);
                     Dialogs.Find<TextBox>(form, "txtTopY").Text = "2000";
                     Dialogs.Click(form, "btnOK");
                 });

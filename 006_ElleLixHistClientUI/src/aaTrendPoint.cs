@@ -82,10 +82,11 @@ namespace ElleLix.HistClient.UI
                      // For string tags, the fixed y axis value is used, but not for position during playback.
                      m_value = item.FixedPosition;
                      // During playback a string tag is plotted at its real numeric value rather
-                     // than at the fixed row position. This only works if the value converts to
-                     // double, since DBNull is not guarded here.
-                     if (m_trendItem.LastRetrievalMode == aaRetrievalMode.PlaybackContinuous ||
-                         m_trendItem.LastRetrievalMode == aaRetrievalMode.PlaybackDiscrete)
+                     // than at the fixed row position. A DBNull value keeps the fixed row
+                     // position.
+                     if ((m_trendItem.LastRetrievalMode == aaRetrievalMode.PlaybackContinuous ||
+                          m_trendItem.LastRetrievalMode == aaRetrievalMode.PlaybackDiscrete) &&
+                         DBNull.Value != value)
                      {
                         m_value = Convert.ToDouble(value);
                      }
@@ -204,7 +205,7 @@ namespace ElleLix.HistClient.UI
          this(original)
       {
          // The time is replaced after the copy constructor has already scaled X from the old time.
-         // XValue still reflects the original time until ScaleTime runs again.
+         // X and Y are therefore rescaled once the new time and value are set.
          m_when = newWhen;
          if (newEmpty == true)
          {
@@ -218,6 +219,8 @@ namespace ElleLix.HistClient.UI
             m_textValue = null;
          }
          this.Empty = newEmpty;
+         ScaleTime();
+         ScaleValue();
       }
 
       public aaTrendPoint(aaTrendPoint earlierNE, aaTrendPoint laterNE, System.DateTime when, bool bNewEmpty)
@@ -988,11 +991,12 @@ namespace ElleLix.HistClient.UI
       /// <returns>The fabricated point</returns>
       public aaTrendPoint Fabricate(DateTime when)
       {
-         // XValue is not rescaled for the new time, so it still reflects this point's time. Only
-         // When and Fabricated differ from the copy.
+         // XValue is rescaled for the new time. Only When, XValue and Fabricated differ from the
+         // copy.
          aaTrendPoint result = new aaTrendPoint(this);
          result.m_when = when;
          result.m_fabricated = true;
+         result.ScaleTime();
          return result;
       }
       #region ITrendPoint Members

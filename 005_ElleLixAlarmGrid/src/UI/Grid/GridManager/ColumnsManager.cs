@@ -658,12 +658,11 @@ namespace ElleLix.AlarmGrid.UI.Grid.GridManager
                 row["State"]=GridControl.LocHelper.GetLocalizedState(alarm.State, localizedState);
                 // add localize tag comment and alarm comment for display
                 row["TagComment"] = GridControl.LocHelper.GetLocalizedTagComment(alarm.TagName, alarm.TagComment);
-                // This tests the localized Type already written to the row, so it must run after
-                // the Type assignment. For Application Server alarms whose type text contains HI
-                // or LO, the comment key becomes tag name plus type. For example, "Tank1" and
-                // "HiHi" give "Tank1.HiHi".
+                // This tests the untranslated type, as the comment key does. For Application Server
+                // alarms whose type text contains HI or LO, the comment key becomes tag name plus
+                // type. For example, "Tank1" and "HiHi" give "Tank1.HiHi".
                 if (string.Compare(alarm.Provider, "Application Server", StringComparison.OrdinalIgnoreCase) == 0
-                    && (row["Type"].ToString().ToUpper().Contains("HI") || row["Type"].ToString().ToUpper().Contains("LO")))
+                    && (alarm.Type.ToUpper().Contains("HI") || alarm.Type.ToUpper().Contains("LO")))
                 {
                     row["AlarmComment"] = GridControl.LocHelper.GetLocalizedAlarmComment(alarm.TagName+ "." + alarm.Type.Trim(), alarm.Provider, alarm.Group, alarm.AlarmComment == null ? "" : alarm.AlarmComment);
                 }

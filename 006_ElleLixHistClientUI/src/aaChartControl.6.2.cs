@@ -437,18 +437,18 @@ namespace ElleLix.HistClient.UI
 														   /// <summary>Fires the display changed event</summary>
 		internal void FireTrendItemDisplayChanged( aaTrendItem trendItem )
 		{
-			if( OnTrendItemDisplayCharacteristicsChanged != null )
+			// The UI refresh runs only when updates are not suppressed. The list, coloring, trend
+			// and value axis are updated before subscribers are notified, so they see the
+			// refreshed state.
+			if( avoidTrendItemUiUpdate == false )
 			{
-				// The UI refresh runs only when a subscriber exists and updates are not
-				// suppressed. The list, coloring, trend and value axis are updated before
-				// subscribers are notified, so they see the refreshed state.
-				if( avoidTrendItemUiUpdate == false )
-				{
-					UpdateTrendItemsList();
-					UpdateTraceColoring();
-					UpdateTrend( true );
-					RefreshChartForValueAxis();
+				UpdateTrendItemsList();
+				UpdateTraceColoring();
+				UpdateTrend( true );
+				RefreshChartForValueAxis();
 
+				if( OnTrendItemDisplayCharacteristicsChanged != null )
+				{
 					OnTrendItemDisplayCharacteristicsChanged( this, trendItem );
 				}
 			}

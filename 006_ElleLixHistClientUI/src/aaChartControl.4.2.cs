@@ -43,9 +43,9 @@ namespace ElleLix.HistClient.UI
         {
             if (Items.Length != 0)
             {
-                // The first item is the lower bound; moving back from it fails rather than
-                // wrapping to the last item.
-                if (SelectedIndex == 0)
+                // The first item is the lower bound; moving back from it, or with no item
+                // selected, fails rather than wrapping to the last item.
+                if (SelectedIndex <= 0)
                 {
                     return false;
                 }

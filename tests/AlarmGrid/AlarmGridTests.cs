@@ -5,7 +5,7 @@ namespace HmiSuite.Tests.AlarmGrid
 {
     public class AlarmGridTests
     {
-        // J07: a grid that no host has given a site is at design time: it queries nothing and shows
+        // A grid that no host has given a site is at design time: it queries nothing and shows
         // the four sample alarms of the live mode (one per state, priorities 100 to 400).
         [Fact]
         public void WithoutSite_IsAtDesignTime_AndShowsSampleAlarms()

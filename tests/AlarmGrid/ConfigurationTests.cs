@@ -96,7 +96,7 @@ namespace HmiSuite.Tests.AlarmGrid
             return log.ToString();
         }
 
-        // J35: on the alarm-mode page the user picks a historical mode and a SQL Server database; Test Connection reports
+        // On the alarm-mode page the user picks a historical mode and a SQL Server database; Test Connection reports
         // the unreachable server, and Commit gives the grid the mode and the connection.
         [Fact]
         public void AlarmModePage_HistoricalDatabase_TestsConnectionAndCommits()
@@ -121,7 +121,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J36: Test connection to the alarm database (MariaDB, stubs/alarmdb) with a SQL Server login reports the
+        // Test connection to the alarm database (MariaDB, stubs/alarmdb) with a SQL Server login reports the
         // connection and the database's mode.
         [Fact]
         public void AlarmModePage_TestConnection_ReportsOk()
@@ -140,7 +140,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J37, J42: a colour chosen on the colours page and a priority band changed are committed; undo brings the
+        // A colour chosen on the colours page and a priority band changed are committed; undo brings the
         // earlier colours back and redo the new ones.
         [Fact]
         public void ColorsPage_Commits_AndUndoRedoRestore()
@@ -164,7 +164,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J38: on the columns page a column is hidden and renamed and the first sort order changed; a blank display name
+        // On the columns page a column is hidden and renamed and the first sort order changed; a blank display name
         // is an error.
         [Fact]
         public void ColumnsPage_HidesRenamesAndSorts()
@@ -189,7 +189,7 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.False(list.Single(col => col.OriginalDisplayName == hidden).IsVisible);
                 Assert.Equal(!descending, e.Grid.SortOrder.First);
 
-                // J42: undo brings the columns back as they were before the edit, and redo the edited ones.
+                // Undo brings the columns back as they were before the edit, and redo the edited ones.
                 Func<string, Column> column = n => e.Grid.ColumnsDetailEntity.ColumnList.Single(col => col.OriginalDisplayName == n);
                 e.Site.Undo();
                 Assert.Equal(name, column(name).DisplayName);
@@ -200,7 +200,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J39, J42: on the query-filter page the Default query can't be deleted and another query can; Commit gives the
+        // On the query-filter page the Default query can't be deleted and another query can; Commit gives the
         // grid the favourites left, and undo brings the deleted query back.
         [Fact]
         public void QueryFiltersPage_DeletesQuery_AndUndoRestores()
@@ -227,7 +227,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J40, J42: the time page shows the client's zone, which the grid names by the system's standard name; it composes
+        // The time page shows the client's zone, which the grid names by the system's standard name; it composes
         // a user format from a date and a time format (a format that formats no time is an error); undo goes back to the
         // .NET format and redo to the user format.
         [Fact]
@@ -263,7 +263,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J41: the runtime-behaviour page sets the grid's flags, auto-resume and row selection, and the context-menu
+        // The runtime-behaviour page sets the grid's flags, auto-resume and row selection, and the context-menu
         // setup (items off, and the acknowledge sub-list), which the saved configuration keeps; bad seconds are an error.
         [Fact]
         public void RuntimeBehaviorPage_SetsFlagsAndContextMenu()
@@ -301,7 +301,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J34: the Statistics dialog shows the alarm manager's counts for the live grid, and the About box names the
+        // The Statistics dialog shows the alarm manager's counts for the live grid, and the About box names the
         // control's assembly and version.
         [Fact]
         public void StatisticsAndAboutForms()
@@ -328,7 +328,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J43: the column headers are offered for translation (all but AlarmID for substitution) and take the
+        // The column headers are offered for translation (all but AlarmID for substitution) and take the
         // translated names.
         [Fact]
         public void Translation_RenamesColumnHeaders()
@@ -348,7 +348,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J44: a stream saved by the current version loads back the same configuration; a version-105 stream (without
+        // A stream saved by the current version loads back the same configuration; a version-105 stream (without
         // the fields versions 106 and 107 added) loads through its own branch.
         [Fact]
         public void BinarySaveLoad_CurrentAndOlderVersion()
@@ -380,7 +380,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J45: a fresh grid saves its XML and loads it back; the database user and the DES-encrypted password of a
+        // A fresh grid saves its XML and loads it back; the database user and the DES-encrypted password of a
         // saved connection are read, and saving writes no credentials.
         [Fact]
         public void XmlSaveLoad_WithEncryptedCredentials()

@@ -23,7 +23,7 @@ namespace HmiSuite.Tests.AlarmGrid
         private static int RowOf(AlarmClient grid, string name) =>
             Enumerable.Range(1, grid.RowCount).FirstOrDefault(row => grid.GetItem(row, "Name") == name);
 
-        // J48: the host compiles the grid's expressions; Compile hands the host's data on to each stored expression
+        // The host compiles the grid's expressions; Compile hands the host's data on to each stored expression
         // (here: the operator's tag is gone from the tag file, so each compiled expression reports its error).
         [Fact]
         public void Compile_ReachesTheGridsExpressions()
@@ -40,7 +40,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J11: the return-to-normal colour of the configuration (the colours page's one RTN colour) colours the
+        // The return-to-normal colour of the configuration (the colours page's one RTN colour) colours the
         // unacknowledged returned-to-normal rows.
         [Fact]
         public void ReturnToNormalColour_ColoursTheRtnRows()
@@ -67,7 +67,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J40, J45: a zone chosen by its display name is kept through the XML save and load; an unknown zone
+        // A zone chosen by its display name is kept through the XML save and load; an unknown zone
         // gives the client's zone.
         [Fact]
         public void TimeZone_IsKeptThroughTheXml()
@@ -96,7 +96,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J46: the query the user ran and kept (query favourites, OK) is the one that runs, alone ticked, when this
+        // The query the user ran and kept (query favourites, OK) is the one that runs, alone ticked, when this
         // grid instance starts again; another instance keeps its own queries.
         [Fact]
         public void RunningQuery_RunsAgainAfterARestart()

@@ -13,7 +13,7 @@ namespace HmiSuite.Tests.AlarmGrid
     // Translate, Save).
     public class EditorJobsTests
     {
-        // J43, J51: the editor's toolbox shows the grid's entry; Translate gives the grid the headers of a language from
+        // The editor's toolbox shows the grid's entry; Translate gives the grid the headers of a language from
         // the translations file, also over another language's, and Save keeps them: the saved configuration opens with them.
         [Fact]
         public void Translate_KeptBySave()

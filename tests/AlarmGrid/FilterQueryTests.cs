@@ -39,7 +39,7 @@ namespace HmiSuite.Tests.AlarmGrid
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        // J47: a valid alarm query becomes the default filter's criteria and the grid requeries with it; an
+        // A valid alarm query becomes the default filter's criteria and the grid requeries with it; an
         // invalid one leaves the criteria as they were.
         [Fact]
         public void AlarmQuery_IsConvertedToTheDefaultFilter_AndRequeried()
@@ -65,7 +65,7 @@ namespace HmiSuite.Tests.AlarmGrid
             Assert.Equal("'Source_Area' eq 'O''Hare'", new Oper(FilterOperator.EqualTo).GetSaveODataScript(group, "O'Hare"));
         }
 
-        // P5: the filter script parser refuses wrong scripts with its errors, and a node cannot move below itself.
+        // The filter script parser refuses wrong scripts with its errors, and a node cannot move below itself.
         [Fact]
         public void FilterScriptErrors_AreReported()
         {
@@ -90,7 +90,7 @@ namespace HmiSuite.Tests.AlarmGrid
             Assert.Throws<MoveNodeToChildException>(() => root.ChildNode.MoveTo(or.ChildNodes[0]));
         }
 
-        // J39: the filter editor builds a filter from a column, an operator and a value; as a runtime filter it
+        // The filter editor builds a filter from a column, an operator and a value; as a runtime filter it
         // narrows the grid.
         [Fact]
         public void EditFilterForm_BuildsAFilter_ThatNarrowsTheGrid()
@@ -126,7 +126,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J32 (and J39's export): favourites exported to a file are loaded by the script calls, appended (a
+        // Favourites exported to a file are loaded by the script calls, appended (a
         // favourite of the same name stays) or overwritten, and run as the grid's query.
         [Fact]
         public void FavouriteQueries_FromAFile_AreAppendedOrOverwritten_AndRun()
@@ -156,7 +156,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J46: the grid instance's queries and filters saved at run time (UserQueryFilter_NNN.xml, mapped in
+        // The grid instance's queries and filters saved at run time (UserQueryFilter_NNN.xml, mapped in
         // InstancesMap.dat) replace the configured ones when the grid starts again.
         [Fact]
         public void UserQueries_AreSavedPerInstance_AndLoadedAtTheNextStart()
@@ -182,7 +182,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J19: a <ref> placeholder in the query is resolved through the host's expressions.
+        // A <ref> placeholder in the query is resolved through the host's expressions.
         [Fact]
         public void ReferenceInTheQuery_IsResolvedFromTheHostsTags()
         {
@@ -194,7 +194,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J20: a bare alarm-group name is expanded from the application's alarm-group file (found through the
+        // A bare alarm-group name is expanded from the application's alarm-group file (found through the
         // HMI profile) into the OR of its providers' queries; a provider naming a hot-backup pair is not filtered on.
         [Fact]
         public void AlarmGroupName_IsExpandedFromTheAlarmGroupFile()
@@ -226,7 +226,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J09: a condition typed in the column filter row of historical alarms filters the rows of every page.
+        // A condition typed in the column filter row of historical alarms filters the rows of every page.
         [Fact]
         public void ColumnFilterRow_FiltersTheHistoricalAlarms()
         {
@@ -245,7 +245,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J10: with the group-by header on (ShowGroupByHeader, as the runtime-behaviour page sets it), the alarms read
+        // With the group-by header on (ShowGroupByHeader, as the runtime-behaviour page sets it), the alarms read
         // from the database show the group-by box above the grid; a column picked in it groups the rows: one group row per value, holding its rows; a click on a group row
         // expands it, another collapses it.
         [Fact]
@@ -275,7 +275,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J31: the sort script calls and a header click order the rows; the sort form's Reset goes back to the
+        // The sort script calls and a header click order the rows; the sort form's Reset goes back to the
         // configured order.
         [Fact]
         public void SortCalls_OrderTheRows()

@@ -26,7 +26,7 @@ namespace HmiSuite.Tests.AlarmGrid
         private const int Seconds = 20000;
         private static readonly string Root = Path.GetFullPath(Path.Combine(AlarmGridFixture.HostDir, "../../../.."));
 
-        // J03: alarms, events, and alarms and events from the alarm database's view.
+        // Alarms, events, and alarms and events from the alarm database's view.
         [Theory]
         [InlineData("HistoricalAlarms", 57)]
         [InlineData("HistoricalEvents", 10)]
@@ -38,7 +38,7 @@ namespace HmiSuite.Tests.AlarmGrid
                 Assert.True(host.WaitFor(() => host.Grid.RowCount == rows, Seconds), "rows: " + host.Grid.RowCount);
         }
 
-        // J08: a page holds the maximum records; a click on the down square (on the scroll bar) once the last row
+        // A page holds the maximum records; a click on the down square (on the scroll bar) once the last row
         // shows brings the next page, and the status bar's shown rows, counted from the query's first, lie in it.
         [Fact]
         public void AlarmDatabase_PagesThroughTheRows()
@@ -72,7 +72,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J36: the view form creates the alarm view with a login that may; a refused login, and one that may not
+        // The view form creates the alarm view with a login that may; a refused login, and one that may not
         // create views, are told so and leave it missing.
         [Fact]
         public void ViewForm_CreatesTheAlarmView_OrTellsTheRefusal()
@@ -88,7 +88,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J05: a filter with LIKE, which OData has not, reads the historian's Runtime database by SQL; the grid's Name
+        // A filter with LIKE, which OData has not, reads the historian's Runtime database by SQL; the grid's Name
         // is the event's Source_ProcessVariable there.
         [Fact]
         public void HistorianFilterWithLike_ReadsTheRuntimeDatabase()
@@ -116,7 +116,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J04, J21: over REST the events come in pages of 20 and the historian's event properties become columns
+        // Over REST the events come in pages of 20 and the historian's event properties become columns
         // (Alarm_IsShelved is one the grid does not know itself).
         // The modes of alarms alone and events alone ask for IsAlarm true and false.
         [Theory]
@@ -136,7 +136,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J06: the REST service names its partner, which is kept in EACServer.xml; when the service is down, the grid
+        // The REST service names its partner, which is kept in EACServer.xml; when the service is down, the grid
         // connects to the partner. Over SQL, the partner of an unreachable server comes from the same list.
         [Fact]
         public void Partner_TakesOver_WhenTheServerIsDown()

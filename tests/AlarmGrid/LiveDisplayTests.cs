@@ -29,7 +29,7 @@ namespace HmiSuite.Tests.AlarmGrid
             return 0;
         }
 
-        // J01: in current-alarm mode the grid shows the alarms of the query that are not acknowledged-and-returned
+        // In current-alarm mode the grid shows the alarms of the query that are not acknowledged-and-returned
         // (no events), pulled row by row through the data source, and follows the alarm manager's changes.
         [Fact]
         public void CurrentAlarms_AreShownLive()
@@ -50,7 +50,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J02: in recent-alarms-and-events mode the events are shown too, and the grid still follows the changes.
+        // In recent-alarms-and-events mode the events are shown too, and the grid still follows the changes.
         [Fact]
         public void RecentAlarmsAndEvents_AreShownLive()
         {
@@ -65,7 +65,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J11, J12: rows take the colours of their state and priority band, events the event colours; unacknowledged
+        // Rows take the colours of their state and priority band, events the event colours; unacknowledged
         // rows flash between their own and the flash colours.
         [Fact]
         public void Rows_AreColouredByStateAndPriority_AndUnackedRowsFlash()
@@ -91,7 +91,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J13: the CurrentValue and Quality columns come from the host's expressions for the alarm's tag, and follow
+        // The CurrentValue and Quality columns come from the host's expressions for the alarm's tag, and follow
         // the tag's changes.
         [Fact]
         public void CurrentValueAndQuality_ComeFromHostExpressions()
@@ -108,7 +108,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J14, J15: a new alarm raises NewAlarm and, with auto-scroll, comes into view; with no rows the grid shows
+        // A new alarm raises NewAlarm and, with auto-scroll, comes into view; with no rows the grid shows
         // its "no records" message.
         [Fact]
         public void NewAlarm_IsAnnouncedAndScrolledTo_AndNoRecordsMessageShows()
@@ -131,7 +131,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J16: the status bar shows the live mode's counts, the rows shown and the query.
+        // The status bar shows the live mode's counts, the rows shown and the query.
         [Fact]
         public void StatusBar_ShowsCountsAndShownRows()
         {
@@ -146,7 +146,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J17: when the viewer's ini file changes its language, the grid drops its translated states and reads its rows
+        // When the viewer's ini file changes its language, the grid drops its translated states and reads its rows
         // again from the alarm manager.
         [Fact]
         public void IniLanguageChange_RelocalizesTheRows()
@@ -175,7 +175,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J18: the live rows show the alarm manager's (local) times in the configured format and zone; the status bar
+        // The live rows show the alarm manager's (local) times in the configured format and zone; the status bar
         // names the configured time zone.
         [Fact]
         public void Times_AreShownInConfiguredFormat_AndZoneIsNamed()
@@ -197,7 +197,7 @@ namespace HmiSuite.Tests.AlarmGrid
             System.IO.File.Delete(config);
         }
 
-        // J28: a frozen display keeps its rows while alarms come in, and resumes by itself after the auto-resume time.
+        // A frozen display keeps its rows while alarms come in, and resumes by itself after the auto-resume time.
         [Fact]
         public void FrozenDisplay_ResumesAutomatically()
         {
@@ -213,7 +213,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J29: SelectAll and UnSelectAll, and Home and End (which select the first or the last row only).
+        // SelectAll and UnSelectAll, and Home and End (which select the first or the last row only).
         [Fact]
         public void Rows_AreSelectedByScriptAndKeys()
         {
@@ -231,7 +231,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J30: Disconnect empties the grid and reports it; Connect and Requery query again.
+        // Disconnect empties the grid and reports it; Connect and Requery query again.
         [Fact]
         public void DisconnectConnectAndRequery()
         {
@@ -248,7 +248,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J33: a column the user drags elsewhere or widens changes the grid's column list; Reset widths brings back
+        // A column the user drags elsewhere or widens changes the grid's column list; Reset widths brings back
         // the configured layout.
         [Fact]
         public void ColumnMovedAndResized_IsKept_AndResetRestoresConfiguredLayout()
@@ -271,7 +271,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J48, J50: the host's start and end: Startup after the operator expressions are subscribed, the expressions
+        // The host's start and end: Startup after the operator expressions are subscribed, the expressions
         // the grid hands the host, OnChange when alarms are hidden, ShutDown when the window closes.
         [Fact]
         public void HostLifecycle_RaisesTheEvents()
@@ -294,7 +294,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J50: switching the client mode on the mode page between live and historical tells the host (modeChanged)
+        // Switching the client mode on the mode page between live and historical tells the host (modeChanged)
         // and the data bindings (PropertyChanged of RetrieveUsingREST), as the editor's dialog shows the page.
         [Fact]
         public void ModeSwitch_RaisesModeChangedAndPropertyChanged()
@@ -315,7 +315,7 @@ namespace HmiSuite.Tests.AlarmGrid
             grid.Dispose();
         }
 
-        // J51: the editor's toolbox entry of the grid.
+        // The editor's toolbox entry of the grid.
         [Fact]
         public void ToolboxItem_NamesTheGrid()
         {

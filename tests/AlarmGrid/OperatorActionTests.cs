@@ -15,7 +15,7 @@ using Xunit;
 
 namespace HmiSuite.Tests.AlarmGrid
 {
-    // The operator actions of the live grid (J22-J27), started from the grid's context menu or from the scripting
+    // The operator actions of the live grid, started from the grid's context menu or from the scripting
     // methods; their dialogs are answered as the operator does (controls set, OK or Cancel clicked).
     public class OperatorActionTests
     {
@@ -112,7 +112,7 @@ namespace HmiSuite.Tests.AlarmGrid
 
         private static string[] States(AlarmGridFixture host) => Listed(host).Select(a => a.ar_AlarmID + a.ar_State).OrderBy(s => s).ToArray();
 
-        // J22: each acknowledge of the menu (and AckGroup of the script) acknowledges the unacknowledged alarms of
+        // Each acknowledge of the menu (and AckGroup of the script) acknowledges the unacknowledged alarms of
         // its rows (the selected one, its group, tag or priority, the rows shown, all) and no other; the comment is
         // the configured one, or the one typed into the comment form; Cancel acknowledges nothing.
         [Fact]
@@ -191,7 +191,7 @@ namespace HmiSuite.Tests.AlarmGrid
             Click(form, "btnOK");
         };
 
-        // J23: with a signature required and a sign-in service that checks passwords, an acknowledge asks for the
+        // With a signature required and a sign-in service that checks passwords, an acknowledge asks for the
         // signer: a wrong password is refused (the dialog stays, nothing is acknowledged); the right one
         // acknowledges, recorded under the signer with the comment "Signed ACK - ...".
         [Fact]
@@ -224,7 +224,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J23, smart card: the application's security allows smart cards, but SmartCardWrapper finds no reader,
+        // Smart card: the application's security allows smart cards, but SmartCardWrapper finds no reader,
         // so the dialog offers the password sign-in; choosing the smart card anyway cannot sign in: refused, and
         // after Cancel nothing is acknowledged.
         [Fact]
@@ -303,7 +303,7 @@ namespace HmiSuite.Tests.AlarmGrid
             ("All", (picked, a) => true),
         };
 
-        // J24: each shelve of the menu asks for the duration and the reason (ShelveCommentForm) and shelves the
+        // Each shelve of the menu asks for the duration and the reason (ShelveCommentForm) and shelves the
         // alarms of its rows (the selected one, its group, tag, priority or severity band, the rows shown, all):
         // they leave the current list. Cancel shelves nothing.
         [Fact]
@@ -332,7 +332,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J25: unshelving is shelving for 0 hours: with the grid showing the shelved alarms (with the duration,
+        // Unshelving is shelving for 0 hours: with the grid showing the shelved alarms (with the duration,
         // reason and command text of the shelve form), each unshelve of the menu asks for a reason in the same form
         // without the duration, and returns the alarms of its rows to the current list.
         [Fact]
@@ -370,7 +370,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J26: each hide of the menu hides the alarms of its rows by RuleManager's rules (the alarm itself; its
+        // Each hide of the menu hides the alarms of its rows by RuleManager's rules (the alarm itself; its
         // tag, priority or whole group within its group; the rows shown; all), and Unhide All, from the menu or
         // the script, shows them again.
         [Fact]
@@ -405,7 +405,7 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
-        // J27: the hidden-alarms form lists the hide rules (kind, node, provider, group, priorities, name) and
+        // The hidden-alarms form lists the hide rules (kind, node, provider, group, priorities, name) and
         // removes the chosen one: its alarms come back, the others stay hidden.
         [Fact]
         public void HiddenAlarmsForm_ListsRules_AndUnhidesTheChosenOne()

@@ -102,7 +102,7 @@ namespace ElleLix.HistClient.UI
         {
             // flag to show the UOM features were not licensed or we couldn't flow the UOM for Static queries
             bool hasUOMLicenseFailedValue = false;
-            /// don't want to warn multiple times for each expression for adding more than one expression - Defect#429120
+            /// don't want to warn multiple times for each expression for adding more than one expression
             bool isWarned = false;
 
             foreach (aaTrendItem trendItem in request.TrendItems)
@@ -302,7 +302,7 @@ namespace ElleLix.HistClient.UI
                 if (ds.Tables[0].Columns.Contains("aaN"))
                 {
                     string tagNameFromDset = (string)ds.Tables[0].Rows[0][ds.Tables[0].Columns["aaN"]];
-                    /// It is always better to select trend item, rather than first check in List. - Defect#429120
+                    /// It is always better to select trend item, rather than first check in List.
                     if (!string.IsNullOrEmpty(tagNameFromDset) &&
                         !string.Equals(tagNameFromDset, trendItem.Tag.Name, StringComparison.OrdinalIgnoreCase) &&
                         itemsCount == 1)

@@ -294,7 +294,7 @@ namespace ElleLix.HistClient.UI {
                         m_contextMenuTime = GetTimeAxis().PixelPositionToValue(mousePosition.X);
                         m_contextMenuValue = GetValueAxis().PixelPositionToValue(mousePosition.Y);
 
-                        // Per Bug 196346, can't add annotations when in 3D mode.
+                        // can't add annotations when in 3D mode.
                         if (Enable3D == false) return true;
                     }
                 }
@@ -659,7 +659,7 @@ namespace ElleLix.HistClient.UI {
                 // 10000 ms freeze with a 1000 ms toggle ends after 7 ticks.
                 if (++m_FreezeIntervalCount > FreezeDuration / TOGGLE_CHART_TYPE_MS - 3) {
                     if (m_bDateTimeChanged == true && this.InReplayMode == true) {
-                        // For bug 171915, need to adjust the Now time to be consistent
+                        // need to adjust the Now time to be consistent
                         // with the timespan because there were cases where we froze it for several
                         // seconds we would get a big end time delta.
                         DateTime et = LatestUTCNow();
@@ -847,7 +847,7 @@ namespace ElleLix.HistClient.UI {
             EnableDisableStackTraces();
 
             UndoConsolidationEndIgnoreChanges(oldConsol);
-            // Defect #265192: adjust the size to fit the visible area after disabling the stack traces
+            // adjust the size to fit the visible area after disabling the stack traces
             CalculateChartDrawingArea();
 
             Dirty = oldDirty;

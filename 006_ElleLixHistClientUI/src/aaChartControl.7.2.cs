@@ -383,7 +383,7 @@ namespace ElleLix.HistClient.UI
                     if (point != null && !String.IsNullOrEmpty(point.TextValue) &&
                         point.TextValue.Equals("(null)", StringComparison.OrdinalIgnoreCase))
                     {
-                        // if the mode is regular or condition with a gap, pass in NULL text to the value in the cursor label(CR428068, CR428048)
+                        // if the mode is regular or condition with a gap, pass in NULL text to the value in the cursor label
                         value = "NULL";
                     }
                 }
@@ -542,7 +542,7 @@ namespace ElleLix.HistClient.UI
         /// <param name="axis">The axis</param>
         private void AddLimitStripLines(aaTrendItem item, Axis axis)
         {
-            // do not add stripline for RTTrendControl mode(CR234840)
+            // do not add stripline for RTTrendControl mode
             if (m_RTTrendControlMode)
                 return;
 
@@ -596,7 +596,6 @@ namespace ElleLix.HistClient.UI
                     case aaRetrievalMode.Delta:
                     case aaRetrievalMode.RangeOfValues:
                     case aaRetrievalMode.RatioOfValues:
-                        //CR356096
                         if (item.Tag != null && item.Tag.TypeAsTagType.Equals(aaTagType.Analog) && item.Tag.RawType == 2)//2 for floating point analog tags.
                         {
                             // A floating point analog tag shown raw with 0 decimals is switched to
@@ -654,7 +653,6 @@ namespace ElleLix.HistClient.UI
                         case aaRetrievalMode.Delta:
                         case aaRetrievalMode.RangeOfValues:
                         case aaRetrievalMode.RatioOfValues:
-                            //CR356096
                             if (item.Tag != null && item.Tag.TypeAsTagType.Equals(aaTagType.Analog) && item.Tag.RawType == 2)//2 for floating point analog tags.
                             {
                                 if (item.LastRetrievalMode.Equals(aaRetrievalMode.Raw))
@@ -710,7 +708,7 @@ namespace ElleLix.HistClient.UI
                     if (m_RTTrendControlMode)
                     {
                         // In RTTrendControl mode, we always use PenName as chart label except when chart
-                        // opens new data source and there's not PenName.(CR215348)
+                        // opens new data source and there's not PenName.
                         if ((item.PenData.PenName != null) && (item.PenData.PenName.Length > 0))
                         {
                             sb.Append(item.PenData.PenName);
@@ -918,7 +916,7 @@ namespace ElleLix.HistClient.UI
                 }
                 else
                 {
-                    // notes: this is the new more performant way to do the loop (CR330581)
+                    // notes: this is the new more performant way to do the loop
                     foreach (aaTrendItem i in Items)
                     {
                         if (PresentValuesAtCursorsForItem(i, ref yValue, fontHeight, cursorValue))
@@ -992,7 +990,7 @@ namespace ElleLix.HistClient.UI
                 }
                 else
                 {
-                    // notes: this is the new more performant way to do the loop (CR330581)
+                    // notes: this is the new more performant way to do the loop
                     foreach (aaTrendItem i in Items)
                     {
                         if (PresentMultipleScalesForItem(i, ref min, ref max, fontHeight))

@@ -417,7 +417,7 @@ namespace ElleLix.HistClient.UI
                         case aaRetrievalMode.AverageTimeWeighted:
                         case aaRetrievalMode.TotalTimeWeighted:
                         {
-                            // Bug#512598: setting the decimal point as 2.
+                            // setting the decimal point as 2.
                             if (selectedItem.Tag != null)
                             {
                                 if (selectedItem.Tag.TypeAsTagType.Equals(aaTagType.analog) && selectedItem.Tag.RawType == 2)
@@ -481,7 +481,7 @@ namespace ElleLix.HistClient.UI
                             case aaRetrievalMode.AverageTimeWeighted:
                             case aaRetrievalMode.TotalTimeWeighted:
                             {
-                                // Bug#512598: setting the decimal point as 2.
+                                // setting the decimal point as 2.
                                 if (selectedItem.Tag != null)
                                 {
                                     if (selectedItem.Tag.TypeAsTagType.Equals(aaTagType.analog) && selectedItem.Tag.RawType == 2)

@@ -463,7 +463,6 @@ namespace ElleLix.HistClient.UI
     public bool IsNumeric
     {
       get {
-        //SCR 62794.
         if (m_trend.RTTrendControlMode) {
           return true;
         }
@@ -666,7 +665,7 @@ namespace ElleLix.HistClient.UI
     /// </summary>
     internal void SetInternalTrendTypeForAuto()
     {
-      // SCR 66238. Prevent front end from trying to access item if RTTrendControl Mode is in use.
+      // Prevent front end from trying to access item if RTTrendControl Mode is in use.
       if (this.Trend.RTTrendControlMode && this.Tag == null)
       {
         this.m_InternalTrendTypeForAuto = GetAutoTrendTypeForRTT();
@@ -1191,7 +1190,7 @@ namespace ElleLix.HistClient.UI
     }
 
     //*
-    //* SCR 35582 : Expose History Paramters through Chart Control
+    //* Expose History Paramters through Chart Control
     //*
     public string ItemStyleSelection
     {
@@ -1624,12 +1623,12 @@ namespace ElleLix.HistClient.UI
       AnnunciateTargetRegionExcursions( true );
       AnnunciateLimitExcursions( false );
       //*
-      //*SCR 39356  -  RT Trending
+      //* RT Trending
       //*
       if (m_trend.RTTrendControlMode)
       {
         //*
-        //* SCR 38556 : Data Giving Excpetion
+        //* Data Giving Excpetion
         //*
         if (Points.Count > 0)
         {
@@ -1666,7 +1665,6 @@ namespace ElleLix.HistClient.UI
 
     public void SetOriginalRange()
     {
-      //Changed for SCR 40628
       if (null != m_tag)
       {
         TopY = m_tag.MaxEU;
@@ -1894,7 +1892,7 @@ namespace ElleLix.HistClient.UI
             aaPenProperties appropriatePen = null;
             int severity = 0;
 
-            //++ SCR 68755 Corruption of chart when Live Mode and Progress Indicator are enabled.
+            //++ Corruption of chart when Live Mode and Progress Indicator are enabled.
             if(yItem != null)
               LimitExcursionPen(yItem, previousPointValue, ref appropriatePen, ref severity);
 
@@ -2559,7 +2557,7 @@ namespace ElleLix.HistClient.UI
     private List<TagEvent> m_eventList = new List<TagEvent>();
 
     //*
-    //* SCR 35582 : Expose History Paramters through Chart Control
+    //* Expose History Paramters through Chart Control
     //*
     private string m_ItemStyleSelection;
 
@@ -3772,7 +3770,7 @@ namespace ElleLix.HistClient.UI
     public void ResetData()
     {
       //*
-      //* SCR 39356 : RT Trending
+      //* RT Trending
       //*
 
       if (m_trend.RTTrendControlMode)
@@ -3914,7 +3912,7 @@ namespace ElleLix.HistClient.UI
           {
             if (OldSuppressDuplicates(points, point, startTime, ref iResult))
             {
-              // ElleLix Phantom Spike Filter Changes defect SCR # 53899 
+              // ElleLix Phantom Spike Filter Changes
               if (point.TrendItem.ItemAnalogFilter.Equals(aaAnalogFilter.PhantomSpikePrevention.ToString() + "()", StringComparison.CurrentCultureIgnoreCase))
               {
                 points.Add(point);

@@ -437,7 +437,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                         // reformatted; plain numbers and positive exponents are shown as received.
                         if ((alarm.Value.IndexOf(exponentValue) > 0) || (alarm.Value.IndexOf(exponentValue.ToLower()) > 0))
                         {
-                            //CR 12606(TTP1057555) alarm value using exponent needs to be parsed to string correctly.(0.0000000000003 won't be parsed to 3E-13.)
+                            // alarm value using exponent needs to be parsed to string correctly.(0.0000000000003 won't be parsed to 3E-13.)
                             double valueToDouble = double.Parse(alarm.Value, CultureInfo.InvariantCulture);
                             // Up to 17 fractional digits with trailing zeros dropped, so "3E-13"
                             // shows as "0.0000000000003" and anything below about 5E-18 rounds to
@@ -780,7 +780,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                         string query = GetQuery();
                         query = ReplaceReferenceQuery(query);
                         //HotBackup replaces $NODENAME$ with other string. So there is no need to do extra check:
-                        // is $NODENAME$ in query? if there is alarm as CR13452: $NODENAME$ in alarm query was replaced even though ApplyToPrimaryOnly is true
+                        // is $NODENAME$ in query? $NODENAME$ in alarm query was replaced even though ApplyToPrimaryOnly is true
                         Common.HotBackUp.HotBackupHelper hotBackupHelper = new Common.HotBackUp.HotBackupHelper();
                         // The local node is substituted only when the query has no hot backup
                         // marker, because hot backup replaces $NODENAME$ itself.

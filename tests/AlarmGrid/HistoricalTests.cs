@@ -88,6 +88,30 @@ namespace HmiSuite.Tests.AlarmGrid
             }
         }
 
+        // A login that may not create the alarm view is taken to the view form (cancelled here) and the connection
+        // check fails; no built-in account is tried on the way, as no setting gives their passwords here.
+        [Fact]
+        public void LoginWithoutViewRights_TriesNoBuiltInAccount()
+        {
+            Query("DROP VIEW IF EXISTS v_NewAlarmEventHistoryInternal");
+            StringWriter log = new StringWriter();
+            TextWriterTraceListener listener = new TextWriterTraceListener(log);
+            bool viewFormShown = false;
+            using (AlarmClient grid = new AlarmClient { HideErrors = true })
+            using (Timer closer = new Timer { Interval = 100 })
+            {
+                closer.Tick += (s, e) => Application.OpenForms.OfType<CreateAlarmDBViewForm>().ToList().ForEach(f => { viewFormShown = true; f.Close(); });
+                closer.Start();
+                Trace.Listeners.Add(listener);
+                object[] args = { "", "127.0.0.1,3306", "WWAlmDb", "alarmreader", "alarmpass", SQLServerAuthenticationMode.SqlServerMode, null, null, null, null, null };
+                bool connected = (bool)typeof(AlarmClient).GetMethod("CheckSQLConnectionAndView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, args);
+                Trace.Listeners.Remove(listener);
+                Assert.False(connected);
+                Assert.True(viewFormShown);
+            }
+            Assert.DoesNotMatch("wwAdmin|wwuser", log.ToString());
+        }
+
         // A filter with LIKE, which OData has not, reads the historian's Runtime database by SQL; the grid's Name
         // is the event's Source_ProcessVariable there.
         [Fact]

@@ -277,9 +277,10 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 if (!NetworkUtil.CreateInitView(domain, server, dbName, userName, password, authenticationMode, grantInfo))
                 {
                     MessageUtil.LogTraceMessage("after CreateInitView, return false");
-                    // check it is really error when using wwAdmin
-                    bool IsSuccess = NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwAdmin", "wwadmin", SQLServerAuthenticationMode.SqlServerMode, out sqlMode, out isDbExist, out historianPartner);
-                    if (!IsSuccess)
+                    // check it is really error when using wwAdmin (only when its password is set)
+                    string adminPassword = FallbackAccountPassword("wwAdmin");
+                    bool IsSuccess = adminPassword != null && NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwAdmin", adminPassword, SQLServerAuthenticationMode.SqlServerMode, out sqlMode, out isDbExist, out historianPartner);
+                    if (!IsSuccess && adminPassword != null)
                     {
                         // check wwadmin failed
                         RuntimeBehaviorManager.DisplayErrorMessage(StringUtil.GetErrorMessage("Error_SqlConnection", "wwAdmin"));
@@ -287,14 +288,15 @@ namespace ElleLix.AlarmGrid.UI.Grid
                     // The condition groups as (IsSuccess && view failed) || !IsSuccess, so the
                     // next account is tried when either the connection check or the view creation
                     // fails, and CreateInitView runs only after a successful check.
-                    if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName, "wwAdmin", "wwadmin", SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
+                    if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName, "wwAdmin", adminPassword, SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
                     {
-                        IsSuccess = NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwuser", "wwuser", SQLServerAuthenticationMode.SqlServerMode, out sqlMode, out isDbExist, out historianPartner);
-                        if (!IsSuccess)
+                        string userPassword = FallbackAccountPassword("wwuser");
+                        IsSuccess = userPassword != null && NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwuser", userPassword, SQLServerAuthenticationMode.SqlServerMode, out sqlMode, out isDbExist, out historianPartner);
+                        if (!IsSuccess && userPassword != null)
                         {
                             RuntimeBehaviorManager.DisplayErrorMessage(StringUtil.GetErrorMessage("Error_SqlConnection", "wwuser"));
                         }
-                        if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName, "wwuser", "wwuser", SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
+                        if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName, "wwuser", userPassword, SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
                         {
                             // The dialog is the last step, reached only when the given account and
                             // both fallback accounts have failed; cancelling it or failing in it
@@ -603,26 +605,28 @@ namespace ElleLix.AlarmGrid.UI.Grid
                         if (!NetworkUtil.CreateInitView(domain, server, dbName, userName, password, authenticationMode, grantInfo))
                         {
                             MessageUtil.LogTraceMessage("after CreateInitView, return false");
-                            // check it is really error when using wwAdmin
-                            bool IsSuccess = NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwAdmin",
-                                "wwadmin", SQLServerAuthenticationMode.SqlServerMode, out sqlDB.sqlMode, out sqlDB.IsDbExist, out historianPartner);
-                            if (!IsSuccess)
+                            // check it is really error when using wwAdmin (only when its password is set)
+                            string adminPassword = FallbackAccountPassword("wwAdmin");
+                            bool IsSuccess = adminPassword != null && NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwAdmin",
+                                adminPassword, SQLServerAuthenticationMode.SqlServerMode, out sqlDB.sqlMode, out sqlDB.IsDbExist, out historianPartner);
+                            if (!IsSuccess && adminPassword != null)
                             {
                                 // check wwadmin failed
                                 RuntimeBehaviorManager.DisplayErrorMessage(StringUtil.GetErrorMessage("Error_SqlConnection",
                                     "wwAdmin"));
                             }
                             if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName,
-                                "wwAdmin", "wwadmin", SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
+                                "wwAdmin", adminPassword, SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
                             {
-                                IsSuccess = NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwuser", "wwuser",
+                                string userPassword = FallbackAccountPassword("wwuser");
+                                IsSuccess = userPassword != null && NetworkUtil.CheckSQLConnection(domain, server, dbName, "wwuser", userPassword,
                                     SQLServerAuthenticationMode.SqlServerMode, out sqlDB.sqlMode, out sqlDB.IsDbExist, out historianPartner);
-                                if (!IsSuccess)
+                                if (!IsSuccess && userPassword != null)
                                 {
                                     RuntimeBehaviorManager.DisplayErrorMessage(StringUtil.GetErrorMessage("Error_SqlConnection", "wwuser"));
                                 }
                                 if ((IsSuccess) && (!NetworkUtil.CreateInitView(domain, server, dbName,
-                                    "wwuser", "wwuser", SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
+                                    "wwuser", userPassword, SQLServerAuthenticationMode.SqlServerMode, grantInfo)) || (!IsSuccess))
                                 {
                                     CreateAlarmDBViewForm createAlarmDBViewForm = new CreateAlarmDBViewForm(this);
                                     createAlarmDBViewForm.SetData(authenticationMode.ToString(), domain, server, dbName, userName, password, sqlDB.sqlMode);
@@ -653,6 +657,16 @@ namespace ElleLix.AlarmGrid.UI.Grid
                 sqlDB.IsDbExist = true;
                 return sqlDB;
             }
+        }
+
+        /// <summary>
+        /// The password of a built-in alarm database account that is tried when the configured login cannot
+        /// create the alarm views: the appSetting "ElleLix.AlarmGrid.Password.&lt;account&gt;"; null when none
+        /// is set, and the account is then not tried.
+        /// </summary>
+        private static string FallbackAccountPassword(string account)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings["ElleLix.AlarmGrid.Password." + account];
         }
 
         internal void HideInAlarmAndAckStateColumns()

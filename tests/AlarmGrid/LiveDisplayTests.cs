@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ElleLix.AlarmGrid.UI.Grid;
@@ -289,6 +290,10 @@ namespace HmiSuite.Tests.AlarmGrid
                 host.Grid.SelectAll();
                 host.WaitFor(() => host.Grid.SelectedCount > 0);
                 new ElleLix.AlarmGrid.UI.Action.RuntimeAction(host.Grid).HideSelected();
+                // Hidden and shown again, the grid runs its periodic timer (zone and reference checks) again.
+                ((IRuntimeEvents)host.Grid).OnHide();
+                ((IRuntimeEvents)host.Grid).OnShow();
+                Assert.True(((Timer)typeof(AlarmClient).GetField("timer3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Grid)).Enabled);
                 host.Form.Close();
                 Assert.Equal("Startup OnChange ShutDown", events);
             }

@@ -568,8 +568,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
             }
 
             // The query and the alarm-list lock check run only when no OnHide has happened since
-            // startup. After a hide, OnShow only reactivates suspended subscriptions, and timer3
-            // stays off.
+            // startup. After a hide, OnShow reactivates suspended subscriptions and restarts timer3.
             if (!m_OnHideFlag)
             {
                 // Raised only for the duration of this StartQueryAlarms call.
@@ -588,8 +587,8 @@ namespace ElleLix.AlarmGrid.UI.Grid
                     timer4.Enabled = false;
                     m_ReSubscribeAlarms = false;
                 }
-                timer3.Enabled = true;
             }
+            timer3.Enabled = true;
         }
 
         /// <summary>

@@ -987,7 +987,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
         /// <summary>
         /// Gets or sets the acknowledge signature property in the designer
         /// </summary>
-        [NeedSerialize("AlarmControlGrid.AckComment")]
+        [NeedSerialize("AlarmControlGrid.AckSignature")]
         [System.ComponentModel.Browsable(false)]
         public AckSignature AckSignature
         {

@@ -297,6 +297,18 @@ namespace HmiSuite.Tests.AlarmGrid
                 typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view,
                     new object[] { new DataGridViewCellMouseEventArgs(view.Columns["Name"].Index, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
                 Assert.True(sortedBy("Name"));
+                // Four header clicks, Shift adding the last three as levels, sort ascending by all four in turn.
+                UltraGrid grid = Descendants(host.Grid).OfType<UltraGrid>().First();
+                MethodInfo headerClicked = typeof(UltraGridBase).GetMethod("OnViewHeaderClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+                string[] keys = { "Provider", "Group", "Class", "Name" };
+                foreach (string key in keys)
+                    headerClicked.Invoke(grid, new object[] { grid.DisplayLayout.Bands[0].Columns[key], key != keys[0] });
+                StringComparer text = StringComparer.CurrentCultureIgnoreCase;
+                Assert.True(host.WaitFor(() =>
+                {
+                    List<string[]> rows = Enumerable.Range(1, host.Grid.RowCount).Select(r => keys.Select(k => host.Grid.GetItem(r, k)).ToArray()).ToList();
+                    return rows.SequenceEqual(rows.OrderBy(r => r[0], text).ThenBy(r => r[1], text).ThenBy(r => r[2], text).ThenBy(r => r[3], text));
+                }));
                 using (RuntimeSortingForm form = new RuntimeSortingForm(host.Grid))
                 {
                     form.Shown += (s, e) => Find<Button>(form, "btnReset").PerformClick();

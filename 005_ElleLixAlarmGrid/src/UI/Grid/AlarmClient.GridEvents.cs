@@ -695,6 +695,7 @@ namespace ElleLix.AlarmGrid.UI.Grid
                         case 3:
                             sortColumnSetting.Fourth = column.Key;
                             sortOrderSetting.Fourth = column.SortIndicator.Equals(SortIndicator.Descending);
+                            isAscending = sortOrderSetting.Fourth;
                             break;
                         default:
                             break;

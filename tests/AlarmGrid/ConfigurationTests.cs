@@ -381,7 +381,8 @@ namespace HmiSuite.Tests.AlarmGrid
         }
 
         // A fresh grid saves its XML and loads it back; the database user and the DES-encrypted password of a
-        // saved connection are read, and saving writes no credentials.
+        // saved connection are read, and saving writes no credentials. Column details without their columns give
+        // the default columns.
         [Fact]
         public void XmlSaveLoad_WithEncryptedCredentials()
         {
@@ -401,6 +402,14 @@ namespace HmiSuite.Tests.AlarmGrid
                     Assert.Equal("secret", copy.Database.Password);
                     XmlElement saved = (XmlElement)SaveXml(copy).SelectSingleNode("//DatabaseConnectivity");
                     Assert.False(saved.HasAttribute("Password") || saved.HasAttribute("UserName"));
+                }
+                XmlNode columns = doc.SelectSingleNode("//ColumnDetails/Columns");
+                columns.ParentNode.RemoveChild(columns);
+                using (AlarmClient copy = new AlarmClient())
+                {
+                    ((IWellKnownClientControl)copy).Load(doc.DocumentElement);
+                    Assert.Equal(e.Grid.ColumnsDetailEntity.ColumnList.Select(c => c.ColumnName).OrderBy(n => n),
+                        copy.ColumnsDetailEntity.ColumnList.Select(c => c.ColumnName).OrderBy(n => n));
                 }
             }
         }

@@ -304,10 +304,10 @@ namespace ElleLix.AlarmGrid.UI.Grid
             List<Column> orderedColumns = null;
             if (h.Count > 0)
             {
+                orderedColumns = new List<Column>();
                 XmlNode columnList = node.SelectSingleNode(XMLElementColumns);
                 if (columnList != null)
                 {
-                    orderedColumns = new List<Column>();
                     List<string> displayNameList = new List<string>();
                     foreach (XmlNode eachNode in columnList)
                     {

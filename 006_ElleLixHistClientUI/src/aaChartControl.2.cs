@@ -168,7 +168,7 @@ namespace ElleLix.HistClient.UI
                     aaXmlTools dataPointLabelsTool = xml.AddChildTool("dataPointLabels");
                     dataPointLabelsTool.AddNewAttribute("TYPE", DataPointLabelType);
                     dataPointLabelsTool.AddNewAttribute("NUMBER", NumDataPointLabels);
-                    dataPointLabelsTool.AddNewAttribute("NUMBER", NumMarkerSizes);
+                    dataPointLabelsTool.AddNewAttribute("MARKER_SIZES", NumMarkerSizes);
                     // trace gradient tool
                     aaXmlTools traceGradientTool = xml.AddChildTool("traceGradient");
                     traceGradientTool.AddNewAttribute("TYPE", TraceGradientType);

@@ -142,9 +142,8 @@ namespace ElleLix.HistClient.UI
                     {
                     }
                 }
-                // Both counts are read from the same NUMBER attribute.
                 NumDataPointLabels = dataPointLabels.IntAttribute("NUMBER", NumDataPointLabels);
-                NumMarkerSizes = dataPointLabels.IntAttribute("NUMBER", NumMarkerSizes);
+                NumMarkerSizes = dataPointLabels.IntAttribute("MARKER_SIZES", NumMarkerSizes);
             }
         }
 

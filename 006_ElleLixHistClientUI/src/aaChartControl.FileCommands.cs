@@ -247,7 +247,7 @@ namespace ElleLix.HistClient.UI
 
             
             NumDataPointLabels            = xmlDataPointLabels.IntAttribute("NUMBER", NumDataPointLabels);
-            NumMarkerSizes                = xmlDataPointLabels.IntAttribute("NUMBER", NumMarkerSizes);
+            NumMarkerSizes                = xmlDataPointLabels.IntAttribute("MARKER_SIZES", NumMarkerSizes);
          }
       }
       void SelectTimeAxisElement        (Util.aaXmlTools xml)

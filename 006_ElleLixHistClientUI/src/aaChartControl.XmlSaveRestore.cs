@@ -283,9 +283,7 @@ namespace ElleLix.HistClient.UI
 					aaXmlTools dataPointLabels = tagList.AddChildTool("dataPointLabels");
 					dataPointLabels.AddNewAttribute("TYPE", DataPointLabelType);
 					dataPointLabels.AddNewAttribute("NUMBER", NumDataPointLabels);
-					// This writes a second "NUMBER" attribute on the same element, right after the
-					// data point label count.
-					dataPointLabels.AddNewAttribute("NUMBER", NumMarkerSizes);
+					dataPointLabels.AddNewAttribute("MARKER_SIZES", NumMarkerSizes);
 
 					aaXmlTools traceGradient = tagList.AddChildTool("traceGradient");
 					traceGradient.AddNewAttribute("TYPE", TraceGradientType);

@@ -64,6 +64,8 @@ namespace HmiSuite.Tests.TrendChart
             {
                 aaChartControl chart = trend.Chart;
                 string file = Path.Combine(s_folder, "Two.aaTrend");
+                chart.NumDataPointLabels = 4;
+                chart.NumMarkerSizes = 3;
                 Assert.True(chart.Dirty);
                 Assert.True(chart.FileSave(file));
                 Assert.False(chart.Dirty);
@@ -73,6 +75,7 @@ namespace HmiSuite.Tests.TrendChart
                 Assert.Empty(chart.Items);
                 Assert.True(chart.FileOpen(file));
                 Assert.Equal(s_pens, PenNames(chart));
+                Assert.Equal(new[] { 4, 3 }, new[] { chart.NumDataPointLabels, chart.NumMarkerSizes });
                 Assert.False(chart.Dirty);
 
                 // From a web address the trend opens, without taking the address as its file name.

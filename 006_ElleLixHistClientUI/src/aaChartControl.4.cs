@@ -807,10 +807,9 @@ namespace ElleLix.HistClient.UI
 					{
 						splitterList.Dock = DockStyle.Right;
                         trendItemsList.Dock = DockStyle.Right;
-                        // Multiplying before dividing keeps small values from truncating to zero:
-                        // 25 on an 800-pixel control gives 200 pixels, and the width is never
-                        // below 2.
-                        trendItemsList.Width = Math.Max(2, m_nDemoModeMaxTimeInMinutes * Width / 100);
+                        // 15 percent of the control width, never below 2 pixels: an 800-pixel
+                        // control gives 120 pixels.
+                        trendItemsList.Width = Math.Max(2, 15 * Width / 100);
                     }
 					else
 					{

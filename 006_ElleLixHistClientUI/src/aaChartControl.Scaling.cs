@@ -1272,9 +1272,9 @@ namespace ElleLix.HistClient.UI
 
                         splitterList.Dock = DockStyle.Right;
                         trendItemsList.Dock = DockStyle.Right;
-                        // Width is a percentage of the control width, with a floor of 2 pixels;
-                        // for example, 20 on an 800-pixel control gives 160.
-                        trendItemsList.Width = Math.Max(2, ((m_nDemoModeMaxTimeInMinutes * this.Width) / 100));
+                        // 15 percent of the control width, never below 2 pixels: an 800-pixel
+                        // control gives 120 pixels.
+                        trendItemsList.Width = Math.Max(2, ((15 * this.Width) / 100));
                     }
                     else
                     {

@@ -72,11 +72,22 @@ namespace ElleLix.Visualization.Synchronization
          ESyncErrorCode syncErroCd = ESyncErrorCode.eNoError;
          strErrorMessage = string.Empty;
 
+         // A start while a run is transferring or merging is refused, and that run goes on.
+         lock (m_SyncOperationInfo)
+         {
+            if (m_SyncOperationInfo.OperationStatus == ESyncOperationStatus.eSyncTransferring || m_SyncOperationInfo.OperationStatus == ESyncOperationStatus.eSyncMerging)
+            {
+               strErrorMessage = Strings.GetString("IDS_SYNCOP_ALREADY_STARTED");
+               Logger.LogTrace("Exit ISyncFolderInternal.StartSyncOperation : " + strErrorMessage);
+               return ESyncErrorCode.eSyncOperationAlreadyStarted;
+            }
+            m_SyncOperationInfo.OperationStatus = ESyncOperationStatus.eSyncTransferring;
+         }
+
          MethodInvoker DelSynchronizeFolders;
          DelSynchronizeFolders = new MethodInvoker(this.SynchronizeFolders);
 
-         // Runs SynchronizeFolders on a thread-pool thread. Nothing stops a second start while a
-         // run is in progress.
+         // Runs SynchronizeFolders on a thread-pool thread.
          DelSynchronizeFolders.BeginInvoke(new AsyncCallback(FolderSyncCompleteCallBack), DelSynchronizeFolders);
 
          Logger.LogTrace("Exit ISyncFolderInternal.StartSyncOperation");

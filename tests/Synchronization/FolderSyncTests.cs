@@ -72,6 +72,9 @@ namespace HmiSuite.Tests.Synchronization
             Directory.CreateDirectory(Path.Combine(m_root, "EMPTY"));
             sync.StartSyncOperation("CANCEL", Path.Combine(m_root, "EMPTY"), dest, null, out error);
             Assert.True(SpinWait.SpinUntil(() => sync.GetSyncOperationStatus("CANCEL", out error) == ESyncOperationStatus.eSyncTransferring, 5000));
+            // A second start of the moniker meanwhile is refused, and the running copy goes on.
+            Assert.Equal(ESyncErrorCode.eSyncOperationAlreadyStarted, sync.StartSyncOperation("CANCEL", src, dest, null, out error));
+            Assert.Equal("The folder synchronization operation has already been started.", error);
             Task<ESyncErrorCode> cancel = Task.Run(() => sync.CancelSyncOperation("CANCEL", out error));
             Thread.Sleep(200);
             Write("EMPTY/NEW.TXT", DateTime.UtcNow);

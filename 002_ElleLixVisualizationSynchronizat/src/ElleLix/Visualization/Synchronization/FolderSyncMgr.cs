@@ -5,7 +5,8 @@ namespace ElleLix.Visualization.Synchronization
 {
    /// <summary>
    /// Keeps one FolderSynchronizer per moniker. A start replaces the moniker's previous
-   /// synchronizer; acknowledging a completed operation drops it, so the moniker reads idle again.
+   /// synchronizer unless that one is still running; acknowledging a completed operation drops
+   /// it, so the moniker reads idle again.
    /// </summary>
    public class FolderSyncMgr : ISyncFolder
    {
@@ -19,10 +20,17 @@ namespace ElleLix.Visualization.Synchronization
       public ESyncErrorCode StartSyncOperation(string strMoniker, string strSrcPath, string strDestPath, string[] astrExcludedFiles, out string strErrorMessage)
       {
          Logger.LogTrace("FolderSyncMgr.StartSyncOperation : " + strMoniker);
-         ISyncFolderInternal synchronizer = new FolderSynchronizer(strMoniker, strSrcPath, strDestPath, astrExcludedFiles);
-         lock (m_Synchronizers)
+         ISyncFolderInternal synchronizer = Find(strMoniker);
+         string strStatusError;
+         ESyncOperationStatus status = synchronizer == null ? ESyncOperationStatus.eSyncIdle : synchronizer.GetSyncOperationStatus(out strStatusError);
+         // A moniker whose copy is still transferring or merging keeps its synchronizer, which refuses the start.
+         if (status != ESyncOperationStatus.eSyncTransferring && status != ESyncOperationStatus.eSyncMerging)
          {
-            m_Synchronizers[strMoniker] = synchronizer;
+            synchronizer = new FolderSynchronizer(strMoniker, strSrcPath, strDestPath, astrExcludedFiles);
+            lock (m_Synchronizers)
+            {
+               m_Synchronizers[strMoniker] = synchronizer;
+            }
          }
          return synchronizer.StartSyncOperation(out strErrorMessage);
       }
